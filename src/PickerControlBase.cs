@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+/// <summary>
+/// Shared base for the picker panels; subclasses read the current colour through colorSource when a
+/// shortcut adds it to a collection.
+/// </summary>
+public class PickerControlBase : UserControl
+{
+	protected ColorContext colorSource;
+	protected bool isEnabled;
+
+	public PickerControlBase()
+	{
+	}
+}
