@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 public sealed partial class ColorMixerControl : PickerControlBase
 {
-	private ColorWheelControl colorWheel;
+	private SaturationBrightnessPicker colorWheel;
 	private ColorBarControl colorBar;
-	private SaturationPad saturationPad;
+	private SaturationPicker saturationPad;
 	private IContainer components;
 	private Panel panelControls;
 	private ChannelSlider slider_Red;
@@ -82,7 +82,7 @@ public sealed partial class ColorMixerControl : PickerControlBase
 
 		// The wheel, bar and pad are created here rather than in InitializeComponent, so they
 		// exist only after this point; TabStop is off so Tab skips them.
-		colorWheel = new ColorWheelControl();
+		colorWheel = new SaturationBrightnessPicker();
 		colorWheel.TabStop = false;
 		colorWheel.AddValueChangedHandler(new EventHandler(OnWheelColorChanged));
 		colorWheel.SetGradientMode(GradientMode.Hue);
@@ -91,7 +91,7 @@ public sealed partial class ColorMixerControl : PickerControlBase
 		colorBar.TabStop = false;
 		colorBar.AddColorChangedHandler(new EventHandler(OnBarColorChanged));
 
-		saturationPad = new SaturationPad();
+		saturationPad = new SaturationPicker();
 		saturationPad.TabStop = false;
 		saturationPad.AddColorChangedHandler(new EventHandler(OnPadColorChanged));
 

@@ -239,7 +239,7 @@ public sealed class ColorWheel : ColorControlBase
   }   // RemoveSelectedNode
 
 
-  protected override void PaintContent(Graphics gr)
+  protected override void PaintControl(Graphics gr)
   {
     try
     {
@@ -261,7 +261,7 @@ public sealed class ColorWheel : ColorControlBase
       this.DrawGrip(gr);
     }
     catch { }
-  }   // PaintContent
+  }   // PaintControl
 
 
   private void DrawColorPicker(Graphics gr)

@@ -401,9 +401,9 @@ public sealed class EditorForm : PickerControlBase
     /// The list is pointed at the session's palette before being refreshed, so later edits act on
     /// that same palette object.
     /// </summary>
-    protected override void RefreshFromSession(ColorContext e)
+    protected override void SetContext(ColorContext e)
     {
-        base.RefreshFromSession(e);
+        base.SetContext(e);
         this.listViewColors.SetPalette(colorSource.GetPalette());
         this.listViewColors.BeginAdd();
     }
@@ -756,7 +756,7 @@ public sealed class EditorForm : PickerControlBase
         }
     }
 
-    public override void BeginAdd()
+    public override void LoadCurrentColor()
     {
     }
 }

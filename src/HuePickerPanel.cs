@@ -59,9 +59,9 @@ public sealed class HuePickerPanel : NamedColorBase
         this.ResumeLayout(false);
     }
 
-    protected override void OnColorSet(ColorItem item)
+    protected override void OnBaseColorChanged(ColorItem item)
     {
-        base.OnColorSet(item);
+        base.OnBaseColorChanged(item);
         m_BarControl.SetAlpha(item.GetAlpha());
         // The panel is updated before the slider so that the slider reads the hue the panel now
         // holds.

@@ -16,4 +16,8 @@ public class NamedColorBase : UserControl
     public NamedColorBase()
     {
     }
+
+    protected virtual void OnBaseColorChanged(ColorItem color)
+    {
+    }
 }

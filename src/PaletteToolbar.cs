@@ -436,9 +436,9 @@ public sealed class PaletteToolbar
     /// <summary>
     /// Passes a new base colour on only to the view currently docked.
     /// </summary>
-    protected override void  ht(ColorItem color)
+    protected override void  OnBaseColorChanged(ColorItem color)
     {
-        base.ht(color);
+        base.OnBaseColorChanged(color);
 
         if(partsHolder.Contains(colorWheel))
         {

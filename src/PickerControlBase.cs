@@ -12,4 +12,13 @@ public class PickerControlBase : UserControl
 	public PickerControlBase()
 	{
 	}
+
+	protected virtual void SetContext(ColorContext context)
+	{
+		colorSource = context;
+	}
+
+	public virtual void LoadCurrentColor()
+	{
+	}
 }

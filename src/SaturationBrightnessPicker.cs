@@ -91,7 +91,7 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 		return _dBrightness;
 	}
 
-	protected override void PaintCanvas(Graphics g)
+	protected override void PaintControl(Graphics g)
 	{
 		try
 		{

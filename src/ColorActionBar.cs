@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+public class ColorActionBar : UserControl
+{
+    public delegate ColorPalette ActionHandler();
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+public class ColorMenuStrip : ToolStripDropDownButton
+{
+}

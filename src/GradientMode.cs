@@ -1,0 +1,4 @@
+public enum GradientMode
+{
+    Red, Green, Blue, Hue, Lightness, Saturation, Brightness
+}
