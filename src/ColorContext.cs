@@ -143,6 +143,13 @@ public sealed class ColorContext
         return string.Empty;
     }
 
+    /// <summary>This method gets the directory the file dialogs open in.</summary>
+    /// <returns>The directory holding color palettes.</returns>
+    public string GetLastDirectory()
+    {
+        return GetPalettesFolder();
+    }
+
     /// <summary>This method gets the name of the directory holding user data.</summary>
     /// <returns>A string holding a fully qualified directory name.</returns>
     public string GetCustomFolder()
@@ -159,6 +166,15 @@ public sealed class ColorContext
     public List<ColorPointList> GetPaletteFiles()
     {
         return myPaletteInventories;
+    }
+
+    /// <summary>This method gets the current palette as points relative to its first color.</summary>
+    /// <returns>A new point list made from the current palette.</returns>
+    public ColorPointList GetFavoritePoints()
+    {
+        ColorPointList points = new ColorPointList();
+        points.AddValues(GetPalette());
+        return points;
     }
 
     /// <summary>This method sets the root location.</summary>
@@ -212,6 +228,13 @@ public sealed class ColorContext
         }
         catch { }
         return false;
+    }
+
+    /// <summary>This method writes the settings file and tells the subscribers that the context has closed.</summary>
+    public void CloseContext()
+    {
+        LoadSettings();
+        RaiseSaved();
     }
 
     /// <summary>This method refreshes the inventory of palettes.</summary>

@@ -25,9 +25,9 @@ public sealed partial class ColorEntryControl : PickerControlBase
 	public ColorEntryControl()
 	{
 		ConfigureControls();
-		actionBar.AddActionHandler(new EventHandler(OnActionRequested));
+		actionBar.AddColorChosenHandler(new EventHandler(OnActionRequested));
 		imageViewer.AddImageLoadedHandler(new EventHandler(ConfigureControls));
-		imageViewer.AddValueChangedHandler(new EventHandler(OnHistoryChanged));
+		imageViewer.AddColorChanged(new EventHandler(OnHistoryChanged));
 		imageViewer.AddColorPickedHandler(new EventHandler(OnHistoryCleared));
 		numericUpDown1.ValueChanged += new EventHandler(OnNumericValueChanged);
 		numericUpDown2.ValueChanged += new EventHandler(OnNumericValueChanged);
@@ -56,7 +56,7 @@ public sealed partial class ColorEntryControl : PickerControlBase
 			case Keys.Space:
 				if (ContainsFocus)
 				{
-					actionBar.AddPalette(new ColorPalette(new ColorItem((Color)colorSource.GetColor())));
+					actionBar.AddPalette(new ColorPalette(new ColorItem((Color)colorSource.GetCurrentColor())));
 					return true;
 				}
 				break;

@@ -11,6 +11,7 @@ public partial class ColorListBase : NamedColorBase
     /// </summary>
     public ColorListBase()
     {
+        InitializeComponent();
         RefreshItems();
         colorList.SelectedIndexChanged += new EventHandler(RefreshItems);
     }

@@ -57,8 +57,8 @@ public sealed partial class ColorMixerControl : PickerControlBase
 		int[] tickFrequencies = { 15, 15, 15, 15, 18, 5, 5 };
 		for (int i = 0; i < sliders.Length; i++)
 		{
-			sliders[i].GetChannelPanel().SetLayout(45, 150, true);
-			sliders[i].GetChannelPanel().GetTrackBar().TickFrequency = tickFrequencies[i];
+			sliders[i].GetDropDown().Configure(45, 150, true);
+			sliders[i].GetDropDown().GetTrackBar().TickFrequency = tickFrequencies[i];
 		}
 
 		// Red, green and blue share one handler, and the three saturation and light sliders share
@@ -77,26 +77,26 @@ public sealed partial class ColorMixerControl : PickerControlBase
 		}
 		modeMenu.DropDownItemClicked += new ToolStripItemClickedEventHandler(OnChannelGotFocus);
 
-		swatchStrip.SetCaption(StringTable.GetString(356905246));
-		swatchStrip.AddClickHandler(new EventHandler(OnSwatchClick));
+		swatchStrip.SetHint(StringTable.GetString(356905246));
+		swatchStrip.SetCommitHandler(new EventHandler(OnSwatchClick));
 
 		// The wheel, bar and pad are created here rather than in InitializeComponent, so they
 		// exist only after this point; TabStop is off so Tab skips them.
 		colorWheel = new SaturationBrightnessPicker();
 		colorWheel.TabStop = false;
-		colorWheel.AddValueChangedHandler(new EventHandler(OnWheelColorChanged));
-		colorWheel.SetGradientMode(GradientMode.Hue);
+		colorWheel.AddValueChanged(new EventHandler(OnWheelColorChanged));
+		colorWheel.Configure(GradientMode.Hue, Color.White, -1.0, -1.0, 0.0);
 
 		colorBar = new ColorBarControl();
 		colorBar.TabStop = false;
-		colorBar.AddColorChangedHandler(new EventHandler(OnBarColorChanged));
+		colorBar.AddColorChanged(new EventHandler(OnBarColorChanged));
 
 		saturationPad = new SaturationPicker();
 		saturationPad.TabStop = false;
 		saturationPad.AddColorChangedHandler(new EventHandler(OnPadColorChanged));
 
-		myColorSelector.AddActionHandler(new EventHandler(OnActionInvoked));
-		myColorSelector.AddActionHandler(new ColorActionBar.ActionHandler(OnChannelGotFocus));
+		myColorSelector.AddColorChosenHandler(new EventHandler(OnActionInvoked));
+		myColorSelector.SetSelectionProvider(new ColorActionBar.ActionHandler(OnChannelGotFocus));
 	}
 
 	#region Methods
@@ -128,14 +128,14 @@ public sealed partial class ColorMixerControl : PickerControlBase
 			case Keys.Enter:
 				if(ContainsFocus)
 				{
-					myColorSelector.AddPalette(new ColorPalette(new ColorItem((Color)colorSource.GetColor())));
+					myColorSelector.AddPalette(new ColorPalette(new ColorItem((Color)colorSource.GetCurrentColor())));
 					return true;
 				}
 				break;
 			case Keys.Space:
 				if(colorWheel.ContainsFocus || colorBar.ContainsFocus || saturationPad.ContainsFocus)
 				{
-					myColorSelector.AddPalette(new ColorPalette(new ColorItem((Color)colorSource.GetColor())));
+					myColorSelector.AddPalette(new ColorPalette(new ColorItem((Color)colorSource.GetCurrentColor())));
 					return true;
 				}
 				break;
@@ -149,7 +149,7 @@ public sealed partial class ColorMixerControl : PickerControlBase
 				break;
 			// Ctrl+Tab always cycles the mode menu, wherever focus is inside the control.
 			case Keys.Control | Keys.Tab:
-				modeMenu.SelectNextItem();
+				modeMenu.SelectNext();
 				return true;
 		}
 		// Unhandled keys fall through to the base so normal dialog navigation keeps working.

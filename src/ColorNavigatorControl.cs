@@ -19,9 +19,9 @@ public sealed partial class ColorNavigatorControl : PickerControlBase
 	public ColorNavigatorControl()
 	{
 		BuildLayout();
-		actionBar.AddActionHandler(new EventHandler(OnActionPerformed));
-		actionBar.AddActionHandler(new ColorActionBar.ActionHandler(OnActionChanged));
-		paletteSelector.AddValueChangedHandler(new EventHandler(BuildLayout));
+		actionBar.AddColorChosenHandler(new EventHandler(OnActionPerformed));
+		actionBar.SetSelectionProvider(new ColorActionBar.ActionHandler(OnActionChanged));
+		paletteSelector.AddChangeListener(new EventHandler(BuildLayout));
 	}
 
 	protected override void Dispose(bool disposing)

@@ -220,20 +220,21 @@ public class ColorPalette : List<ColorItem>
 	}
 
 	/// <summary>
-	/// Delegates to a matcher, so the matching rule is whatever ColorNameMatcher applies rather
-	/// than exact equality.
+	/// Reads the binary colour swatch file at the given path into this palette through
+	/// ColorNameMatcher.
 	/// </summary>
 	public bool ContainsName(string name)
 	{
-		return new ColorNameMatcher().Matches(name, this);
+		return new ColorNameMatcher().LoadPalette(name, this);
 	}
 
 	/// <summary>
-	/// Passes true to the searcher to ask for whole-name matches, in contrast to ContainsName.
+	/// Reads the text palette file at the given path into this palette through ColorNameSearcher;
+	/// true takes over the palette name from the file.
 	/// </summary>
 	public bool ContainsNameWhole(string name)
 	{
-		return new ColorNameSearcher().Search(name, this, true);
+		return new ColorNameSearcher().ReadPalette(name, this, true);
 	}
 
 	private sealed class ColorOrderComparer : IComparer<ColorItem>

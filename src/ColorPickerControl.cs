@@ -66,7 +66,7 @@ public sealed class ColorPickerControl : PickerControlBase {
     actionBar.AddColorChosenHandler(new EventHandler(OnActionBarColor));
     actionBar.SetSelectionProvider(new ColorActionBar.ActionHandler(GetSelectedColors));
 
-    paletteToolbar.AddColorPickedHandler(new EventHandler(OnPaletteColorPicked));
+    paletteToolbar.AddColorChanged(new EventHandler(OnPaletteColorPicked));
   }
 
   protected override void Dispose(bool disposing) {
@@ -130,7 +130,7 @@ public sealed class ColorPickerControl : PickerControlBase {
     paletteToolbar.Location = new Point(0, 2);
     paletteToolbar.SetSettings(null);
     paletteToolbar.Name = StringTable.GetString(356905612);
-    paletteToolbar.SetSelectedColor((ColorItem)Color.Black);
+    paletteToolbar.SetColor((ColorItem)Color.Black);
     paletteToolbar.Size = new Size(417, 301);
     paletteToolbar.TabIndex = 0;
     paletteToolbar.TabStop = false;
@@ -441,7 +441,7 @@ public sealed class ColorPickerControl : PickerControlBase {
 
     paletteToolbar.SetSettings(context);
 
-    actionBar.SetColors(GetContext().GetColors());
+    actionBar.SetColors(GetContext().GetPalette());
   }
 
   protected override bool ProcessCmdKey(ref Message message, Keys keyData) {
@@ -456,7 +456,7 @@ public sealed class ColorPickerControl : PickerControlBase {
         // Enter and Space apply the selection only while focus is inside this control, so other
         // controls keep those keys.
         if (this.ContainsFocus) {
-          actionBar.ApplySelected();
+          actionBar.PerformDefaultAction();
           return true;
         }
         break;
@@ -465,7 +465,7 @@ public sealed class ColorPickerControl : PickerControlBase {
         // Deletion is limited to palette focus so Back and Delete still edit text in the numeric
         // and hex fields.
         if (paletteToolbar.ContainsFocus) {
-          actionBar.DeleteSelected();
+          actionBar.RemoveSelected();
           return true;
         }
         break;
@@ -506,7 +506,7 @@ public sealed class ColorPickerControl : PickerControlBase {
   }
 
   private void OnPaletteColorPicked(object sender, EventArgs e) {
-    ApplyColor((Color)paletteToolbar.GetSelectedColor(), true, false, true, true, true, true);
+    ApplyColor((Color)paletteToolbar.GetColor(), true, false, true, true, true, true);
   }
 
   private ColorPalette GetSelectedColors() {
@@ -524,7 +524,7 @@ public sealed class ColorPickerControl : PickerControlBase {
     }
 
     // With no active view, the current color alone is the selection.
-    return new ColorPalette(new ColorItem((Color)colorSource.GetColor()));
+    return new ColorPalette(new ColorItem((Color)colorSource.GetCurrentColor()));
   }
 
   private void OnActionBarColor(object sender, EventArgs e) {
@@ -532,10 +532,10 @@ public sealed class ColorPickerControl : PickerControlBase {
   }
 
   public override void LoadCurrentColor() {
-    ApplyColor((Color)colorSource.GetColor(), true, true, true, true, true, true);
+    ApplyColor((Color)colorSource.GetCurrentColor(), true, true, true, true, true, true);
 
     actionBar.BackColor = this.BackColor;
-    actionBar.SetColors(colorSource.GetColors());
+    actionBar.SetColors(colorSource.GetPalette());
     actionBar.RefreshButtons();
   }
 
@@ -547,10 +547,10 @@ public sealed class ColorPickerControl : PickerControlBase {
     if (isEnabled) return;
     isEnabled = true;
 
-    colorSource.SetColor((ColorItem)color);
+    colorSource.SetCurrentColor((ColorItem)color);
 
     if (updateSwatch) colorSwatch.SetColor(color);
-    if (updatePalette) paletteToolbar.SetSelectedColor((ColorItem)color);
+    if (updatePalette) paletteToolbar.SetColor((ColorItem)color);
     if (updateAlpha) alphaSlider.Value = (decimal)color.A;
     if (updateRgb) {
       redSlider.Value = (decimal)color.R;

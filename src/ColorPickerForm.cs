@@ -52,13 +52,13 @@ public sealed class ColorPickerForm : Form
 		this.InitializeComponent();
 		this.Icon = ImageResources.GetAppIcon();
 		this.toolStrip.Renderer = new PlainToolStripRenderer();
-		this.alphaSlider.GetDropDown().SetDropDownSize(45, 150, true);
+		this.alphaSlider.GetDropDown().Configure(45, 150, true);
 		this.alphaSlider.GetDropDown().GetTrackBar().TickFrequency = 15;
-		this.redSlider.GetDropDown().SetDropDownSize(45, 150, true);
+		this.redSlider.GetDropDown().Configure(45, 150, true);
 		this.redSlider.GetDropDown().GetTrackBar().TickFrequency = 15;
-		this.greenSlider.GetDropDown().SetDropDownSize(45, 150, true);
+		this.greenSlider.GetDropDown().Configure(45, 150, true);
 		this.greenSlider.GetDropDown().GetTrackBar().TickFrequency = 15;
-		this.blueSlider.GetDropDown().SetDropDownSize(45, 150, true);
+		this.blueSlider.GetDropDown().Configure(45, 150, true);
 		this.blueSlider.GetDropDown().GetTrackBar().TickFrequency = 15;
 		// The four channel handlers share one method, which rebuilds the colour from all four
 		// sliders whichever one changed.
@@ -273,26 +273,26 @@ public sealed class ColorPickerForm : Form
 		// write the colour back to it.
 		this.updating = true;
 		// An empty saved location means none was stored, so Windows picks the position instead.
-		if (!this.context.Settings.GetPickerSettings().GetLocation().IsEmpty)
+		if (!this.context.Store.GetWheelSettings().GetOrigin().IsEmpty)
 		{
 			base.StartPosition = FormStartPosition.Manual;
-			base.Location = this.context.Settings.GetPickerSettings().GetLocation();
+			base.Location = this.context.Store.GetWheelSettings().GetOrigin();
 		}
 		else
 		{
 			base.StartPosition = FormStartPosition.WindowsDefaultLocation;
 		}
-		this.colorSwatch.SetColor((Color)this.context.GetColor());
+		this.colorSwatch.SetColor((Color)this.context.GetCurrentColor());
 		this.UpdateChannels();
 		this.UpdateCurrentPage();
 		// Cleared before the saved page is restored, so that page receives the loaded colour
 		// through its own SetColor.
 		this.updating = false;
-		int num = this.context.Settings.GetPickerSettings().GetPageIndex();
+		int num = this.context.Store.GetWheelSettings().GetIndex();
 		// A stored index outside the current page list is ignored and the first page stays shown.
 		if (num >= 0 && num < this.pageMenu.DropDownItems.Count)
 		{
-			this.pageMenu.SetSelectedItem(this.pageMenu.DropDownItems[num]);
+			this.pageMenu.SetCheckedItem(this.pageMenu.DropDownItems[num]);
 			this.OnPageItemClicked(this, new ToolStripItemClickedEventArgs(this.pageMenu.GetSelectedItem()));
 		}
 	}
@@ -308,9 +308,9 @@ public sealed class ColorPickerForm : Form
 		{
 			// Saves the page and position before telling the context, so the settings are current
 			// when it handles the close.
-			this.context.Settings.GetPickerSettings().SetPageIndex(this.pageMenu.GetSelectedIndex());
-			this.context.Settings.GetPickerSettings().SetLocation(base.Location);
-			this.context.OnPickerClosed();
+			this.context.Store.GetWheelSettings().SetIndex(this.pageMenu.GetSelectedIndex());
+			this.context.Store.GetWheelSettings().SetOrigin(base.Location);
+			this.context.CloseContext();
 		}
 	}
 
@@ -401,7 +401,7 @@ public sealed class ColorPickerForm : Form
 	{
 		if (this.context != null)
 		{
-			this.context.Accept();
+			this.context.ShowViewerView();
 		}
 	}
 
@@ -465,7 +465,7 @@ public sealed class ColorPickerForm : Form
 	{
 		if (this.context != null)
 		{
-			this.context.SetColor((ColorItem)this.colorSwatch.GetColor());
+			this.context.SetCurrentColor((ColorItem)this.colorSwatch.GetColor());
 		}
 	}
 }

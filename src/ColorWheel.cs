@@ -95,9 +95,9 @@ public sealed class ColorWheel : ColorControlBase
     this.mPostDrawTask.AddTriggeredHandler(new EventHandler(this.PostDrawTask));
     // There are three default points 120 degrees apart at full relative saturation and brightness;
     // point 0 is the base node.
-    this.mColorPoints.SetValue(0.0, 1.0, 1.0);
-    this.mColorPoints.SetValue(120.0, 1.0, 1.0);
-    this.mColorPoints.SetValue(240.0, 1.0, 1.0);
+    this.mColorPoints.AddPoint(0.0, 1.0, 1.0);
+    this.mColorPoints.AddPoint(120.0, 1.0, 1.0);
+    this.mColorPoints.AddPoint(240.0, 1.0, 1.0);
   }   // ColorWheel
 
 
@@ -500,7 +500,7 @@ public sealed class ColorWheel : ColorControlBase
       vy = val / Math.Max(0.001, this.mBaseSat);
       vz = 1.0;
     }//else
-    this.mColorPoints.SetValue(dx, vy, vz);
+    this.mColorPoints.AddPoint(dx, vy, vz);
     this.mIndicators.Add(new ColorNode());
     this.mSelectedIndex = this.mIndicators.Count - 1;
     this.mPostDrawTask.Restart();
@@ -516,7 +516,7 @@ public sealed class ColorWheel : ColorControlBase
     {
       // dependent node - update relative values
       double dx = 0.0, vy = 1.0, vz = 1.0;
-      this.mColorPoints.GetValue(this.mSelectedIndex, ref dx, ref vy, ref vz);
+      this.mColorPoints.GetPoint(this.mSelectedIndex, ref dx, ref vy, ref vz);
       dx = hue - this.mBaseHue;
       if (this.mShowBrightness)
         vz = val / Math.Max(0.001, this.mBaseVal);
@@ -590,7 +590,7 @@ public sealed class ColorWheel : ColorControlBase
       node.fillBrush = new SolidBrush(node.color);
 
       double dx = 0.0, vy = 1.0, vz = 1.0;
-      this.mColorPoints.GetValue(i, ref dx, ref vy, ref vz);
+      this.mColorPoints.GetPoint(i, ref dx, ref vy, ref vz);
       double hue = this.mBaseHue + dx;
       while (hue > 360) hue -= 360;
       while (hue < 0)   hue += 360;
@@ -621,7 +621,7 @@ public sealed class ColorWheel : ColorControlBase
     for (int i = 0; i < this.mColorPoints.GetCount(); i++)
     {
       double dx = 0.0, vy = 1.0, vz = 1.0;
-      this.mColorPoints.GetValue(i, ref dx, ref vy, ref vz);
+      this.mColorPoints.GetPoint(i, ref dx, ref vy, ref vz);
 
       // apply relative values to base color
       double hue = this.mBaseHue + dx;
@@ -730,7 +730,7 @@ public sealed class ColorWheel : ColorControlBase
                 if (this.mShowBrightness)
                   ColorConverter.HslToRgbBytes(h, 0.5, v, out r, out g, out b);
                 else
-                  ColorConverter.HslToRgbBytes(h, v, 1.0, out r, out g, out b);
+                  ColorConverter.HslToRgbBytes(h, v, 0.5, out r, out g, out b);
                 // Fully Opaque inside boundaries
                 a = 0xFF;
               }
@@ -817,6 +817,13 @@ public sealed class ColorWheel : ColorControlBase
 
   private sealed class NodeList : List<ColorNode>
   {
+    /// <summary>Replaces the nodes with count new ones.</summary>
+    public void SetCount(int count)
+    {
+      this.Clear();
+      for (int i = 0; i < count; i++)
+        this.Add(new ColorNode());
+    }   // SetCount
   }   // End NodeList
 
 }   // End class ColorWheel

@@ -419,14 +419,14 @@ public sealed class EditorForm : PickerControlBase
             case Keys.Up:
                 if (this.listViewColors.ContainsFocus)
                 {
-                    return this.listViewColors.ChangeRowCount(-1);
+                    return this.listViewColors.AdvanceRows(-1);
                 }
                 break;
 
             case Keys.Left:
                 if (this.listViewColors.ContainsFocus)
                 {
-                    return this.listViewColors.ChangeRowCount(-10);
+                    return this.listViewColors.AdvanceRows(-10);
                 }
                 break;
 
@@ -503,7 +503,7 @@ public sealed class EditorForm : PickerControlBase
         // Loading always replaces the current palette; the palette is emptied only after the
         // dialog returns OK, so cancelling keeps the existing entries.
         colorSource.GetPalette().Clear();
-        new ColorNameSearcher().LoadFromFile(openFileDialog.FileName, colorSource.GetPalette(), false);
+        new ColorNameSearcher().ReadPalette(openFileDialog.FileName, colorSource.GetPalette(), false);
         this.listViewColors.BeginAdd();
     }
 
@@ -521,7 +521,7 @@ public sealed class EditorForm : PickerControlBase
         {
             return;
         }
-        new ColorNameSearcher().SaveToFile(saveFileDialog.FileName, colorSource.GetPalette());
+        new ColorNameSearcher().WritePalette(saveFileDialog.FileName, colorSource.GetPalette());
     }
 
     void ActionAdd(object sender, EventArgs e)
@@ -618,7 +618,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.BeginAdd();
             this.listViewColors.SetSelectedIndices(selectedIndexes);
             // Scroll to the first index because that item moved toward the top edge.
-            this.listViewColors.EnsureVisible(selectedIndexes[0]);
+            this.listViewColors.ScrollToItem(selectedIndexes[0]);
         }
     }
 
@@ -653,7 +653,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.BeginAdd();
             this.listViewColors.SetSelectedIndices(index);
             // Scroll to the last index because that item moved toward the bottom edge.
-            this.listViewColors.EnsureVisible(index[index.Count - 1]);
+            this.listViewColors.ScrollToItem(index[index.Count - 1]);
         }
     }
 

@@ -29,7 +29,7 @@ public sealed class HostForm
         this.ShowInTaskbar=false;
         this.Size=new Size(1, 1);
 
-        context.afs(OnContextClosed);
+        context.AddSavedHandler(OnContextClosed);
     }
 
     #endregion
@@ -41,8 +41,8 @@ public sealed class HostForm
         base.OnLoad(e);
 
         Visible=false;
-        context.afo(Application.ExecutablePath);
-        context.aft();
+        context.InitializeFolder(Application.ExecutablePath);
+        context.ShowCurrentView();
     }
 
     protected override void OnFormClosing(FormClosingEventArgs e)
@@ -50,7 +50,7 @@ public sealed class HostForm
         // The context is notified only after the base closing handlers have run.
         base.OnFormClosing(e);
 
-        context.arh();
+        context.LoadSettings();
     }
 
     #endregion

@@ -89,12 +89,12 @@ public sealed class MainForm : Form
     /// </summary>
     public Color GetDocumentColor()
     {
-        return (Color)manager.GetSelectedColor();
+        return (Color)manager.GetCurrentColor();
     }
 
     public void SetDocumentColor(Color c)
     {
-        manager.SetSelectedColor((ColorItem)c);
+        manager.SetCurrentColor((ColorItem)c);
     }
 
     /// <summary>
@@ -107,12 +107,12 @@ public sealed class MainForm : Form
             return;
 
         // make sure the view selection is realized
-        if (manager.Settings.View.LastView >= 0 &&
-            manager.Settings.View.LastView < menuItemSelectedView.DropDownItems.Count)
+        if (manager.Store.GetAlphaSettings().GetIndex() >= 0 &&
+            manager.Store.GetAlphaSettings().GetIndex() < menuItemSelectedView.DropDownItems.Count)
         {
             // LastView indexes the View menu's drop-down items, so the separator and favourites
             // entries are also reachable by this index.
-            tsiSelectedView = menuItemSelectedView.DropDownItems[manager.Settings.View.LastView];
+            tsiSelectedView = menuItemSelectedView.DropDownItems[manager.Store.GetAlphaSettings().GetIndex()];
         }
 
         // if we didn't find the view, just reset it to LH view
@@ -122,14 +122,14 @@ public sealed class MainForm : Form
         // An empty saved location means none was stored, so Windows picks the position; Manual is
         // needed or Location is ignored at first show.
         StartPosition = FormStartPosition.WindowsDefaultLocation;
-        if (!manager.Settings.View.Location.IsEmpty)
+        if (!manager.Store.GetAlphaSettings().GetOrigin().IsEmpty)
         {
             StartPosition = FormStartPosition.Manual;
-            Location = manager.Settings.View.Location;
+            Location = manager.Store.GetAlphaSettings().GetOrigin();
         }
 
-        if (!manager.Settings.View.Size.IsEmpty)
-            Size = manager.Settings.View.Size;
+        if (!manager.Store.GetAlphaSettings().GetExtent().IsEmpty)
+            Size = manager.Store.GetAlphaSettings().GetExtent();
 
         // remove the views since we only need to select the correct one
         panelConentArea.Controls.Clear();
@@ -138,7 +138,7 @@ public sealed class MainForm : Form
         OnView_Click(tsiSelectedView, null);
 
         // set update mode
-        manager.Settings.SetUpdateMode(1);
+        manager.Store.SetSelectedIndex(1);
     }
 
     public void Reset()
@@ -158,22 +158,22 @@ public sealed class MainForm : Form
             // The index is taken from the toolbar when the selected item is a button, otherwise
             // from the View menu. Both lists start with the same five views in the same order, so
             // either index restores the same view on load.
-            manager.Settings.View.LastView = toolStripColorMaker.Items.IndexOf(tsiSelectedView);
+            manager.Store.GetAlphaSettings().SetIndex(toolStripColorMaker.Items.IndexOf(tsiSelectedView));
         }
         else if (menuItemSelectedView.DropDownItems.Contains(tsiSelectedView))
         {
-            manager.Settings.View.LastView = menuItemSelectedView.DropDownItems.IndexOf(tsiSelectedView);
+            manager.Store.GetAlphaSettings().SetIndex(menuItemSelectedView.DropDownItems.IndexOf(tsiSelectedView));
         }
 
         // Bounds are saved only in the normal state, so a maximised or minimised close keeps the
         // last normal position and size.
         if (WindowState == FormWindowState.Normal)
         {
-            manager.Settings.View.Location = Location;
-            manager.Settings.View.Size = Size;
+            manager.Store.GetAlphaSettings().SetOrigin(Location);
+            manager.Store.GetAlphaSettings().SetExtent(Size);
         }
 
-        manager.SaveSettings();
+        manager.CloseContext();
     }
 
     #region Menu items
@@ -293,7 +293,7 @@ public sealed class MainForm : Form
     private void OnFavorites_Click(object sender, EventArgs e)
     {
         if (manager != null)
-            manager.ShowFavorites();
+            manager.ShowEditorView();
     }
 
     #endregion

@@ -42,7 +42,7 @@ public sealed class PaletteSelector : NamedColorBase
         this.paletteComboBox.SelectedIndexChanged += new EventHandler(this.OnPaletteSelectedIndexChanged);
         // Selecting in the grid drives the base colour and the change listeners through
         // OnEntryGridChanged.
-        this.entryGrid.ys(new EventHandler(this.OnEntryGridChanged));
+        this.entryGrid.AddSelectionChanged(new EventHandler(this.OnEntryGridChanged));
         this.filterTextBox.TextChanged += new EventHandler(this.OnFilterTextChanged);
         this.sortMenu.DropDownItemClicked += new ToolStripItemClickedEventHandler(this.OnSortMenuItemClicked);
         this.layoutMenu.DropDownItemClicked += new ToolStripItemClickedEventHandler(this.OnLayoutMenuItemClicked);
@@ -88,7 +88,7 @@ public sealed class PaletteSelector : NamedColorBase
         this.layoutMenu.Image = ((System.Drawing.Image)(ImageResources.GetImageResource4()));
         this.layoutMenu.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.layoutMenu.Name = StringTable.amm(356907849);
-        this.layoutMenu.rg(null);
+        this.layoutMenu.SetCheckedItem(null);
         this.layoutMenu.Size = new System.Drawing.Size(64, 22);
         this.layoutMenu.Text = StringTable.amm(356906642);
 
@@ -115,7 +115,7 @@ public sealed class PaletteSelector : NamedColorBase
         this.sortMenu.Image = ((System.Drawing.Image)(ImageResources.GetImageResource13()));
         this.sortMenu.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.sortMenu.Name = StringTable.amm(356897376);
-        this.sortMenu.rg(null);
+        this.sortMenu.SetCheckedItem(null);
         this.sortMenu.Size = new System.Drawing.Size(60, 22);
         this.sortMenu.Text = StringTable.amm(356908287);
 
@@ -161,14 +161,14 @@ public sealed class PaletteSelector : NamedColorBase
         this.entryGrid.AutoScroll = true;
         this.entryGrid.AutoScrollMinSize = new System.Drawing.Size(4, 4);
         this.entryGrid.Dock = DockStyle.Fill;
-        this.entryGrid.yt(0);
-        this.entryGrid.ys(2);
-        this.entryGrid.ui(0);
+        this.entryGrid.SetScrollOffset(0);
+        this.entryGrid.SetImageSize(2);
+        this.entryGrid.SetFocusedIndex(0);
         this.entryGrid.Location = new System.Drawing.Point(1, 1);
         this.entryGrid.Name = StringTable.amm(356908446);
         this.entryGrid.Size = new System.Drawing.Size(432, 259);
         this.entryGrid.TabIndex = 4;
-        this.entryGrid.ys(StringTable.amm(356908502));
+        this.entryGrid.SetViewStyle(StringTable.amm(356908502));
 
         base.Controls.Add(this.borderPanel);
         base.Controls.Add(this.toolStrip);
@@ -219,7 +219,7 @@ public sealed class PaletteSelector : NamedColorBase
     /// </summary>
     public ColorPalette GetColorList()
     {
-        return this.entryGrid.yt();
+        return this.entryGrid.GetSelectedColors();
     }
 
     /// <summary>
@@ -267,11 +267,11 @@ public sealed class PaletteSelector : NamedColorBase
     private void OnEntryGridChanged(object sender, EventArgs e)
     {
         // An empty selection leaves baseColor unchanged but listeners are still notified.
-        if (this.entryGrid.yt().Count > 0)
+        if (this.entryGrid.GetSelectedColors().Count > 0)
         {
             // Only the first selected colour becomes the base colour.
-            this.baseColor = (ColorItem)this.entryGrid.yt()[0].GetColor();
-            hs();
+            this.baseColor = (ColorItem)this.entryGrid.GetSelectedColors()[0].GetColor();
+            NotifyColorChanged();
         }
         this.RaiseChanged();
     }
@@ -324,63 +324,63 @@ public sealed class PaletteSelector : NamedColorBase
         {
             // Each preset sets two pixel values, a string and two mode values on the grid, then
             // redraws; an item matching no preset changes nothing.
-            this.entryGrid.apr().wj(16); // 16pix
-            this.entryGrid.apr().wk(16); // 16pix
-            this.entryGrid.ys(string.Empty);
-            this.entryGrid.ys(1);
-            this.entryGrid.yt(0);
+            this.entryGrid.GetLayout().SetItemWidth(16); // 16pix
+            this.entryGrid.GetLayout().SetItemMargin(16); // 16pix
+            this.entryGrid.SetViewStyle(string.Empty);
+            this.entryGrid.SetImageSize(1);
+            this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.aql();
+            this.entryGrid.BeginAdd();
         }
         else if (e.ClickedItem == this.size24MenuItem)
         {
-            this.entryGrid.apr().wj(24); // 24pix
-            this.entryGrid.apr().wk(24); // 24pix
-            this.entryGrid.ys(string.Empty);
-            this.entryGrid.ys(2);
-            this.entryGrid.yt(0);
+            this.entryGrid.GetLayout().SetItemWidth(24); // 24pix
+            this.entryGrid.GetLayout().SetItemMargin(24); // 24pix
+            this.entryGrid.SetViewStyle(string.Empty);
+            this.entryGrid.SetImageSize(2);
+            this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.aql();
+            this.entryGrid.BeginAdd();
         }
         else if (e.ClickedItem == this.size80MenuItem)
         {
-            this.entryGrid.apr().wj(80); // 80pix
-            this.entryGrid.apr().wk(19); // 19pix
-            this.entryGrid.ys(StringTable.amm(356901344));
-            this.entryGrid.ys(2);
-            this.entryGrid.yt(0);
+            this.entryGrid.GetLayout().SetItemWidth(80); // 80pix
+            this.entryGrid.GetLayout().SetItemMargin(19); // 19pix
+            this.entryGrid.SetViewStyle(StringTable.amm(356901344));
+            this.entryGrid.SetImageSize(2);
+            this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.aql();
+            this.entryGrid.BeginAdd();
         }
         else if (e.ClickedItem == this.size140MenuItem)
         {
-            this.entryGrid.apr().wj(140); // 140pix
-            this.entryGrid.apr().wk(32); // 32pix
-            this.entryGrid.ys(StringTable.amm(356900892));
-            this.entryGrid.ys(2);
-            this.entryGrid.yt(0);
+            this.entryGrid.GetLayout().SetItemWidth(140); // 140pix
+            this.entryGrid.GetLayout().SetItemMargin(32); // 32pix
+            this.entryGrid.SetViewStyle(StringTable.amm(356900892));
+            this.entryGrid.SetImageSize(2);
+            this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.aql();
+            this.entryGrid.BeginAdd();
         }
         else if (e.ClickedItem == this.size90MenuItem)
         {
-            this.entryGrid.apr().wj(90); // 90pix
-            this.entryGrid.apr().wk(48); // 48pix
-            this.entryGrid.ys(StringTable.amm(356900926));
-            this.entryGrid.ys(2);
-            this.entryGrid.yt(0);
+            this.entryGrid.GetLayout().SetItemWidth(90); // 90pix
+            this.entryGrid.GetLayout().SetItemMargin(48); // 48pix
+            this.entryGrid.SetViewStyle(StringTable.amm(356900926));
+            this.entryGrid.SetImageSize(2);
+            this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.aql();
+            this.entryGrid.BeginAdd();
         }
         else if (e.ClickedItem == this.size160MenuItem)
         {
-            this.entryGrid.apr().wj(160); // 160pix
-            this.entryGrid.apr().wk(48); // 48pix
-            this.entryGrid.ys(StringTable.amm(356908502));
-            this.entryGrid.ys(2);
-            this.entryGrid.yt(0);
+            this.entryGrid.GetLayout().SetItemWidth(160); // 160pix
+            this.entryGrid.GetLayout().SetItemMargin(48); // 48pix
+            this.entryGrid.SetViewStyle(StringTable.amm(356908502));
+            this.entryGrid.SetImageSize(2);
+            this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.aql();
+            this.entryGrid.BeginAdd();
         }
     }
 
@@ -576,8 +576,8 @@ public sealed class PaletteSelector : NamedColorBase
         }
 
         // 描画
-        this.entryGrid.ys(l);
-        this.entryGrid.aql();
+        this.entryGrid.SetPalette(l);
+        this.entryGrid.BeginAdd();
     }
 
     /// <summary>

@@ -55,11 +55,11 @@ public sealed class PaletteSerializer {
     Color color;
 
     try {
-      palette.SetPaletteName(section.Attributes.GetValue(StringTable.GetString(356903887), true, string.Empty));
+      palette.SetPaletteName(section.Attributes.GetValueByName(StringTable.GetString(356903887), true, string.Empty));
 
       foreach (XmlHelper.XmlSection child in section.Children) {
         if (string.Compare(child.Name, StringTable.GetString(356906030), true) == 0) {
-          name = child.Attributes.GetValue(StringTable.GetString(356903887), true, string.Empty);
+          name = child.Attributes.GetValueByName(StringTable.GetString(356903887), true, string.Empty);
           value = child.Value;
           color = Color.Empty;
           if (ColorConverter.TryParseColor(value, out color)) palette.AddNamed(name, color);

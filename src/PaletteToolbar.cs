@@ -43,11 +43,11 @@ public sealed class PaletteToolbar
         InitializeComponent();
         colorWheel=new ColorWheel();
         colorWheel.TabStop=false;
-        colorWheel.sk(false);
+        colorWheel.SetFocusOnClick(false);
         colorWheel.AddChanged(OnWheelChanged);
         swatchPalette=new SwatchPaletteControl();
         swatchPalette.TabStop=false;
-        swatchPalette.ut(OnPaletteSelected);
+        swatchPalette.AddSelectionChanged(OnPaletteSelected);
 
         partMenu.DropDownItemClicked+=OnPartMenuItemClicked;
         favColorsItem.Click+=OnResetClick;
@@ -139,7 +139,7 @@ public sealed class PaletteToolbar
         this.partMenu.Image = (System.Drawing.Image)ImageResources.GetImageResource1();
         this.partMenu.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.partMenu.Name = StringTable.amm(356907849);
-        this.partMenu.rg(null);
+        this.partMenu.SetCheckedItem(null);
         this.partMenu.Size = new System.Drawing.Size(69, 22);
         this.partMenu.Text = StringTable.amm(356905224);
         // 
@@ -309,7 +309,7 @@ public sealed class PaletteToolbar
         // to the wheel instead.
         if(keyData==(Keys.LButton|Keys.Back|Keys.Control))
         {
-            partMenu.ri();
+            partMenu.SelectNext();
         }
         else
         {
@@ -354,7 +354,7 @@ public sealed class PaletteToolbar
 
     private void  OnFavPartClick(object sender, EventArgs e)
     {
-        colorWheel.SetColorPoints(settings.are());
+        colorWheel.SetColorPoints(settings.GetFavoritePoints());
     }
 
     /// <summary>
@@ -369,9 +369,9 @@ public sealed class PaletteToolbar
         SaveFileDialog dialog=new SaveFileDialog();
         dialog.Title=StringTable.amm(356907747);
         dialog.Filter=StringTable.amm(356908307);
-        if(!string.IsNullOrEmpty(settings.arj()) && Directory.Exists(settings.arj()))
+        if(!string.IsNullOrEmpty(settings.GetLastDirectory()) && Directory.Exists(settings.GetLastDirectory()))
         {
-            dialog.InitialDirectory=settings.arj();
+            dialog.InitialDirectory=settings.GetLastDirectory();
         }
         if(dialog.ShowDialog()!=DialogResult.OK)
         {
@@ -379,9 +379,9 @@ public sealed class PaletteToolbar
         }
         #endregion
 
-        // Named and saved through a separate result of aop(), not the wheel's own point list.
-        ColorPointList points=this.colorWheel.GetColorPoints().aop();
-        points.qv(Path.GetFileNameWithoutExtension(dialog.FileName));
+        // Named and saved through a separate result of Copy(), not the wheel's own point list.
+        ColorPointList points=this.colorWheel.GetColorPoints().Copy();
+        points.SetName(Path.GetFileNameWithoutExtension(dialog.FileName));
 
         #region[ - Save - ]
         PresetFile file=new PresetFile();
@@ -395,7 +395,7 @@ public sealed class PaletteToolbar
         }
         #endregion
 
-        settings.arg().Insert(0, points);
+        settings.GetPaletteFiles().Insert(0, points);
 
     }
 
@@ -412,7 +412,7 @@ public sealed class PaletteToolbar
     private void  OnWheelChanged(object sender, EventArgs e)
     {
         baseColor=(ColorItem)colorWheel.GetBaseColor();
-        hs();
+        NotifyColorChanged();
     }
 
     private void  OnPaletteSelected(object sender, EventArgs e)
@@ -422,10 +422,10 @@ public sealed class PaletteToolbar
         ColorPointList points=swatchPalette.GetSelectedColorSet();
         if(points!=null)
         {
-            colorWheel.SetColorPoints(points.aop());
-            partMenu.rg(restorePartItem);
+            colorWheel.SetColorPoints(points.Copy());
+            partMenu.SetCheckedItem(restorePartItem);
             OnPartMenuItemClicked(this, new ToolStripItemClickedEventArgs(restorePartItem));
-            hs();
+            NotifyColorChanged();
         }
     }
 
@@ -530,14 +530,14 @@ public sealed class PaletteToolbar
         // shown or its colour has drifted from the base colour.
         if(!isShown || swatchPalette.GetColor().ToArgb()!=baseColor.ToArgb())
         {
-            ColorPointList current=colorWheel.GetColorPoints().aop();
-            current.qv(StringTable.amm(356908407));
+            ColorPointList current=colorWheel.GetColorPoints().Copy();
+            current.SetName(StringTable.amm(356908407));
 
             swatchPalette.GetColorSets().Clear();
             swatchPalette.GetColorSets().Add(current);
-            foreach(ColorPointList saved in settings.arg())
+            foreach(ColorPointList saved in settings.GetPaletteFiles())
             {
-                swatchPalette.GetColorSets().Add(saved.aop());
+                swatchPalette.GetColorSets().Add(saved.Copy());
             }
 
             swatchPalette.SetColor((Color)baseColor);

@@ -32,7 +32,7 @@ public class SwatchGridControl : SwatchBase
 	{
 		// Width is set before base.OnResize so the base lays items out with the new width, which
 		// is the client width less a margin on each side.
-		GetLayout().SetItemWidth(ClientSize.Width - GetLayout().GetMargin() * 2);
+		GetLayout().SetItemWidth(ClientSize.Width - GetLayout().GetItemMargin() * 2);
 		base.OnResize(e);
 	}
 

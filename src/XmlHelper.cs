@@ -822,7 +822,7 @@ using System.Xml;
 
             public NamedAttribute(XmlAttribute attribute)
             {
-                pf(attribute);
+                ReadXml(attribute);
             }
 
             #endregion
@@ -840,6 +840,25 @@ using System.Xml;
 
             public SectionList()
             {
+            }
+
+            #endregion
+
+            #region [ - Methods - ]
+
+            /// <summary>
+            /// Finds the first section by name, ignoring case. Unlike GetByName, a missing name
+            /// gives null rather than throwing.
+            /// </summary>
+            public XmlSection  Find(string name)
+            {
+                int index=IndexOfName(name, true);
+                if(index<0)
+                {
+                    return null;
+                }
+
+                return this[index];
             }
 
             #endregion
@@ -899,7 +918,7 @@ using System.Xml;
 
             public XmlSection(XmlNode node)
             {
-                pl(node);
+                ReadXml(node);
             }
 
             #endregion

@@ -1,0 +1,16 @@
+using System;
+using System.Xml;
+
+public sealed partial class XmlHelper
+{
+    /// <summary>The half of an attribute that is read from an XML attribute.</summary>
+    public sealed partial class NamedAttribute
+    {
+        /// <summary>Takes the name and the value of the XML attribute.</summary>
+        public void ReadXml(XmlAttribute attribute)
+        {
+            Name = attribute.Name;
+            Value = attribute.Value;
+        }
+    }
+}
