@@ -77,18 +77,13 @@ public class ColorActionBar : UserControl
     }
 
     /// <summary>
-    /// Hands the selected colour to the colour-chosen handlers, with the ColorItem as sender.
+    /// The add button's action: adds the colours the selection provider gives.
     /// </summary>
     public void PerformDefaultAction()
     {
-        int index = this.swatchPanel.GetSelectedIndex();
-        if (index < 0 || index >= this.colors.Count)
+        if (this.selectionProvider != null)
         {
-            return;
-        }
-        if (this.colorChosen != null)
-        {
-            this.colorChosen(this.colors[index], EventArgs.Empty);
+            this.AddPalette(this.selectionProvider());
         }
     }
 
@@ -118,17 +113,21 @@ public class ColorActionBar : UserControl
     }
 
     /// <summary>
-    /// A click on a colour chooses it.
+    /// A click on a colour chooses it: the colour-chosen handlers get it, with the ColorItem as sender.
     /// </summary>
     private void OnSwatchSelectionChanged(object sender, EventArgs e)
     {
         this.RefreshButtons();
-        this.PerformDefaultAction();
+        int index = this.swatchPanel.GetSelectedIndex();
+        if (index >= 0 && index < this.colors.Count && this.colorChosen != null)
+        {
+            this.colorChosen(this.colors[index], EventArgs.Empty);
+        }
     }
 
     private void OnAddClick(object sender, EventArgs e)
     {
-        this.AddPalette(this.selectionProvider());
+        this.PerformDefaultAction();
     }
 
     private void OnRemoveClick(object sender, EventArgs e)
