@@ -38,6 +38,13 @@ public class ChannelSlider : NumericUpDown
         return this.dropDown;
     }
 
+    // Mono draws no digits in a right-aligned up-down box, so under Mono the text stays left-aligned.
+    public new HorizontalAlignment TextAlign
+    {
+        get { return base.TextAlign; }
+        set { base.TextAlign = Type.GetType("Mono.Runtime") != null ? HorizontalAlignment.Left : value; }
+    }
+
     protected override void OnValueChanged(EventArgs e)
     {
         this.SyncTrackBar();

@@ -345,6 +345,11 @@ public sealed class ColorPickerForm : Form
 			// The new page is added before the old one is removed, leaving it as the only child at
 			// index 0, where UpdateCurrentPage looks for it.
 			this.pagePanel.Controls.Add(page);
+			// Mono leaves the keys with a removed page that held the focus, so the new page takes it.
+			if (this.pagePanel.Controls[0].ContainsFocus)
+			{
+				page.SelectNextControl(null, true, true, true, false);
+			}
 			while (this.pagePanel.Controls.Count > 1)
 			{
 				this.pagePanel.Controls.RemoveAt(0);

@@ -35,7 +35,7 @@ public sealed class ColorWheel : ColorControlBase
   /// <summary>
   /// Redrawing goes through the debouncer, so many quick changes cause a single repaint.
   /// </summary>
-  public void SetColorPoints(ColorPointList value) { this.mColorPoints = value; this.mPostDrawTask.Restart(); }
+  public void SetColorPoints(ColorPointList value) { this.mColorPoints = value; this.mIndicators.SetCount(value.GetCount()); this.mPostDrawTask.Restart(); }
   private ColorPointList mColorPoints = new ColorPointList();
   //	Base color
   public Color GetBaseColor() { return this.mColor; }
@@ -547,7 +547,7 @@ public sealed class ColorWheel : ColorControlBase
     double hue, sat, val;
     ColorConverter.ColorToHsl(color, out hue, out sat, out val);
     // Only take over hue if color defines it well
-    if ((sat >= 0.001) && (sat <= 0.999) && (val >= 0.001))
+    if ((sat >= 0.001) && (val >= 0.001) && (val <= 0.999))
       this.mBaseHue = hue;
     this.mBaseSat = sat;
     this.mBaseVal = val;

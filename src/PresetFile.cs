@@ -10,7 +10,8 @@ public sealed class PresetFile {
 
   /// <summary>
   /// A line holding both brackets starts a new section; the previous one is kept only if it
-  /// gathered points, so empty or name-only sections are dropped.
+  /// gathered points, so empty or name-only sections are dropped. A file that gives no section
+  /// returns false.
   /// </summary>
   public bool LoadSections(string path, List<ColorPointList> sections) {
     string[] lines;
@@ -19,9 +20,11 @@ public sealed class PresetFile {
     string key, value;
     string[] parts;
     double position, first, second;
+    int count;
 
     try {
       lines = File.ReadAllLines(path);
+      count = sections.Count;
 
       section = new ColorPointList();
       foreach (string line in lines) {
@@ -56,7 +59,7 @@ public sealed class PresetFile {
       // Flushes the last section, which no following bracket line closes.
       if (section.GetCount() > 0) sections.Add(section);
 
-      return true;
+      return sections.Count > count;
     } catch { }
 
     return false;
