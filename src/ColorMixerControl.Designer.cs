@@ -276,23 +276,23 @@ public sealed partial class ColorMixerControl
 		//
 		menuItem1.Name = "menuItem1";
 		menuItem1.Tag = GradientMode.Red;
-		menuItem1.Text = "Red";
+		menuItem1.Text = StringTable.GetString(356905125);
 		menuItem2.Name = "menuItem2";
 		menuItem2.Tag = GradientMode.Green;
-		menuItem2.Text = "Green";
+		menuItem2.Text = StringTable.GetString(356905151);
 		menuItem3.Name = "menuItem3";
 		menuItem3.Tag = GradientMode.Blue;
-		menuItem3.Text = "Blue";
+		menuItem3.Text = StringTable.GetString(356905105);
 		separator1.Name = "separator1";
 		menuItem4.Name = "menuItem4";
 		menuItem4.Tag = GradientMode.Hue;
-		menuItem4.Text = "Hue";
+		menuItem4.Text = StringTable.GetString(356905067);
 		menuItem5.Name = "menuItem5";
 		menuItem5.Tag = GradientMode.Saturation;
-		menuItem5.Text = "Saturation";
+		menuItem5.Text = StringTable.GetString(356904999);
 		menuItem6.Name = "menuItem6";
 		menuItem6.Tag = GradientMode.Lightness;
-		menuItem6.Text = "Lightness";
+		menuItem6.Text = StringTable.GetString(356905037);
 		menuItem7.Name = "menuItem7";
 		menuItem7.Tag = GradientMode.Brightness;
 		menuItem7.Text = "Brightness";
@@ -390,7 +390,7 @@ public sealed partial class ColorMixerControl
 		}
 		double hue, saturation, value;
 		ColorConverter.RgbToHsv((double)slider_Red.Value / 255d, (double)slider_Green.Value / 255d, (double)slider_Blue.Value / 255d, out hue, out saturation, out value);
-		ApplyColor(ColorConverter.HsvToColor(255, (double)slider_Hue.Value, saturation, (double)slider_Light_Intensity.Value / 100d), sender);
+		ApplyColor(ColorConverter.HsvToColor(255, hue, saturation, (double)slider_Light_Intensity.Value / 100d), sender);
 	}
 
 	private void OnSwatchClick(object sender, EventArgs e)

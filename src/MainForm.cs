@@ -110,7 +110,7 @@ public sealed class MainForm : Form
         if (manager.Store.GetAlphaSettings().GetIndex() >= 0 &&
             manager.Store.GetAlphaSettings().GetIndex() < menuItemSelectedView.DropDownItems.Count)
         {
-            // LastView indexes the View menu's drop-down items, so the separator and favourites
+            // The stored view index indexes the View menu's drop-down items, so the separator and favourites
             // entries are also reachable by this index.
             tsiSelectedView = menuItemSelectedView.DropDownItems[manager.Store.GetAlphaSettings().GetIndex()];
         }

@@ -27,11 +27,6 @@ public class NamedColorBase : UserControl
         ColorChanged += handler;
     }
 
-    public void RemoveColorChanged(EventHandler handler)
-    {
-        ColorChanged -= handler;
-    }
-
     /// <summary>
     /// Raises ColorChanged with this view as sender; the subclasses call it after a pick has
     /// changed baseColor.

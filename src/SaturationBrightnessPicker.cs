@@ -76,16 +76,6 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 		return _cyt;
 	}
 
-	/// <summary>
-	/// Changes only the mode; the values stay as Configure set them.
-	/// </summary>
-	public void SetGradientMode(GradientMode cyt)
-	{
-		_cyt = cyt;
-		BitmapHelper.DisposeBitmap(ref _Image, true);
-		_EventsProc.Restart();
-	}
-
 	public double GetXValue()
 	{
 		return _dValue;

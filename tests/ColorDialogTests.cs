@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,12 +14,12 @@ public class ColorDialogTests
         ColorPickerForm form = Open(out context);
         try
         {
-            Slider(form, "redSlider").Value = 200;
+            TestUi.Field<ChannelSlider>(form, "redSlider").Value = 200;
             AssertShows(form, context, Color.FromArgb(255, 200, 0, 0));
 
-            Slider(form, "alphaSlider").Value = 100;
-            Slider(form, "greenSlider").Value = 150;
-            Slider(form, "blueSlider").Value = 50;
+            TestUi.Field<ChannelSlider>(form, "alphaSlider").Value = 100;
+            TestUi.Field<ChannelSlider>(form, "greenSlider").Value = 150;
+            TestUi.Field<ChannelSlider>(form, "blueSlider").Value = 50;
             AssertShows(form, context, Color.FromArgb(100, 200, 150, 50));
         }
         finally
@@ -36,7 +35,7 @@ public class ColorDialogTests
         ColorPickerForm form = Open(out context);
         try
         {
-            ChannelSlider red = Slider(form, "redSlider");
+            ChannelSlider red = TestUi.Field<ChannelSlider>(form, "redSlider");
 
             red.GetDropDown().GetTrackBar().Value = 90;
             Assert.Equal(90m, red.Value);
@@ -59,7 +58,7 @@ public class ColorDialogTests
         try
         {
             ColorMenuStrip menu = Menu(form);
-            Slider(form, "greenSlider").Value = 120;
+            TestUi.Field<ChannelSlider>(form, "greenSlider").Value = 120;
             Assert.Equal(6, menu.DropDownItems.Count);
             for (int i = 0; i < 6; i++)
             {
@@ -70,7 +69,7 @@ public class ColorDialogTests
                 Assert.Equal(Swatch(form).ToArgb(), page.GetColor().ToArgb());
             }
 
-            Find<ColorListBox>(ShownPage(form)).Focus();
+            TestUi.Find<ColorListBox>(ShownPage(form)).Focus();
             PressCtrlTab(form);
             Assert.Equal(0, menu.GetSelectedIndex());
             Assert.Same(menu.DropDownItems[0].Tag, ShownPage(form));
@@ -93,20 +92,20 @@ public class ColorDialogTests
         ColorPickerForm form = Open(out context);
         try
         {
-            Slider(form, "alphaSlider").Value = 100;
+            TestUi.Field<ChannelSlider>(form, "alphaSlider").Value = 100;
             for (int i = 3; i < 6; i++)
             {
                 Menu(form).DropDownItems[i].PerformClick();
-                ListBox list = Find<ColorListBox>(ShownPage(form));
+                ListBox list = TestUi.Find<ColorListBox>(ShownPage(form));
                 list.SelectedIndex = list.Items.Count - 2;
                 Color entry = ((ColorListBox.ColorItem)list.SelectedItem).Color;
 
                 Assert.Equal(Color.FromArgb(100, entry).ToArgb(), Swatch(form).ToArgb());
                 Assert.Equal(Color.FromArgb(100, entry).ToArgb(), context.GetCurrentColor().ToArgb());
-                Assert.Equal((decimal)entry.R, Slider(form, "redSlider").Value);
-                Assert.Equal((decimal)entry.G, Slider(form, "greenSlider").Value);
-                Assert.Equal((decimal)entry.B, Slider(form, "blueSlider").Value);
-                Assert.Equal(100m, Slider(form, "alphaSlider").Value);
+                Assert.Equal((decimal)entry.R, TestUi.Field<ChannelSlider>(form, "redSlider").Value);
+                Assert.Equal((decimal)entry.G, TestUi.Field<ChannelSlider>(form, "greenSlider").Value);
+                Assert.Equal((decimal)entry.B, TestUi.Field<ChannelSlider>(form, "blueSlider").Value);
+                Assert.Equal(100m, TestUi.Field<ChannelSlider>(form, "alphaSlider").Value);
             }
         }
         finally
@@ -123,15 +122,15 @@ public class ColorDialogTests
         try
         {
             Menu(form).DropDownItems[5].PerformClick();
-            ListBox list = Find<ColorListBox>(ShownPage(form));
+            ListBox list = TestUi.Find<ColorListBox>(ShownPage(form));
             Color entry = ((ColorListBox.ColorItem)list.Items[3]).Color;
 
-            Slider(form, "redSlider").Value = entry.R;
-            Slider(form, "greenSlider").Value = entry.G;
-            Slider(form, "blueSlider").Value = entry.B;
+            TestUi.Field<ChannelSlider>(form, "redSlider").Value = entry.R;
+            TestUi.Field<ChannelSlider>(form, "greenSlider").Value = entry.G;
+            TestUi.Field<ChannelSlider>(form, "blueSlider").Value = entry.B;
             Assert.Equal(entry.ToArgb(), ((ColorListBox.ColorItem)list.SelectedItem).Color.ToArgb());
 
-            Slider(form, "redSlider").Value = entry.R ^ 1;
+            TestUi.Field<ChannelSlider>(form, "redSlider").Value = entry.R ^ 1;
             Assert.Equal(-1, list.SelectedIndex);
             Assert.Equal(Color.FromArgb(entry.R ^ 1, entry.G, entry.B).ToArgb(), Swatch(form).ToArgb());
         }
@@ -148,23 +147,23 @@ public class ColorDialogTests
         ColorPickerForm form = Open(out context);
         try
         {
-            Slider(form, "redSlider").Value = 200;
-            Slider(form, "greenSlider").Value = 100;
+            TestUi.Field<ChannelSlider>(form, "redSlider").Value = 200;
+            TestUi.Field<ChannelSlider>(form, "greenSlider").Value = 100;
             NamedColorBase page = ShownPage(form);
             page.Refresh();
-            AssertDragChangesSwatch(form, Find<SaturationPicker>(page), 150, 20);
-            AssertDragChangesSwatch(form, Find<GradientSlider>(page), 8, 60);
+            AssertDragChangesSwatch(form, TestUi.Find<SaturationPicker>(page), 150, 20);
+            AssertDragChangesSwatch(form, TestUi.Find<GradientSlider>(page), 8, 60);
 
             Menu(form).DropDownItems[1].PerformClick();
             page = ShownPage(form);
             page.Refresh();
-            ColorPanel panel = Find<ColorPanel>(page);
+            ColorPanel panel = TestUi.Find<ColorPanel>(page);
             AssertDragChangesSwatch(form, panel, 40, 70);
-            AssertDragChangesSwatch(form, Find<GradientSlider>(page), 8, 80);
+            AssertDragChangesSwatch(form, TestUi.Find<GradientSlider>(page), 8, 80);
 
             // Moving over the panel with no button held picks nothing.
             Color before = Swatch(form);
-            Mouse(panel, "OnMouseMove", MouseButtons.None, 150, 10);
+            TestUi.Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 1, 150, 10, 0));
             Assert.Equal(before, Swatch(form));
         }
         finally
@@ -181,7 +180,7 @@ public class ColorDialogTests
         try
         {
             Menu(form).DropDownItems[2].PerformClick();
-            TextBox text = Find<TextBox>(ShownPage(form));
+            TextBox text = TestUi.Find<TextBox>(ShownPage(form));
 
             text.Text = "#FF8000";
             AssertShows(form, context, Color.FromArgb(255, 255, 128, 0));
@@ -207,7 +206,7 @@ public class ColorDialogTests
         MainForm main = null;
         try
         {
-            Find<Button>(form).PerformClick();
+            TestUi.Find<Button>(form).PerformClick();
             Application.DoEvents();
 
             main = Application.OpenForms.OfType<MainForm>().Single();
@@ -259,7 +258,7 @@ public class ColorDialogTests
             Assert.Equal(4, Menu(form).GetSelectedIndex());
             Assert.Equal(new Point(150, 70), form.Location);
             AssertShows(form, context, Color.FromArgb(128, 10, 20, 30));
-            Assert.Equal(128m, Slider(form, "alphaSlider").Value);
+            Assert.Equal(128m, TestUi.Field<ChannelSlider>(form, "alphaSlider").Value);
         }
         finally
         {
@@ -312,57 +311,31 @@ public class ColorDialogTests
     private static void AssertDragChangesSwatch(ColorPickerForm form, Control control, int x, int y)
     {
         Color before = Swatch(form);
-        Mouse(control, "OnMouseDown", MouseButtons.Left, x, y);
-        Mouse(control, "OnMouseMove", MouseButtons.Left, x + 2, y + 3);
+        TestUi.Call(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        TestUi.Call(control, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, x + 2, y + 3, 0));
         Assert.NotEqual(before.ToArgb(), Swatch(form).ToArgb());
-    }
-
-    private static void Mouse(Control control, string handler, MouseButtons button, int x, int y)
-    {
-        MethodInfo method = typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-        method.Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
     }
 
     private static void PressCtrlTab(Form form)
     {
-        MethodInfo method = typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic);
-        Assert.True((bool)method.Invoke(form, new object[] { Keys.Control | Keys.Tab }));
-    }
-
-    private static ChannelSlider Slider(ColorPickerForm form, string name)
-    {
-        return (ChannelSlider)typeof(ColorPickerForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        Assert.True((bool)TestUi.Call(form, "ProcessDialogKey", Keys.Control | Keys.Tab));
     }
 
     private static Color Swatch(ColorPickerForm form)
     {
-        return Find<ColorSwatch>(form).GetColor();
+        return TestUi.Find<ColorSwatch>(form).GetColor();
     }
 
     private static ColorMenuStrip Menu(ColorPickerForm form)
     {
-        return (ColorMenuStrip)Find<ToolStrip>(form).Items[0];
+        return (ColorMenuStrip)TestUi.Find<ToolStrip>(form).Items[0];
     }
 
     /// <summary>The page inside the dialog's page panel; the panel must hold exactly one.</summary>
     private static NamedColorBase ShownPage(ColorPickerForm form)
     {
-        Control panel = Find<NamedColorBase>(form).Parent;
+        Control panel = TestUi.Find<NamedColorBase>(form).Parent;
         Assert.Single(panel.Controls.Cast<Control>());
         return (NamedColorBase)panel.Controls[0];
-    }
-
-    /// <summary>The first control of type T under parent, depth first.</summary>
-    private static T Find<T>(Control parent) where T : Control
-    {
-        foreach (Control child in parent.Controls)
-        {
-            T found = child as T ?? Find<T>(child);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
     }
 }

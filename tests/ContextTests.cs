@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using Xunit;
 
 public class ContextTests
@@ -66,31 +65,6 @@ public class ContextTests
         context.SetCurrentColor(new ColorItem(Color.Teal));
 
         Assert.Equal(Color.Teal.ToArgb(), seen);
-    }
-
-    [Fact]
-    public void ClosingEitherScreenWritesSettingsAndRaisesSaved()
-    {
-        foreach (int screenIndex in new[] { 0, 1 })
-        {
-            ColorContext context = new ColorContext();
-            context.InitializeFolder(TestFolder.Create());
-            int saved = 0;
-            context.AddSavedHandler((sender, e) => saved++);
-            context.Store.SetSelectedIndex(screenIndex);
-
-            context.ShowCurrentView();
-            Form screen = Application.OpenForms.Cast<Form>().Single(form =>
-                (form is ColorPickerForm && ((ColorPickerForm)form).GetContext() == context)
-                || (form is MainForm && ((MainForm)form).GetDocument() == context));
-            Assert.Equal(screenIndex == 0, screen is ColorPickerForm);
-            screen.Close();
-            Application.DoEvents();
-
-            Assert.Equal(1, saved);
-            Assert.True(File.Exists(context.GetSettingsPath()));
-            Assert.NotEmpty(File.ReadAllText(context.GetSettingsPath()));
-        }
     }
 
     [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,8 +11,8 @@ public class EditorTests
     [Fact]
     public void ViewShowsTheKnownColoursAndWhatOtherViewsAdded()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             Assert.Equal(140, grid.GetItems().Count);
@@ -35,8 +34,8 @@ public class EditorTests
     [Fact]
     public void AddPutsTheDialogsColourAtTheTop()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             using (WhenDialogOpens(delegate(Form dialog)
             {
@@ -57,8 +56,8 @@ public class EditorTests
     [Fact]
     public void EditChangesTheFirstSelectedColourInPlace()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             ColorItem other = context.GetPalette()[7];
             string shownName = null;
@@ -85,8 +84,8 @@ public class EditorTests
     [Fact]
     public void DeleteRemovesOneSelectedColourWithoutAsking()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             ColorItem doomed = context.GetPalette()[5];
             GetGrid(host).SetSelectedIndices(new List<int> { 5 });
@@ -106,9 +105,9 @@ public class EditorTests
     [Fact]
     public void ClearOnAnEmptyPaletteAsksNothing()
     {
-        ColorContext context = CreateContext();
+        ColorContext context = TestUi.NewContext();
         context.GetPalette().Clear();
-        using (Form host = CreateHost(context))
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             List<Form> asked = new List<Form>();
             using (WatchDialogs(asked))
@@ -125,8 +124,8 @@ public class EditorTests
     [Fact]
     public void UpAndDownMoveTheSelectionOnePlaceAndKeepItSelectedAndInView()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             ColorPalette palette = context.GetPalette();
@@ -161,8 +160,8 @@ public class EditorTests
     [Fact]
     public void UpAtTheTopAndDownAtTheBottomMoveNothing()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             List<ColorItem> before = new List<ColorItem>(context.GetPalette());
@@ -185,10 +184,10 @@ public class EditorTests
     [Fact]
     public void EachOfTheSevenViewStylesDrawsTheList()
     {
-        ColorContext context = CreateContext();
+        ColorContext context = TestUi.NewContext();
         Color marker = Color.FromArgb(250, 10, 130);
         context.GetPalette().Insert(0, new ColorItem("Marker", marker));
-        using (Form host = CreateHost(context))
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             ToolStripDropDownButton view = (ToolStripDropDownButton)GetToolStrip(host).Items["toolStripDropDownButton_View"];
@@ -212,12 +211,12 @@ public class EditorTests
     [Fact]
     public void TheDropDownsTwoItemsSortByNameAndByColour()
     {
-        ColorContext context = CreateContext();
+        ColorContext context = TestUi.NewContext();
         context.GetPalette().Clear();
         context.GetPalette().Add(new ColorItem("b", Color.Blue));
         context.GetPalette().Add(new ColorItem("a", Color.Red));
         context.GetPalette().Add(new ColorItem("c", Color.Lime));
-        using (Form host = CreateHost(context))
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             ToolStripDropDownButton sort = (ToolStripDropDownButton)GetToolStrip(host).Items["toolStripDropDownButton_File_Load"];
 
@@ -238,8 +237,8 @@ public class EditorTests
     [Fact]
     public void ArrowKeysMoveTheFocusOneRowOrTen()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             grid.Focus();
@@ -269,19 +268,20 @@ public class EditorTests
     [Fact]
     public void EntryGridSelectsByClickAndScrollsTheFocusedItemIntoView()
     {
-        ColorContext context = CreateContext();
+        ColorContext context = TestUi.NewContext();
         context.GetPalette().Clear();
         for (int i = 0; i < 20; i++)
         {
             context.GetPalette().Add(new ColorItem("c" + i, Color.FromArgb(i * 10, 255 - i * 10, 100)));
         }
-        using (Form host = CreateHost(context))
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             host.ClientSize = new Size(300, 120);
             Application.DoEvents();
             EntryGrid grid = GetGrid(host);
 
-            Mouse(grid, "OnMouseDown", Centre(grid, 2));
+            TestUi.Call(grid, "OnMouseDown", LeftButtonAt(grid, 2));
+            Application.DoEvents();
             Assert.Equal(new List<int> { 2 }, grid.GetSelectedIndices());
 
             Press(grid, Keys.Right);
@@ -295,8 +295,8 @@ public class EditorTests
     [Fact]
     public void DeletingSeveralAndClearingAskFirstAndNoKeepsThePalette()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             List<Form> asked = new List<Form>();
             using (WatchDialogs(asked))
@@ -316,8 +316,8 @@ public class EditorTests
     [Fact]
     public void EntryDialogStaysOpenOnAnUnreadableColourAndCancelAddsNothing()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             bool stayedOpen = false;
             using (WhenDialogOpens(delegate(Form dialog)
@@ -340,8 +340,8 @@ public class EditorTests
     [Fact]
     public void EnterEditsAndDeleteRemovesTheSelectionWhenTheListHasFocus()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             grid.Focus();
@@ -372,8 +372,8 @@ public class EditorTests
     [Fact]
     public void DoubleClickEditsTheColourUnderItOrAddsOnEmptySpace()
     {
-        ColorContext context = CreateContext();
-        using (Form host = CreateHost(context))
+        ColorContext context = TestUi.NewContext();
+        using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
             EntryGrid grid = GetGrid(host);
             using (WhenDialogOpens(delegate(Form dialog)
@@ -382,8 +382,10 @@ public class EditorTests
                 dialog.AcceptButton.PerformClick();
             }))
             {
-                Mouse(grid, "OnMouseDown", Centre(grid, 3));
-                Mouse(grid, "OnMouseDoubleClick", Centre(grid, 3));
+                TestUi.Call(grid, "OnMouseDown", LeftButtonAt(grid, 3));
+                Application.DoEvents();
+                TestUi.Call(grid, "OnMouseDoubleClick", LeftButtonAt(grid, 3));
+                Application.DoEvents();
             }
 
             Assert.Equal(140, context.GetPalette().Count);
@@ -395,35 +397,15 @@ public class EditorTests
                 dialog.AcceptButton.PerformClick();
             }))
             {
-                Mouse(grid, "OnMouseDown", new Point(2, 2));
-                Mouse(grid, "OnMouseDoubleClick", new Point(2, 2));
+                TestUi.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Application.DoEvents();
+                TestUi.Call(grid, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Application.DoEvents();
             }
 
             Assert.Equal(141, context.GetPalette().Count);
             Assert.Equal("Added", context.GetPalette()[0].GetName());
         }
-    }
-
-    private static ColorContext CreateContext()
-    {
-        ColorContext context = new ColorContext();
-        context.InitializeFolder(TestFolder.Create());
-        return context;
-    }
-
-    /// <summary>The view as MainForm shows it: context handed over, populated, on a shown form.</summary>
-    private static Form CreateHost(ColorContext context)
-    {
-        EditorForm view = new EditorForm();
-        view.SetColorMaker(context);
-        view.Dock = DockStyle.Fill;
-        view.Populate();
-        Form host = new Form();
-        host.ClientSize = new Size(521, 350);
-        host.Controls.Add(view);
-        host.Show();
-        Application.DoEvents();
-        return host;
     }
 
     private static EntryGrid GetGrid(Form host)
@@ -450,19 +432,12 @@ public class EditorTests
         Application.DoEvents();
     }
 
-    private static void Mouse(Control control, string handler, Point location)
-    {
-        MethodInfo method = typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-        method.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, location.X, location.Y, 0) });
-        Application.DoEvents();
-    }
-
-    /// <summary>The centre of an item in client coordinates.</summary>
-    private static Point Centre(EntryGrid grid, int index)
+    /// <summary>A left button event at the centre of an item in client coordinates.</summary>
+    private static MouseEventArgs LeftButtonAt(EntryGrid grid, int index)
     {
         grid.UpdateLayout();
         Rectangle bounds = grid.GetLayout().GetItemBounds(index);
-        return new Point(bounds.Left + bounds.Width / 2 + grid.AutoScrollPosition.X, bounds.Top + bounds.Height / 2 + grid.AutoScrollPosition.Y);
+        return new MouseEventArgs(MouseButtons.Left, 1, bounds.Left + bounds.Width / 2 + grid.AutoScrollPosition.X, bounds.Top + bounds.Height / 2 + grid.AutoScrollPosition.Y, 0);
     }
 
     private static bool IsInView(EntryGrid grid, int index)

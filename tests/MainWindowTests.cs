@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,15 +18,15 @@ public class MainWindowTests
         ColorContext context = OpenContext();
         try
         {
-            MainForm form = Get<MainForm>(context, "myScreenMgr");
-            Panel content = Get<Panel>(form, "panelConentArea");
+            MainForm form = TestUi.Field<MainForm>(context, "myScreenMgr");
+            Panel content = TestUi.Field<Panel>(form, "panelConentArea");
             // Each round starts from the mixer, so every click below switches to another view.
             foreach (string[] names in new[] { MenuItemNames, ButtonNames })
             {
                 foreach (int index in new[] { 1, 2, 3, 4, 0 })
                 {
-                    Get<ToolStripItem>(form, names[index]).PerformClick();
-                    Pump();
+                    TestUi.Field<ToolStripItem>(form, names[index]).PerformClick();
+                    TestUi.Pump();
 
                     Assert.IsType(ViewTypes[index], Assert.Single(content.Controls.Cast<Control>()));
                     Assert.Equal(new[] { index }, Checked(form, ButtonNames));
@@ -47,12 +46,12 @@ public class MainWindowTests
         ColorContext context = OpenContext();
         try
         {
-            MainForm form = Get<MainForm>(context, "myScreenMgr");
+            MainForm form = TestUi.Field<MainForm>(context, "myScreenMgr");
 
-            Get<ToolStripItem>(form, "menuItemFavorites").PerformClick();
-            Pump();
+            TestUi.Field<ToolStripItem>(form, "menuItemFavorites").PerformClick();
+            TestUi.Pump();
 
-            ColorPickerForm dialog = Get<ColorPickerForm>(context, "myScreenColor");
+            ColorPickerForm dialog = TestUi.Field<ColorPickerForm>(context, "myScreenColor");
             Assert.NotNull(dialog);
             Assert.True(dialog.Visible);
             Assert.False(form.Visible);
@@ -69,13 +68,13 @@ public class MainWindowTests
         ColorContext context = OpenContext();
         try
         {
-            MainForm form = Get<MainForm>(context, "myScreenMgr");
+            MainForm form = TestUi.Field<MainForm>(context, "myScreenMgr");
             bool saved = false;
             context.AddSavedHandler((sender, e) => saved = true);
-            Get<ToolStripItem>(form, "updateButtonMF").PerformClick();
+            TestUi.Field<ToolStripItem>(form, "updateButtonMF").PerformClick();
             form.Location = new Point(30, 40);
             form.Size = new Size(600, 450);
-            Pump();
+            TestUi.Pump();
 
             form.Close();
 
@@ -104,10 +103,10 @@ public class MainWindowTests
         try
         {
             context.ShowViewerView();
-            Pump();
+            TestUi.Pump();
 
-            MainForm form = Get<MainForm>(context, "myScreenMgr");
-            Assert.IsType<ColorEntryControl>(Assert.Single(Get<Panel>(form, "panelConentArea").Controls.Cast<Control>()));
+            MainForm form = TestUi.Field<MainForm>(context, "myScreenMgr");
+            Assert.IsType<ColorEntryControl>(Assert.Single(TestUi.Field<Panel>(form, "panelConentArea").Controls.Cast<Control>()));
             Assert.Equal(new[] { 1 }, Checked(form, ButtonNames));
             Assert.Equal(new Point(25, 35), form.Location);
             Assert.Equal(new Size(620, 460), form.Size);
@@ -126,18 +125,22 @@ public class MainWindowTests
         {
             ColorMixerControl mixer = Mixer(context);
 
-            Get<ChannelSlider>(mixer, "slider_Red").Value = 255;
-            Get<ChannelSlider>(mixer, "slider_Green").Value = 128;
-            Get<ChannelSlider>(mixer, "slider_Blue").Value = 0;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Red").Value = 255;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Green").Value = 128;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Blue").Value = 0;
 
             Color orange = Color.FromArgb(255, 128, 0);
             double hue, saturation, lightness;
             ColorConverter.ColorToHsl(orange, out hue, out saturation, out lightness);
-            Assert.Equal(orange.ToArgb(), Get<ColorSwatch>(mixer, "colorPreview").GetColor().ToArgb());
+            Assert.Equal(orange.ToArgb(), TestUi.Field<ColorSwatch>(mixer, "colorPreview").GetColor().ToArgb());
             Assert.Equal(orange.ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
-            Assert.Equal((decimal)(int)hue, Get<ChannelSlider>(mixer, "slider_Hue").Value);
-            Assert.Equal((decimal)(int)(100 * saturation), Get<ChannelSlider>(mixer, "slider_Saturation").Value);
-            Assert.Equal((decimal)(int)(100 * lightness), Get<ChannelSlider>(mixer, "slider_Light_Level").Value);
+            Assert.Equal((decimal)(int)hue, TestUi.Field<ChannelSlider>(mixer, "slider_Hue").Value);
+            Assert.Equal((decimal)(int)(100 * saturation), TestUi.Field<ChannelSlider>(mixer, "slider_Saturation").Value);
+            Assert.Equal((decimal)(int)(100 * lightness), TestUi.Field<ChannelSlider>(mixer, "slider_Light_Level").Value);
+
+            // The intensity slider keeps the colour's HSV hue and saturation.
+            TestUi.Field<ChannelSlider>(mixer, "slider_Light_Intensity").Value = 50;
+            Assert.Equal(Color.FromArgb(128, 64, 0).ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
         }
         finally
         {
@@ -152,14 +155,14 @@ public class MainWindowTests
         try
         {
             ColorMixerControl mixer = Mixer(context);
-            ColorMenuStrip modeMenu = Get<ColorMenuStrip>(mixer, "modeMenu");
-            Panel palettePanel = Get<Panel>(mixer, "palettePanel");
-            SaturationBrightnessPicker gradient = Get<SaturationBrightnessPicker>(mixer, "colorWheel");
+            ColorMenuStrip modeMenu = TestUi.Field<ColorMenuStrip>(mixer, "modeMenu");
+            Panel palettePanel = TestUi.Field<Panel>(mixer, "palettePanel");
+            SaturationBrightnessPicker gradient = TestUi.Field<SaturationBrightnessPicker>(mixer, "colorWheel");
             GradientMode[] modes = { GradientMode.Red, GradientMode.Green, GradientMode.Blue, GradientMode.Hue, GradientMode.Saturation, GradientMode.Lightness, GradientMode.Brightness };
 
             for (int i = 1; i <= 9; i++)
             {
-                ToolStripItem item = Get<ToolStripItem>(mixer, "menuItem" + i);
+                ToolStripItem item = TestUi.Field<ToolStripItem>(mixer, "menuItem" + i);
                 ClickModeItem(modeMenu, item);
 
                 Control shown = Assert.Single(palettePanel.Controls.Cast<Control>());
@@ -188,32 +191,32 @@ public class MainWindowTests
         try
         {
             ColorMixerControl mixer = Mixer(context);
-            ColorMenuStrip modeMenu = Get<ColorMenuStrip>(mixer, "modeMenu");
-            ColorSwatch preview = Get<ColorSwatch>(mixer, "colorPreview");
-            Get<ChannelSlider>(mixer, "slider_Red").Value = 255;
-            Get<ChannelSlider>(mixer, "slider_Green").Value = 128;
-            SaturationBrightnessPicker gradient = Get<SaturationBrightnessPicker>(mixer, "colorWheel");
-            ColorBarControl bar = Get<ColorBarControl>(mixer, "colorBar");
-            SaturationPicker pad = Get<SaturationPicker>(mixer, "saturationPad");
+            ColorMenuStrip modeMenu = TestUi.Field<ColorMenuStrip>(mixer, "modeMenu");
+            ColorSwatch preview = TestUi.Field<ColorSwatch>(mixer, "colorPreview");
+            TestUi.Field<ChannelSlider>(mixer, "slider_Red").Value = 255;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Green").Value = 128;
+            SaturationBrightnessPicker gradient = TestUi.Field<SaturationBrightnessPicker>(mixer, "colorWheel");
+            ColorBarControl bar = TestUi.Field<ColorBarControl>(mixer, "colorBar");
+            SaturationPicker pad = TestUi.Field<SaturationPicker>(mixer, "saturationPad");
 
             foreach (Control picker in new Control[] { gradient, bar, pad })
             {
-                ClickModeItem(modeMenu, Get<ToolStripItem>(mixer, picker == gradient ? "menuItem4" : picker == bar ? "menuItem9" : "menuItem8"));
+                ClickModeItem(modeMenu, TestUi.Field<ToolStripItem>(mixer, picker == gradient ? "menuItem4" : picker == bar ? "menuItem9" : "menuItem8"));
                 double hueBefore = gradient.GetBrightness();
                 Color before = preview.GetColor();
                 // The bar is picked on its colour ring, left of the middle; the others left of their middle.
                 Point point = new Point(picker.ClientSize.Width / 5, picker.ClientSize.Height / 2);
                 if (picker == bar)
                 {
-                    point = Get<Point>(bar, "myColorCenter");
-                    point.X -= Get<Rectangle>(bar, "myColorRectangle").Width / 3;
+                    point = TestUi.Field<Point>(bar, "myColorCenter");
+                    point.X -= TestUi.Field<Rectangle>(bar, "myColorRectangle").Width / 3;
                 }
-                Invoke(picker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+                TestUi.Call(picker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
 
                 Color after = preview.GetColor();
                 Assert.NotEqual(before.ToArgb(), after.ToArgb());
                 Assert.Equal(after.ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
-                Assert.Equal(new decimal[] { after.R, after.G, after.B }, new[] { Get<ChannelSlider>(mixer, "slider_Red").Value, Get<ChannelSlider>(mixer, "slider_Green").Value, Get<ChannelSlider>(mixer, "slider_Blue").Value });
+                Assert.Equal(new decimal[] { after.R, after.G, after.B }, new[] { TestUi.Field<ChannelSlider>(mixer, "slider_Red").Value, TestUi.Field<ChannelSlider>(mixer, "slider_Green").Value, TestUi.Field<ChannelSlider>(mixer, "slider_Blue").Value });
                 if (picker == gradient)
                 {
                     // The picked colour is not fed back into the gradient: its fixed hue stays.
@@ -234,13 +237,13 @@ public class MainWindowTests
         try
         {
             ColorMixerControl mixer = Mixer(context);
-            Get<ChannelSlider>(mixer, "slider_Red").Value = 255;
-            Get<ChannelSlider>(mixer, "slider_Green").Value = 128;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Red").Value = 255;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Green").Value = 128;
             int count = context.GetPalette().Count;
-            Get<ChannelSlider>(mixer, "slider_Hue").Focus();
-            Pump();
+            TestUi.Field<ChannelSlider>(mixer, "slider_Hue").Focus();
+            TestUi.Pump();
 
-            Assert.True((bool)Invoke(mixer, "ProcessDialogKey", Keys.Enter));
+            Assert.True((bool)TestUi.Call(mixer, "ProcessDialogKey", Keys.Enter));
 
             Assert.Equal(count + 1, context.GetPalette().Count);
             Assert.Equal(Color.FromArgb(255, 128, 0).ToArgb(), ((Color)context.GetPalette()[0]).ToArgb());
@@ -277,17 +280,17 @@ public class MainWindowTests
         try
         {
             ColorEntryControl entry = EntryView(context);
-            ImageViewerForm viewer = Get<ImageViewerForm>(entry, "imageViewer");
-            ZoomableImageView image = Get<ZoomableImageView>(viewer, "RectColorSelector");
-            NumericUpDown fieldX = Get<NumericUpDown>(entry, "numericUpDown1");
-            NumericUpDown fieldY = Get<NumericUpDown>(entry, "numericUpDown2");
+            ImageViewerForm viewer = TestUi.Field<ImageViewerForm>(entry, "imageViewer");
+            ZoomableImageView image = TestUi.Field<ZoomableImageView>(viewer, "RectColorSelector");
+            NumericUpDown fieldX = TestUi.Field<NumericUpDown>(entry, "numericUpDown1");
+            NumericUpDown fieldY = TestUi.Field<NumericUpDown>(entry, "numericUpDown2");
 
-            OpenThroughDialog(Get<ToolStripButton>(viewer, "ToolStripButtonRefresh"), path);
+            OpenThroughDialog(TestUi.Field<ToolStripButton>(viewer, "ToolStripButtonRefresh"), path);
             Assert.Equal(2, fieldX.Maximum);
             Assert.Equal(1, fieldY.Maximum);
 
-            Rectangle shown = Get<Rectangle>(image, "zoomedRect");
-            Invoke(image, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, shown.Left + shown.Width / 2, shown.Top + shown.Height * 3 / 4, 0));
+            Rectangle shown = TestUi.Field<Rectangle>(image, "zoomedRect");
+            TestUi.Call(image, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, shown.Left + shown.Width / 2, shown.Top + shown.Height * 3 / 4, 0));
             Assert.Equal(new decimal[] { 1, 1 }, new[] { fieldX.Value, fieldY.Value });
             AssertShows(context, entry, pixels[1, 1]);
 
@@ -296,9 +299,9 @@ public class MainWindowTests
             AssertShows(context, entry, pixels[2, 0]);
 
             image.Focus();
-            Pump();
+            TestUi.Pump();
             Message message = new Message();
-            Assert.True((bool)Invoke(entry, "ProcessCmdKey", message, Keys.Left));
+            Assert.True((bool)TestUi.Call(entry, "ProcessCmdKey", message, Keys.Left));
             Assert.Equal(1, fieldX.Value);
             AssertShows(context, entry, pixels[1, 0]);
         }
@@ -317,16 +320,16 @@ public class MainWindowTests
             Color teal = Color.FromArgb(0, 128, 128);
             context.SetCurrentColor((ColorItem)teal);
             ColorEntryControl entry = EntryView(context);
-            ZoomableImageView image = Get<ZoomableImageView>(Get<ImageViewerForm>(entry, "imageViewer"), "RectColorSelector");
+            ZoomableImageView image = TestUi.Field<ZoomableImageView>(TestUi.Field<ImageViewerForm>(entry, "imageViewer"), "RectColorSelector");
 
-            Invoke(image, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0));
+            TestUi.Call(image, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0));
             image.Focus();
-            Pump();
+            TestUi.Pump();
             Message message = new Message();
-            Assert.False((bool)Invoke(entry, "ProcessCmdKey", message, Keys.Right));
+            Assert.False((bool)TestUi.Call(entry, "ProcessCmdKey", message, Keys.Right));
 
-            Assert.Equal(0, Get<NumericUpDown>(entry, "numericUpDown1").Value);
-            Assert.Equal(0, Get<NumericUpDown>(entry, "numericUpDown2").Value);
+            Assert.Equal(0, TestUi.Field<NumericUpDown>(entry, "numericUpDown1").Value);
+            Assert.Equal(0, TestUi.Field<NumericUpDown>(entry, "numericUpDown2").Value);
             AssertShows(context, entry, teal);
         }
         finally
@@ -342,26 +345,26 @@ public class MainWindowTests
         try
         {
             ColorMixerControl mixer = Mixer(context);
-            ColorMenuStrip modeMenu = Get<ColorMenuStrip>(mixer, "modeMenu");
-            SaturationBrightnessPicker gradient = Get<SaturationBrightnessPicker>(mixer, "colorWheel");
+            ColorMenuStrip modeMenu = TestUi.Field<ColorMenuStrip>(mixer, "modeMenu");
+            SaturationBrightnessPicker gradient = TestUi.Field<SaturationBrightnessPicker>(mixer, "colorWheel");
 
-            Get<ChannelSlider>(mixer, "slider_Red").Focus();
-            Pump();
-            Assert.Same(Get<ToolStripItem>(mixer, "menuItem1"), modeMenu.GetSelectedItem());
+            TestUi.Field<ChannelSlider>(mixer, "slider_Red").Focus();
+            TestUi.Pump();
+            Assert.Same(TestUi.Field<ToolStripItem>(mixer, "menuItem1"), modeMenu.GetSelectedItem());
             Assert.Equal(GradientMode.Red, gradient.GetMode());
 
-            Get<ChannelSlider>(mixer, "slider_Light_Intensity").Focus();
-            Pump();
-            Assert.Same(Get<ToolStripItem>(mixer, "menuItem7"), modeMenu.GetSelectedItem());
+            TestUi.Field<ChannelSlider>(mixer, "slider_Light_Intensity").Focus();
+            TestUi.Pump();
+            Assert.Same(TestUi.Field<ToolStripItem>(mixer, "menuItem7"), modeMenu.GetSelectedItem());
             Assert.Equal(GradientMode.Brightness, gradient.GetMode());
 
             // Ctrl+Tab goes on to the pad, then past the separator to the bar, then round to red.
             foreach (string next in new[] { "menuItem8", "menuItem9", "menuItem1" })
             {
-                Assert.True((bool)Invoke(mixer, "ProcessDialogKey", Keys.Control | Keys.Tab));
-                Assert.Same(Get<ToolStripItem>(mixer, next), modeMenu.GetSelectedItem());
+                Assert.True((bool)TestUi.Call(mixer, "ProcessDialogKey", Keys.Control | Keys.Tab));
+                Assert.Same(TestUi.Field<ToolStripItem>(mixer, next), modeMenu.GetSelectedItem());
             }
-            Assert.Same(gradient, Assert.Single(Get<Panel>(mixer, "palettePanel").Controls.Cast<Control>()));
+            Assert.Same(gradient, Assert.Single(TestUi.Field<Panel>(mixer, "palettePanel").Controls.Cast<Control>()));
         }
         finally
         {
@@ -376,19 +379,19 @@ public class MainWindowTests
         try
         {
             ColorMixerControl mixer = Mixer(context);
-            ChannelSlider hue = Get<ChannelSlider>(mixer, "slider_Hue");
-            Get<ChannelSlider>(mixer, "slider_Saturation").Value = 100;
-            Get<ChannelSlider>(mixer, "slider_Light_Level").Value = 50;
+            ChannelSlider hue = TestUi.Field<ChannelSlider>(mixer, "slider_Hue");
+            TestUi.Field<ChannelSlider>(mixer, "slider_Saturation").Value = 100;
+            TestUi.Field<ChannelSlider>(mixer, "slider_Light_Level").Value = 50;
 
             // Hue 28 comes back from its colour as 27.88, which would move the slider to 27.
             hue.Value = 28;
 
             Color expected = ColorConverter.HslToColor(255, 28, 1, 0.5);
             Assert.Equal(28, hue.Value);
-            Assert.Equal(100, Get<ChannelSlider>(mixer, "slider_Saturation").Value);
-            Assert.Equal(50, Get<ChannelSlider>(mixer, "slider_Light_Level").Value);
-            Assert.Equal(expected.ToArgb(), Get<ColorSwatch>(mixer, "colorPreview").GetColor().ToArgb());
-            Assert.Equal(new decimal[] { expected.R, expected.G, expected.B }, new[] { Get<ChannelSlider>(mixer, "slider_Red").Value, Get<ChannelSlider>(mixer, "slider_Green").Value, Get<ChannelSlider>(mixer, "slider_Blue").Value });
+            Assert.Equal(100, TestUi.Field<ChannelSlider>(mixer, "slider_Saturation").Value);
+            Assert.Equal(50, TestUi.Field<ChannelSlider>(mixer, "slider_Light_Level").Value);
+            Assert.Equal(expected.ToArgb(), TestUi.Field<ColorSwatch>(mixer, "colorPreview").GetColor().ToArgb());
+            Assert.Equal(new decimal[] { expected.R, expected.G, expected.B }, new[] { TestUi.Field<ChannelSlider>(mixer, "slider_Red").Value, TestUi.Field<ChannelSlider>(mixer, "slider_Green").Value, TestUi.Field<ChannelSlider>(mixer, "slider_Blue").Value });
         }
         finally
         {
@@ -403,25 +406,25 @@ public class MainWindowTests
         try
         {
             ColorMixerControl mixer = Mixer(context);
-            ColorSwatch preview = Get<ColorSwatch>(mixer, "colorPreview");
-            ColorSwatchStrip text = Get<ColorSwatchStrip>(mixer, "swatchStrip");
+            ColorSwatch preview = TestUi.Field<ColorSwatch>(mixer, "colorPreview");
+            ColorSwatchStrip text = TestUi.Field<ColorSwatchStrip>(mixer, "swatchStrip");
             Message message = new Message();
 
             text.Text = "#00FF00";
-            Invoke(text, "ProcessCmdKey", message, Keys.Enter);
+            TestUi.Call(text, "ProcessCmdKey", message, Keys.Enter);
             Assert.Equal(Color.Lime.ToArgb(), preview.GetColor().ToArgb());
-            Assert.Equal(255, Get<ChannelSlider>(mixer, "slider_Green").Value);
+            Assert.Equal(255, TestUi.Field<ChannelSlider>(mixer, "slider_Green").Value);
 
             text.Text = "no colour";
-            Invoke(text, "ProcessCmdKey", message, Keys.Enter);
+            TestUi.Call(text, "ProcessCmdKey", message, Keys.Enter);
             Assert.Equal(Color.Lime.ToArgb(), preview.GetColor().ToArgb());
 
             // A click on the third favourite makes it the current colour.
-            ColorActionBar actions = Get<ColorActionBar>(mixer, "myColorSelector");
-            SwatchPanel swatches = Get<SwatchPanel>(actions, "swatchPanel");
-            Pump();
-            Rectangle third = Get<System.Collections.Generic.List<Rectangle>>(swatches, "mColorBoundaries")[2];
-            Invoke(swatches, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, third.Left + third.Width / 2, third.Top + third.Height / 2, 0));
+            ColorActionBar actions = TestUi.Field<ColorActionBar>(mixer, "myColorSelector");
+            SwatchPanel swatches = TestUi.Field<SwatchPanel>(actions, "swatchPanel");
+            TestUi.Pump();
+            Rectangle third = TestUi.Field<System.Collections.Generic.List<Rectangle>>(swatches, "mColorBoundaries")[2];
+            TestUi.Call(swatches, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, third.Left + third.Width / 2, third.Top + third.Height / 2, 0));
             Color chosen = (Color)context.GetPalette()[2];
             Assert.Equal(chosen.ToArgb(), preview.GetColor().ToArgb());
             Assert.Equal(chosen.ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
@@ -442,21 +445,21 @@ public class MainWindowTests
         ColorContext context = new ColorContext();
         context.InitializeFolder(TestFolder.Create());
         context.ShowViewerView();
-        Pump();
+        TestUi.Pump();
         return context;
     }
 
     private static ColorMixerControl Mixer(ColorContext context)
     {
-        return Get<ColorMixerControl>(Get<MainForm>(context, "myScreenMgr"), "viewLH");
+        return TestUi.Field<ColorMixerControl>(TestUi.Field<MainForm>(context, "myScreenMgr"), "viewLH");
     }
 
     private static ColorEntryControl EntryView(ColorContext context)
     {
-        MainForm form = Get<MainForm>(context, "myScreenMgr");
-        Get<ToolStripItem>(form, "updateButtonRH").PerformClick();
-        Pump();
-        return Get<ColorEntryControl>(form, "viewRH");
+        MainForm form = TestUi.Field<MainForm>(context, "myScreenMgr");
+        TestUi.Field<ToolStripItem>(form, "updateButtonRH").PerformClick();
+        TestUi.Pump();
+        return TestUi.Field<ColorEntryControl>(form, "viewRH");
     }
 
     private static void ClickModeItem(ColorMenuStrip modeMenu, ToolStripItem item)
@@ -464,7 +467,7 @@ public class MainWindowTests
         modeMenu.ShowDropDown();
         item.PerformClick();
         modeMenu.HideDropDown();
-        Pump();
+        TestUi.Pump();
     }
 
     /// <summary>Clicks the open button and, once the file dialog shows, types the path and presses Open.</summary>
@@ -480,31 +483,19 @@ public class MainWindowTests
                 return;
             }
             timer.Stop();
-            ComboBox fileName = Descendants(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown);
+            ComboBox fileName = TestUi.Descendants(dialog).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown);
             fileName.Text = path;
-            ((Button)dialog.AcceptButton ?? Descendants(dialog).OfType<Button>().First(button => button.Text == "Open")).PerformClick();
+            ((Button)dialog.AcceptButton ?? TestUi.Descendants(dialog).OfType<Button>().First(button => button.Text == "Open")).PerformClick();
         };
         timer.Start();
         openButton.PerformClick();
         timer.Dispose();
-        Pump();
-    }
-
-    private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
-    {
-        foreach (Control child in parent.Controls)
-        {
-            yield return child;
-            foreach (Control grandChild in Descendants(child))
-            {
-                yield return grandChild;
-            }
-        }
+        TestUi.Pump();
     }
 
     private static void AssertShows(ColorContext context, ColorEntryControl entry, Color color)
     {
-        Assert.Equal(color.ToArgb(), Get<ColorSwatch>(entry, "colorPreview").GetColor().ToArgb());
+        Assert.Equal(color.ToArgb(), TestUi.Field<ColorSwatch>(entry, "colorPreview").GetColor().ToArgb());
         Assert.Equal(color.ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
     }
 
@@ -512,7 +503,7 @@ public class MainWindowTests
     {
         return Enumerable.Range(0, names.Length).Where(i =>
         {
-            ToolStripItem item = Get<ToolStripItem>(form, names[i]);
+            ToolStripItem item = TestUi.Field<ToolStripItem>(form, names[i]);
             return item is ToolStripButton ? ((ToolStripButton)item).Checked : ((ToolStripMenuItem)item).Checked;
         }).ToArray();
     }
@@ -523,8 +514,8 @@ public class MainWindowTests
     /// </summary>
     private static void CloseAll(ColorContext context)
     {
-        MainForm window = Get<MainForm>(context, "myScreenMgr");
-        foreach (Control control in new Control[] { Get<ColorPickerForm>(context, "myScreenColor"), window })
+        MainForm window = TestUi.Field<MainForm>(context, "myScreenMgr");
+        foreach (Control control in new Control[] { TestUi.Field<ColorPickerForm>(context, "myScreenColor"), window })
         {
             if (control != null && !control.IsDisposed)
             {
@@ -534,51 +525,12 @@ public class MainWindowTests
         }
         foreach (string view in new[] { "viewLH", "viewRH", "viewMF", "viewColerPicker", "viewSwatches" })
         {
-            Control control = window == null ? null : Get<Control>(window, view);
+            Control control = window == null ? null : TestUi.Field<Control>(window, view);
             if (control != null)
             {
                 control.Dispose();
             }
         }
-        Pump();
-    }
-
-    /// <summary>Runs the message loop a little, so the debounced repaints and layouts happen.</summary>
-    private static void Pump()
-    {
-        for (int i = 0; i < 10; i++)
-        {
-            Application.DoEvents();
-            System.Threading.Thread.Sleep(10);
-        }
-    }
-
-    private static T Get<T>(object owner, string name)
-    {
-        for (Type type = owner.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (field != null)
-            {
-                return (T)field.GetValue(owner);
-            }
-        }
-        throw new MissingFieldException(owner.GetType().Name, name);
-    }
-
-    private static object Invoke(object owner, string name, params object[] arguments)
-    {
-        for (Type type = owner.GetType(); type != null; type = type.BaseType)
-        {
-            MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arguments.Length
-                    && m.GetParameters().Select(p => p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)
-                        .SequenceEqual(arguments.Select(a => a.GetType())));
-            if (method != null)
-            {
-                return method.Invoke(owner, arguments);
-            }
-        }
-        throw new MissingMethodException(owner.GetType().Name, name);
+        TestUi.Pump();
     }
 }

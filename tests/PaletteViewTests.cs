@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -13,9 +11,9 @@ public class PaletteViewTests
     public void NavigatorShowsEachBuiltInSet()
     {
         ColorNavigatorControl view = new ColorNavigatorControl();
-        using (Form form = ShowView(view, NewContext()))
+        using (Form form = TestUi.ShowView(view, TestUi.NewContext()))
         {
-            ComboBox sets = Field<ComboBox>(Selector(view), "paletteComboBox");
+            ComboBox sets = TestUi.Field<ComboBox>(Selector(view), "paletteComboBox");
             ColorPalette known = new ColorPalette();
             known.AddKnownColors();
             ColorPalette professional = new ColorPalette();
@@ -37,17 +35,17 @@ public class PaletteViewTests
     [Fact]
     public void ChoosingAColourInTheNavigatorMakesItThePreviewAndTheCurrentColour()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         ColorNavigatorControl view = new ColorNavigatorControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
             ColorItem chosen = Shown(view)[5];
 
             ClickItem(Grid(view), 5);
 
             Assert.Equal(chosen.ToArgb(), context.GetCurrentColor().ToArgb());
-            Assert.Equal(chosen.ToArgb(), Field<ColorSwatch>(view, "colorPreview").GetColor().ToArgb());
-            Assert.Equal(chosen.GetName(), Field<Label>(view, "label2").Text);
+            Assert.Equal(chosen.ToArgb(), TestUi.Field<ColorSwatch>(view, "colorPreview").GetColor().ToArgb());
+            Assert.Equal(chosen.GetName(), TestUi.Field<Label>(view, "label2").Text);
         }
     }
 
@@ -55,12 +53,12 @@ public class PaletteViewTests
     public void SortingByNameOrdersTheShownColoursAndLeavesTheLoadedSet()
     {
         ColorNavigatorControl view = new ColorNavigatorControl();
-        using (Form form = ShowView(view, NewContext()))
+        using (Form form = TestUi.ShowView(view, TestUi.NewContext()))
         {
-            Field<ComboBox>(Selector(view), "paletteComboBox").SelectedIndex = 1;
+            TestUi.Field<ComboBox>(Selector(view), "paletteComboBox").SelectedIndex = 1;
             List<string> loaded = Describe(Shown(view));
 
-            Field<ToolStripMenuItem>(Selector(view), "nameSortMenuItem").PerformClick();
+            TestUi.Field<ToolStripMenuItem>(Selector(view), "nameSortMenuItem").PerformClick();
 
             List<string> names = new List<string>();
             foreach (ColorItem color in Shown(view))
@@ -74,10 +72,10 @@ public class PaletteViewTests
 
             // A layout size redraws the shown copy, still sorted.
             List<string> byName = Describe(Shown(view));
-            Field<ToolStripMenuItem>(Selector(view), "size16MenuItem").PerformClick();
+            TestUi.Field<ToolStripMenuItem>(Selector(view), "size16MenuItem").PerformClick();
             Assert.Equal(byName, Describe(Shown(view)));
 
-            Field<ToolStripMenuItem>(Selector(view), "noSortMenuItem").PerformClick();
+            TestUi.Field<ToolStripMenuItem>(Selector(view), "noSortMenuItem").PerformClick();
             Assert.Equal(loaded, Describe(Shown(view)));
         }
     }
@@ -86,9 +84,9 @@ public class PaletteViewTests
     public void FilterKeepsOnlyMatchingColoursAndAnEmptyFilterShowsAll()
     {
         ColorNavigatorControl view = new ColorNavigatorControl();
-        using (Form form = ShowView(view, NewContext()))
+        using (Form form = TestUi.ShowView(view, TestUi.NewContext()))
         {
-            TextBoxBase filter = Field<ToolStripTextBox>(Selector(view), "filterTextBox").TextBox;
+            TextBoxBase filter = TestUi.Field<ToolStripTextBox>(Selector(view), "filterTextBox").TextBox;
             List<string> loaded = Describe(Shown(view));
             int blues = 0;
             foreach (KnownColor known in Enum.GetValues(typeof(KnownColor)))
@@ -112,7 +110,7 @@ public class PaletteViewTests
 
             // Choosing another set clears the filter.
             filter.Text = "blue";
-            Field<ComboBox>(Selector(view), "paletteComboBox").SelectedIndex = 3;
+            TestUi.Field<ComboBox>(Selector(view), "paletteComboBox").SelectedIndex = 3;
             Assert.Equal(string.Empty, filter.Text);
             Assert.Equal(16, Shown(view).Count);
         }
@@ -121,9 +119,9 @@ public class PaletteViewTests
     [Fact]
     public void EnterInTheNavigatorAddsTheChosenColourToTheFavourites()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         ColorNavigatorControl view = new ColorNavigatorControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
             int count = context.GetPalette().Count;
             ColorItem chosen = Shown(view)[7];
@@ -139,18 +137,18 @@ public class PaletteViewTests
     [Fact]
     public void HueSaturationAndLightnessSlidersSetTheColour()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         context.SetCurrentColor((ColorItem)Color.Black);
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
             // The program's hue curve puts pure green at 180.
-            Field<ChannelSlider>(view, "hueSlider").Value = 180;
-            Field<ChannelSlider>(view, "saturationSlider").Value = 100;
-            Field<ChannelSlider>(view, "lightnessSlider").Value = 50;
+            TestUi.Field<ChannelSlider>(view, "hueSlider").Value = 180;
+            TestUi.Field<ChannelSlider>(view, "saturationSlider").Value = 100;
+            TestUi.Field<ChannelSlider>(view, "lightnessSlider").Value = 50;
 
             Assert.Equal(Color.FromArgb(0, 255, 0).ToArgb(), context.GetCurrentColor().ToArgb());
-            Assert.Equal(Color.FromArgb(0, 255, 0).ToArgb(), Field<ColorSwatch>(view, "colorSwatch").GetColor().ToArgb());
+            Assert.Equal(Color.FromArgb(0, 255, 0).ToArgb(), TestUi.Field<ColorSwatch>(view, "colorSwatch").GetColor().ToArgb());
             Assert.Equal(new decimal[] { 255, 0, 255, 0 }, Sliders(view, "alphaSlider", "redSlider", "greenSlider", "blueSlider"));
         }
     }
@@ -158,18 +156,18 @@ public class PaletteViewTests
     [Fact]
     public void HexWithEnterSetsAllSliders()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
-            ColorSwatchStrip hex = Field<ColorSwatchStrip>(view, "hexInput");
+            ColorSwatchStrip hex = TestUi.Field<ColorSwatchStrip>(view, "hexInput");
             hex.Focus();
             hex.Text = "#336699";
 
             Assert.True(PressKey(hex, Keys.Enter));
 
             Assert.Equal(Color.FromArgb(0x33, 0x66, 0x99).ToArgb(), context.GetCurrentColor().ToArgb());
-            Assert.Equal(Color.FromArgb(0x33, 0x66, 0x99).ToArgb(), Field<ColorSwatch>(view, "colorSwatch").GetColor().ToArgb());
+            Assert.Equal(Color.FromArgb(0x33, 0x66, 0x99).ToArgb(), TestUi.Field<ColorSwatch>(view, "colorSwatch").GetColor().ToArgb());
             // Hue 210 on the program's curve is 240; saturation 0.5 and lightness 0.4 are shown
             // truncated, and the saturation computes a hair under 0.5.
             Assert.Equal(new decimal[] { 255, 0x33, 0x66, 0x99, 240, 49, 40 },
@@ -180,14 +178,14 @@ public class PaletteViewTests
     [Fact]
     public void UnparsableHexChangesNothing()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         context.SetCurrentColor((ColorItem)Color.FromArgb(0x33, 0x66, 0x99));
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
             string[] all = { "alphaSlider", "redSlider", "greenSlider", "blueSlider", "hueSlider", "saturationSlider", "lightnessSlider" };
             decimal[] before = Sliders(view, all);
-            ColorSwatchStrip hex = Field<ColorSwatchStrip>(view, "hexInput");
+            ColorSwatchStrip hex = TestUi.Field<ColorSwatchStrip>(view, "hexInput");
             hex.Focus();
             hex.Text = "#33669Z";
 
@@ -201,36 +199,36 @@ public class PaletteViewTests
     [Fact]
     public void WheelAddsRemovesAndResetsNodes()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
-            PaletteToolbar toolbar = Field<PaletteToolbar>(view, "paletteToolbar");
+            PaletteToolbar toolbar = TestUi.Field<PaletteToolbar>(view, "paletteToolbar");
             Assert.Equal(3, toolbar.GetActiveView().Count);
 
-            Field<ToolStripButton>(toolbar, "selectButton").PerformClick();
-            Pump();
+            TestUi.Field<ToolStripButton>(toolbar, "selectButton").PerformClick();
+            TestUi.Pump();
             Assert.Equal(4, toolbar.GetActiveView().Count);
 
-            Field<ToolStripButton>(toolbar, "removeButton").PerformClick();
-            Pump();
+            TestUi.Field<ToolStripButton>(toolbar, "removeButton").PerformClick();
+            TestUi.Pump();
             Assert.Equal(3, toolbar.GetActiveView().Count);
 
             // The base node stays.
-            Field<ColorWheel>(toolbar, "colorWheel").SetSelectedIndex(0);
-            Field<ToolStripButton>(toolbar, "removeButton").PerformClick();
-            Pump();
+            TestUi.Field<ColorWheel>(toolbar, "colorWheel").SetSelectedIndex(0);
+            TestUi.Field<ToolStripButton>(toolbar, "removeButton").PerformClick();
+            TestUi.Pump();
             Assert.Equal(3, toolbar.GetActiveView().Count);
 
-            Field<ToolStripMenuItem>(toolbar, "favColorsItem").PerformClick();
-            Pump();
+            TestUi.Field<ToolStripMenuItem>(toolbar, "favColorsItem").PerformClick();
+            TestUi.Pump();
             Assert.Equal(1, toolbar.GetActiveView().Count);
 
             // The second command loads the favourites as nodes, each drawn on the disk.
-            Field<ToolStripMenuItem>(toolbar, "favPartItem").PerformClick();
-            Pump();
+            TestUi.Field<ToolStripMenuItem>(toolbar, "favPartItem").PerformClick();
+            TestUi.Pump();
             Assert.Equal(context.GetPalette().Count, toolbar.GetActiveView().Count);
-            ICollection nodes = Field<ICollection>(Field<ColorWheel>(toolbar, "colorWheel"), "mIndicators");
+            ICollection nodes = TestUi.Field<ICollection>(TestUi.Field<ColorWheel>(toolbar, "colorWheel"), "mIndicators");
             Assert.Equal(context.GetPalette().Count, nodes.Count);
         }
     }
@@ -238,7 +236,7 @@ public class PaletteViewTests
     [Fact]
     public void ChoosingASetInThePanelLoadsItsPointsIntoTheWheel()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         ColorPointList saved = new ColorPointList();
         saved.SetName("five");
         for (int i = 0; i < 5; i++)
@@ -247,15 +245,15 @@ public class PaletteViewTests
         }
         context.GetPaletteFiles().Insert(0, saved);
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
-            PaletteToolbar toolbar = Field<PaletteToolbar>(view, "paletteToolbar");
-            ColorWheel wheel = Field<ColorWheel>(toolbar, "colorWheel");
-            SwatchPaletteControl panel = Field<SwatchPaletteControl>(toolbar, "swatchPalette");
+            PaletteToolbar toolbar = TestUi.Field<PaletteToolbar>(view, "paletteToolbar");
+            ColorWheel wheel = TestUi.Field<ColorWheel>(toolbar, "colorWheel");
+            SwatchPaletteControl panel = TestUi.Field<SwatchPaletteControl>(toolbar, "swatchPalette");
 
-            BorderPanel holder = Field<BorderPanel>(toolbar, "partsHolder");
-            Field<ToolStripMenuItem>(toolbar, "loadPartItem").PerformClick();
-            Pump();
+            BorderPanel holder = TestUi.Field<BorderPanel>(toolbar, "partsHolder");
+            TestUi.Field<ToolStripMenuItem>(toolbar, "loadPartItem").PerformClick();
+            TestUi.Pump();
             Assert.Same(panel, holder.Controls[0]);
             // The panel lists the wheel's own points first, then the stored sets.
             ClickItem(panel, 1);
@@ -269,15 +267,15 @@ public class PaletteViewTests
     [Fact]
     public void ActionBarAddsTheWheelColoursToTheFavourites()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         context.SetCurrentColor((ColorItem)Color.Blue);
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
             int count = context.GetPalette().Count;
-            List<string> wheel = Describe(Field<PaletteToolbar>(view, "paletteToolbar").GetActiveView());
+            List<string> wheel = Describe(TestUi.Field<PaletteToolbar>(view, "paletteToolbar").GetActiveView());
 
-            Field<Button>(Field<ColorActionBar>(view, "actionBar"), "addButton").PerformClick();
+            TestUi.Field<Button>(TestUi.Field<ColorActionBar>(view, "actionBar"), "addButton").PerformClick();
 
             Assert.Equal(count + 3, context.GetPalette().Count);
             Assert.Equal(wheel, Describe(context.GetPalette()).GetRange(0, 3));
@@ -289,10 +287,10 @@ public class PaletteViewTests
     [Fact]
     public void ClickingAFavouriteChoosesItInBothViews()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         Color favourite = context.GetPalette()[2].GetColor();
         ColorPickerControl sliders = new ColorPickerControl();
-        using (Form form = ShowView(sliders, context))
+        using (Form form = TestUi.ShowView(sliders, context))
         {
             ClickFavourite(sliders, 2);
 
@@ -303,12 +301,12 @@ public class PaletteViewTests
         context.SetCurrentColor((ColorItem)Color.Black);
         favourite = context.GetPalette()[4].GetColor();
         ColorNavigatorControl navigator = new ColorNavigatorControl();
-        using (Form form = ShowView(navigator, context))
+        using (Form form = TestUi.ShowView(navigator, context))
         {
             ClickFavourite(navigator, 4);
 
             Assert.Equal(favourite.ToArgb(), context.GetCurrentColor().ToArgb());
-            Assert.Equal(favourite.ToArgb(), Field<ColorSwatch>(navigator, "colorPreview").GetColor().ToArgb());
+            Assert.Equal(favourite.ToArgb(), TestUi.Field<ColorSwatch>(navigator, "colorPreview").GetColor().ToArgb());
 
             // Delete in the palette selector removes the chosen favourite.
             int count = context.GetPalette().Count;
@@ -321,21 +319,21 @@ public class PaletteViewTests
     [Fact]
     public void DraggingTheBaseNodeChangesTheColour()
     {
-        ColorContext context = NewContext();
+        ColorContext context = TestUi.NewContext();
         context.SetCurrentColor((ColorItem)Color.Red);
         ColorPickerControl view = new ColorPickerControl();
-        using (Form form = ShowView(view, context))
+        using (Form form = TestUi.ShowView(view, context))
         {
-            ColorWheel wheel = Field<ColorWheel>(Field<PaletteToolbar>(view, "paletteToolbar"), "colorWheel");
-            Rectangle disk = Field<Rectangle>(wheel, "mDiskRect");
+            ColorWheel wheel = TestUi.Field<ColorWheel>(TestUi.Field<PaletteToolbar>(view, "paletteToolbar"), "colorWheel");
+            Rectangle disk = TestUi.Field<Rectangle>(wheel, "mDiskRect");
             Point center = new Point((disk.Left + disk.Right) / 2, (disk.Top + disk.Bottom) / 2);
             // Red sits at hue 0 on the rim of the saturation disk; half way up is hue 270 at half
             // saturation.
             Point target = new Point(center.X, center.Y - disk.Height / 4);
 
-            Call(wheel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, disk.Right - 2, center.Y, 0));
-            Call(wheel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, target.X, target.Y, 0));
-            Pump();
+            TestUi.Call(wheel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, disk.Right - 2, center.Y, 0));
+            TestUi.Call(wheel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, target.X, target.Y, 0));
+            TestUi.Pump();
 
             Color current = context.GetCurrentColor().GetColor();
             double hue, saturation, lightness;
@@ -349,9 +347,9 @@ public class PaletteViewTests
 
     private static void ClickFavourite(PickerControlBase view, int index)
     {
-        SwatchPanel panel = Field<SwatchPanel>(Field<ColorActionBar>(view, "actionBar"), "swatchPanel");
+        SwatchPanel panel = TestUi.Field<SwatchPanel>(TestUi.Field<ColorActionBar>(view, "actionBar"), "swatchPanel");
         panel.Refresh();
-        Rectangle cell = Field<List<Rectangle>>(panel, "mColorBoundaries")[index];
+        Rectangle cell = TestUi.Field<List<Rectangle>>(panel, "mColorBoundaries")[index];
         Click(panel, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
     }
 
@@ -360,7 +358,7 @@ public class PaletteViewTests
         decimal[] values = new decimal[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
-            values[i] = Field<ChannelSlider>(view, names[i]).Value;
+            values[i] = TestUi.Field<ChannelSlider>(view, names[i]).Value;
         }
         return values;
     }
@@ -387,7 +385,7 @@ public class PaletteViewTests
 
     private static EntryGrid Grid(ColorNavigatorControl view)
     {
-        return Field<EntryGrid>(Selector(view), "entryGrid");
+        return TestUi.Field<EntryGrid>(Selector(view), "entryGrid");
     }
 
     private static void ClickItem(SwatchBase panel, int index)
@@ -399,80 +397,24 @@ public class PaletteViewTests
 
     private static void Click(Control control, Point location)
     {
-        Call(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, location.X, location.Y, 0));
-        Call(control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, location.X, location.Y, 0));
-        Pump();
+        TestUi.Call(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, location.X, location.Y, 0));
+        TestUi.Call(control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, location.X, location.Y, 0));
+        TestUi.Pump();
     }
 
     private static bool PressKey(Control focused, Keys key)
     {
         focused.Focus();
-        Pump();
+        TestUi.Pump();
         Assert.True(focused.Focused);
         Message message = new Message();
-        bool handled = (bool)Call(focused, "ProcessCmdKey", message, key);
-        Pump();
+        bool handled = (bool)TestUi.Call(focused, "ProcessCmdKey", message, key);
+        TestUi.Pump();
         return handled;
-    }
-
-    private static ColorContext NewContext()
-    {
-        ColorContext context = new ColorContext();
-        Assert.True(context.InitializeFolder(TestFolder.Create()));
-        return context;
-    }
-
-    private static Form ShowView(PickerControlBase view, ColorContext context)
-    {
-        Form form = new Form();
-        form.ClientSize = new Size(521, 350);
-        form.Show();
-        view.SetColorMaker(context);
-        view.Bounds = form.ClientRectangle;
-        view.Dock = DockStyle.Fill;
-        view.Populate();
-        form.Controls.Add(view);
-        Pump();
-        return form;
     }
 
     private static PaletteSelector Selector(ColorNavigatorControl view)
     {
-        return Field<PaletteSelector>(view, "paletteSelector");
-    }
-
-    private static void Pump()
-    {
-        for (int i = 0; i < 10; i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(10);
-        }
-    }
-
-    private static T Field<T>(object owner, string name)
-    {
-        for (Type type = owner.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-            if (field != null)
-            {
-                return (T)field.GetValue(owner);
-            }
-        }
-        throw new MissingFieldException(owner.GetType().Name, name);
-    }
-
-    private static object Call(object owner, string name, params object[] args)
-    {
-        for (Type type = owner.GetType(); type != null; type = type.BaseType)
-        {
-            MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (method != null)
-            {
-                return method.Invoke(owner, args);
-            }
-        }
-        throw new MissingMethodException(owner.GetType().Name, name);
+        return TestUi.Field<PaletteSelector>(view, "paletteSelector");
     }
 }
