@@ -20,6 +20,7 @@ public class ChannelSlider : NumericUpDown
     {
         this.dropDown = new SliderDropDown();
         this.dropDown.GetTrackBar().ValueChanged += new EventHandler(this.OnTrackBarValueChanged);
+        this.dropDown.Closed += new ToolStripDropDownClosedEventHandler(this.OnDropDownClosed);
         foreach (Control control in this.Controls)
         {
             if (control is TextBox)
@@ -85,6 +86,14 @@ public class ChannelSlider : NumericUpDown
         this.dropDown.GetTrackBar().SetRange((int)this.Minimum, (int)this.Maximum);
         this.dropDown.GetTrackBar().Value = (int)this.Value;
         this.syncing = false;
+    }
+
+    /// <summary>
+    /// Mono leaves the focus on the hidden track bar; it goes back to this box's field.
+    /// </summary>
+    private void OnDropDownClosed(object sender, ToolStripDropDownClosedEventArgs e)
+    {
+        this.Focus();
     }
 
     private void OnTrackBarValueChanged(object sender, EventArgs e)

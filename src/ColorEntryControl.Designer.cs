@@ -175,7 +175,8 @@ public sealed partial class ColorEntryControl
 
 	/// <summary>
 	/// After an image loads, the X and Y fields reach to its last column and row (0 without an
-	/// image); isEnabled keeps a value cut by the new maximum from moving the point.
+	/// image); isEnabled keeps a value cut by the new maximum from moving the point. The pixel at the
+	/// point, kept inside the new image, is then picked.
 	/// </summary>
 	private void ConfigureControls(object sender, EventArgs e)
 	{
@@ -184,6 +185,7 @@ public sealed partial class ColorEntryControl
 		numericUpDown1.Maximum = image == null ? 0 : image.Width - 1;
 		numericUpDown2.Maximum = image == null ? 0 : image.Height - 1;
 		isEnabled = false;
+		imageViewer.SetImageOffset(imageViewer.GetImageOffset());
 	}
 
 	/// <summary>

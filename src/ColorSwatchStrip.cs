@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Text box for colour text that shows a grey hint while it is empty and not focused, and raises
-/// its commit handler on Enter and on leaving the field.
+/// its commit handler on Enter and on leaving the field when the text differs from the one last shown.
 /// </summary>
 public class ColorSwatchStrip : TextBox
 {
@@ -13,6 +13,11 @@ public class ColorSwatchStrip : TextBox
     /// True while the text shown is the hint, not a value; no commit is raised for it.
     /// </summary>
     private bool showingHint;
+    /// <summary>
+    /// The text SetValueText last showed; it is not committed again, as it may not read back as the
+    /// colour it shows.
+    /// </summary>
+    private string shownText = string.Empty;
     private EventHandler commitHandler;
 
     /// <summary>
@@ -32,6 +37,7 @@ public class ColorSwatchStrip : TextBox
     /// </summary>
     public void SetValueText(string text)
     {
+        this.shownText = text;
         if (text.Length == 0 && !this.Focused)
         {
             this.ShowHint();
@@ -43,7 +49,8 @@ public class ColorSwatchStrip : TextBox
     }
 
     /// <summary>
-    /// Sets the handler raised, with this box as sender, when Enter is pressed or the field is left.
+    /// Sets the handler raised, with this box as sender, when Enter is pressed or the field is left
+    /// with a text other than the one last shown.
     /// </summary>
     public void SetCommitHandler(EventHandler handler)
     {
@@ -86,7 +93,7 @@ public class ColorSwatchStrip : TextBox
 
     private void Commit()
     {
-        if (!this.showingHint && this.commitHandler != null)
+        if (!this.showingHint && this.Text != this.shownText && this.commitHandler != null)
         {
             this.commitHandler(this, EventArgs.Empty);
         }

@@ -4,7 +4,8 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Edits one palette entry, its name and its colour; the colour is typed as text and read with
-/// ColorConverter.TryParseColor. OK closes only when the colour text can be read.
+/// ColorConverter.TryParseColor. OK closes only when the colour text can be read as a colour, or is
+/// still the text SetColor showed, which keeps the entry's colour.
 /// </summary>
 public class EntryEditDialog : Form
 {
@@ -14,6 +15,11 @@ public class EntryEditDialog : Form
     private TextBox colorBox;
     private Button okButton;
     private Button cancelButton;
+    /// <summary>
+    /// The entry's colour and the text SetColor showed for it; that text may not read back as the colour.
+    /// </summary>
+    private Color shownColor;
+    private string shownText;
 
     public EntryEditDialog()
     {
@@ -66,8 +72,11 @@ public class EntryEditDialog : Form
     /// </summary>
     public ColorItem GetColor()
     {
-        Color color;
-        ColorConverter.TryParseColor(this.colorBox.Text, out color);
+        Color color = this.shownColor;
+        if (this.colorBox.Text != this.shownText)
+        {
+            ColorConverter.TryParseColor(this.colorBox.Text, out color);
+        }
         return new ColorItem(this.nameBox.Text, color);
     }
 
@@ -77,13 +86,15 @@ public class EntryEditDialog : Form
     public void SetColor(ColorItem color)
     {
         this.nameBox.Text = color.GetName();
-        this.colorBox.Text = ColorConverter.ToHexString(color.GetColor(), true);
+        this.shownColor = color.GetColor();
+        this.shownText = ColorConverter.ToHexString(this.shownColor, true);
+        this.colorBox.Text = this.shownText;
     }
 
     private void OnOkClick(object sender, EventArgs e)
     {
         Color color;
-        if (!ColorConverter.TryParseColor(this.colorBox.Text, out color))
+        if (this.colorBox.Text != this.shownText && (!ColorConverter.TryParseColor(this.colorBox.Text, out color) || color.IsEmpty))
         {
             this.colorBox.Focus();
             this.colorBox.SelectAll();

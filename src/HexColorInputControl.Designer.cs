@@ -68,8 +68,8 @@ public sealed partial class HexColorInputControl
     }
 
     /// <summary>
-    /// Text change: text that parses as a colour becomes the page's colour; other text changes
-    /// nothing.
+    /// Text change: text that parses as a colour becomes the page's colour; other text, and an empty
+    /// field, change nothing.
     /// </summary>
     private void ControlInvalidate(object sender, EventArgs e)
     {
@@ -78,7 +78,7 @@ public sealed partial class HexColorInputControl
             return;
         }
         Color color;
-        if (ColorConverter.TryParseColor(textBox1.Text, out color))
+        if (ColorConverter.TryParseColor(textBox1.Text, out color) && !color.IsEmpty)
         {
             baseColor = (ColorItem)color;
             NotifyColorChanged();

@@ -98,7 +98,8 @@ public partial class VirtualScrollPanel : ScrollableControl {
         int viewLeft, viewRight;
         if (this.HorizontalScroll.Enabled) {
             viewLeft = this.HorizontalScroll.Value;
-            viewRight = viewLeft + this.ClientSize.Width;
+            // Under Mono ClientSize still takes in the scroll bars; LargeChange is the page in view.
+            viewRight = viewLeft + Math.Min(this.ClientSize.Width, this.HorizontalScroll.LargeChange);
             // Compares midpoints (sums of both edges) to decide whether the rect lies left or
             // right of the view centre; only the matching edge is checked.
             if (viewLeft + viewRight > rect.Left + rect.Right) {
@@ -114,7 +115,7 @@ public partial class VirtualScrollPanel : ScrollableControl {
         int viewTop, viewBottom;
         if (this.VerticalScroll.Enabled) {
             viewTop = this.VerticalScroll.Value;
-            viewBottom = viewTop + this.ClientSize.Height;
+            viewBottom = viewTop + Math.Min(this.ClientSize.Height, this.VerticalScroll.LargeChange);
             if (viewTop + viewBottom > rect.Top + rect.Bottom) {
                 if (rect.Top < viewTop) {
                     newY = VerticalScroll.Value - (viewTop - rect.Top);

@@ -29,7 +29,7 @@ public class ColorDialogTests
     }
 
     [Fact]
-    public void ChannelSliderTrackBarAndValueFollowEachOther()
+    public void ChannelSliderTrackBarAndValueFollowEachOtherAndTheFieldGetsTheKeysBack()
     {
         ColorContext context;
         ColorPickerForm form = Open(out context);
@@ -43,6 +43,15 @@ public class ColorDialogTests
 
             red.Value = 30;
             Assert.Equal(30, red.GetDropDown().GetTrackBar().Value);
+
+            // F4 opens the drop-down on its track bar; once it closes, the field has the focus again.
+            red.Focus();
+            Assert.True((bool)TestUi.Call(red, "ProcessCmdKey", new Message(), Keys.F4));
+            TestUi.Pump();
+            Assert.False(red.ContainsFocus);
+            red.GetDropDown().Close();
+            TestUi.Pump();
+            Assert.True(red.ContainsFocus);
         }
         finally
         {
@@ -186,6 +195,9 @@ public class ColorDialogTests
             AssertShows(form, context, Color.FromArgb(255, 255, 128, 0));
 
             text.Text = "zz";
+            AssertShows(form, context, Color.FromArgb(255, 255, 128, 0));
+
+            text.Text = string.Empty;
             AssertShows(form, context, Color.FromArgb(255, 255, 128, 0));
 
             // The text page carries its own alpha, so typed alpha replaces the slider's.

@@ -78,6 +78,20 @@ public class EditorTests
             Assert.Equal("Edited", context.GetPalette()[3].GetName());
             Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), context.GetPalette()[3].ToArgb());
             Assert.Same(other, context.GetPalette()[7]);
+
+            // The colour text left as the dialog showed it keeps the colour; only the name changes.
+            GetGrid(host).SetSelectedIndices(new List<int> { 3 });
+            using (WhenDialogOpens(delegate(Form dialog)
+            {
+                Fill(dialog, "Renamed", null);
+                dialog.AcceptButton.PerformClick();
+            }))
+            {
+                Click(host, "toolStripButton_Edit");
+            }
+
+            Assert.Equal("Renamed", context.GetPalette()[3].GetName());
+            Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), context.GetPalette()[3].ToArgb());
         }
     }
 
@@ -235,7 +249,7 @@ public class EditorTests
     }
 
     [Fact]
-    public void ArrowKeysMoveTheFocusOneRowOrTen()
+    public void ArrowKeysMoveTheFocusOneRowOrTenAndKeepItInView()
     {
         ColorContext context = TestUi.NewContext();
         using (Form host = TestUi.ShowView(new EditorForm(), context))
@@ -244,6 +258,15 @@ public class EditorTests
             grid.Focus();
             Application.DoEvents();
 
+            // Moved below the view, the focused row scrolls fully into view above the scroll bar.
+            TestUi.Call(grid, "OnMouseDown", LeftButtonAt(grid, 11));
+            for (int i = 0; i < 5; i++)
+            {
+                Press(grid, Keys.Down);
+            }
+            Assert.Equal(new List<int> { 16 }, grid.GetSelectedIndices());
+            Assert.True(IsInView(grid, 16));
+            grid.SetFocusedIndex(0);
             Press(grid, Keys.Down);
             Assert.Equal(new List<int> { 1 }, grid.GetSelectedIndices());
             Press(grid, Keys.Right);
@@ -314,7 +337,7 @@ public class EditorTests
     }
 
     [Fact]
-    public void EntryDialogStaysOpenOnAnUnreadableColourAndCancelAddsNothing()
+    public void EntryDialogStaysOpenOnAnUnreadableOrEmptyColourAndCancelAddsNothing()
     {
         ColorContext context = TestUi.NewContext();
         using (Form host = TestUi.ShowView(new EditorForm(), context))
@@ -325,6 +348,9 @@ public class EditorTests
                 Fill(dialog, "Bad", "nonsense");
                 dialog.AcceptButton.PerformClick();
                 stayedOpen = dialog.DialogResult == DialogResult.None;
+                Fill(dialog, "Bad", string.Empty);
+                dialog.AcceptButton.PerformClick();
+                stayedOpen &= dialog.DialogResult == DialogResult.None;
                 dialog.CancelButton.PerformClick();
             }))
             {
@@ -444,15 +470,15 @@ public class EditorTests
     {
         Rectangle bounds = grid.GetLayout().GetItemBounds(index);
         int top = -grid.AutoScrollPosition.Y;
-        return bounds.Top >= top && bounds.Bottom <= top + grid.ClientSize.Height;
+        return bounds.Top >= top && bounds.Bottom <= top + Math.Min(grid.ClientSize.Height, grid.VerticalScroll.LargeChange);
     }
 
-    /// <summary>Sets the entry dialog's name and colour text as a user types them.</summary>
+    /// <summary>Sets the entry dialog's name and colour text as a user types them; a null colour is left as shown.</summary>
     private static void Fill(Form dialog, string name, string colour)
     {
         foreach (Control control in dialog.Controls)
         {
-            if (control is TextBox)
+            if (control is TextBox && (control.TabIndex == 0 || colour != null))
             {
                 control.Text = control.TabIndex == 0 ? name : colour;
             }

@@ -154,13 +154,18 @@ public class PaletteViewTests
     }
 
     [Fact]
-    public void HexWithEnterSetsAllSliders()
+    public void HexWithEnterSetsAllSlidersAndLeavingTheShownTextChangesNothing()
     {
         ColorContext context = TestUi.NewContext();
+        context.SetCurrentColor((ColorItem)Color.FromArgb(0xC8, 0x66, 0x99));
         ColorPickerControl view = new ColorPickerControl();
         using (Form form = TestUi.ShowView(view, context))
         {
             ColorSwatchStrip hex = TestUi.Field<ColorSwatchStrip>(view, "hexInput");
+            hex.Focus();
+            TestUi.Call(hex, "OnLeave", EventArgs.Empty);
+            Assert.Equal(Color.FromArgb(0xC8, 0x66, 0x99).ToArgb(), context.GetCurrentColor().ToArgb());
+
             hex.Focus();
             hex.Text = "#336699";
 
