@@ -54,6 +54,8 @@ public sealed class MainForm : Form
         toolStripColorMaker.Renderer = new CustomToolStripRenderer();
 
         menuItemLoad.Click += OnLoad_Click;
+        menuItemCopy.Click += OnCopy_Click;
+        menuItemPaste.Click += OnPaste_Click;
         menuItemLH.Click += OnView_Click;
         menuItemRH.Click += OnView_Click;
         menuItemMF.Click += OnView_Click;
@@ -182,6 +184,37 @@ public sealed class MainForm : Form
     {
         Close();
     }
+
+    #region Menu - Edit
+
+    /// <summary>
+    /// The current colour goes to the clipboard as text in the palette files' form, 0xAARRGGBB.
+    /// </summary>
+    private void OnCopy_Click(object sender, EventArgs e)
+    {
+        // Plain text alone: the forms SetText adds register a serialized-object format under Mono, and
+        // Mono then fails to read a clipboard owner that answers that format with text, as xclip does.
+        DataObject data = new DataObject();
+        data.SetData(DataFormats.Text, false, ValueConverter.FormatColor(GetDocumentColor(), true));
+        Clipboard.SetDataObject(data);
+    }
+
+    /// <summary>
+    /// Clipboard text that reads as a colour becomes the current colour, and the shown view is filled
+    /// again as when it is switched to; other text, an empty one or none changes nothing.
+    /// </summary>
+    private void OnPaste_Click(object sender, EventArgs e)
+    {
+        Color color;
+        if (!ColorConverter.TryParseColor(Clipboard.GetText(), out color) || color.IsEmpty)
+            return;
+
+        SetDocumentColor(color);
+        foreach (PickerControlBase view in panelConentArea.Controls)
+            view.Populate();
+    }
+
+    #endregion
 
     #region Menu - Selected View
 

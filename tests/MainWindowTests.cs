@@ -288,6 +288,7 @@ public class MainWindowTests
             OpenThroughDialog(TestUi.Field<ToolStripButton>(viewer, "ToolStripButtonRefresh"), path);
             Assert.Equal(2, fieldX.Maximum);
             Assert.Equal(1, fieldY.Maximum);
+            AssertShows(context, entry, pixels[0, 0]);
 
             Rectangle shown = TestUi.Field<Rectangle>(image, "zoomedRect");
             TestUi.Call(image, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, shown.Left + shown.Width / 2, shown.Top + shown.Height * 3 / 4, 0));
@@ -432,6 +433,37 @@ public class MainWindowTests
             // The add button takes the current colour.
             actions.PerformDefaultAction();
             Assert.Equal(chosen.ToArgb(), ((Color)context.GetPalette()[0]).ToArgb());
+        }
+        finally
+        {
+            CloseAll(context);
+        }
+    }
+
+    [Fact]
+    public void CopyAndPasteCarryTheCurrentColourThroughTheClipboard()
+    {
+        ColorContext context = OpenContext();
+        try
+        {
+            MainForm form = TestUi.Field<MainForm>(context, "myScreenMgr");
+            ColorSwatch preview = TestUi.Field<ColorSwatch>(Mixer(context), "colorPreview");
+            context.SetCurrentColor((ColorItem)Color.FromArgb(0x33, 0x66, 0x99));
+
+            TestUi.Field<ToolStripItem>(form, "menuItemCopy").PerformClick();
+            Assert.Equal("0xFF336699", Clipboard.GetText());
+
+            Clipboard.SetText("#FF8000");
+            TestUi.Field<ToolStripItem>(form, "menuItemPaste").PerformClick();
+            Assert.Equal(Color.FromArgb(255, 128, 0).ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
+            Assert.Equal(Color.FromArgb(255, 128, 0).ToArgb(), preview.GetColor().ToArgb());
+
+            // Text that is no colour, and no text at all, change nothing.
+            Clipboard.SetText("zz");
+            TestUi.Field<ToolStripItem>(form, "menuItemPaste").PerformClick();
+            Clipboard.Clear();
+            TestUi.Field<ToolStripItem>(form, "menuItemPaste").PerformClick();
+            Assert.Equal(Color.FromArgb(255, 128, 0).ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
         }
         finally
         {
