@@ -149,6 +149,7 @@ public sealed partial class ColorBarControl : ColorControlBase
             // Segment 0 keeps the exact input color, so the selected face matches it without HSL
             // rounding.
             f.SegmentColor = i == 0 ? color : ColorConverter.HslToColor((int)color.A, h, sat, lum);
+            f.Brush?.Dispose();
             f.Brush = new SolidBrush(f.SegmentColor);
             f.IsHovered = false;
             // Clearing the geometry makes MouseDebounce skip this segment until DesignColorMap
@@ -160,6 +161,7 @@ public sealed partial class ColorBarControl : ColorControlBase
             // Liners get 0.1 more saturation, clamped at 1, so 0.95 becomes 1.0. Inner segments
             // get 0.1 less, clamped at 0.
             l.SegmentColor = ColorConverter.HslToColor((int)color.A, h, Math.Min(1, sat + 0.1), lum);
+            l.Brush?.Dispose();
             l.Brush = new SolidBrush(l.SegmentColor);
             l.IsHovered = false;
             l.HitPolygon = null;
@@ -167,6 +169,7 @@ public sealed partial class ColorBarControl : ColorControlBase
             l.InnerEdge = null;
 
             t.SegmentColor = ColorConverter.HslToColor((int)color.A, h, Math.Max(0, sat - 0.1), lum);
+            t.Brush?.Dispose();
             t.Brush = new SolidBrush(t.SegmentColor);
             t.IsHovered = false;
             t.HitPolygon = null;
@@ -220,6 +223,7 @@ public sealed partial class ColorBarControl : ColorControlBase
                 {
                     cell.SwatchColor = ColorConverter.HslToColor((int)color.A, hv, sat, sv);
                 }
+                cell.Brush?.Dispose();
                 cell.Brush = new SolidBrush(cell.SwatchColor);
                 cell.IsHovered = false;
                 // Cells with empty bounds are skipped by drawing and hit tests until DesignGridMap
@@ -304,6 +308,7 @@ public sealed partial class ColorBarControl : ColorControlBase
                 graphics.FillPolygon(piece.Brush, piece.HitPolygon);
             }
         }
+        hatchBrush.Dispose();
     }
 
     /// <summary>This method draws the paths on behalf of <see cref="DrawColorMap"/>.</summary>
@@ -330,6 +335,7 @@ public sealed partial class ColorBarControl : ColorControlBase
         {
             graphics.DrawPolygon(whitePen, emphasis.HitPolygon);
         }
+        whitePen.Dispose();
     }
 
     /// <summary>This method draws the liners on behalf of <see cref="DrawColorMap"/>.</summary>
@@ -397,6 +403,7 @@ public sealed partial class ColorBarControl : ColorControlBase
             graphics.FillRectangle(hatchBrush, cell.Bounds);
             graphics.FillRectangle(cell.Brush, cell.Bounds);
         }
+        hatchBrush.Dispose();
     }
 
     /// <summary>This method draws the paths on behalf of <see cref="DrawGridMap"/>.</summary>
@@ -420,6 +427,7 @@ public sealed partial class ColorBarControl : ColorControlBase
         {
             graphics.DrawRectangle(whitePen, emphasis.Bounds.X, emphasis.Bounds.Y, emphasis.Bounds.Width, emphasis.Bounds.Height);
         }
+        whitePen.Dispose();
     }
 
     /// <summary>This method draws the grid on behalf of <see cref="DrawGridMap"/>.</summary>

@@ -71,7 +71,10 @@ public sealed class ColorListBox : ListBox
     Rectangle rctColor = new Rectangle(left, rct.Top + margin, width, height);
 
     // actually draw the color using a black border
-    gr.FillRectangle((Brush)new SolidBrush(data.Color), rctColor);
+    using (SolidBrush brush = new SolidBrush(data.Color))
+    {
+      gr.FillRectangle(brush, rctColor);
+    }
     // Width and height are reduced by one because DrawRectangle covers one pixel more than its
     // size.
     gr.DrawRectangle(Pens.Black, rctColor.Left, rctColor.Top, rctColor.Width - 1, rctColor.Height - 1);

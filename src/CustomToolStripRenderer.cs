@@ -28,7 +28,11 @@ public sealed class CustomToolStripRenderer : ToolStripProfessionalRenderer
                 array = GetTabOutline(e.ToolStrip, item);
                 path = new GraphicsPath();
                 path.AddLines(array);
-                e.Graphics.FillPath(new SolidBrush(CheckedBackColor), path);
+                using (SolidBrush brush = new SolidBrush(CheckedBackColor))
+                {
+                    e.Graphics.FillPath(brush, path);
+                }
+                path.Dispose();
             }
         }
     }
@@ -54,13 +58,18 @@ public sealed class CustomToolStripRenderer : ToolStripProfessionalRenderer
             e.Graphics.DrawLines(pen, array);
             // Repaints the base between the tab's two legs in the fill color, so the selected tab
             // opens into the area below it.
-            e.Graphics.DrawLine(new Pen(CheckedBackColor), array[0].X + 1, array[0].Y, array[array.Length - 1].X - 1, array[array.Length - 1].Y);
+            using (Pen fillPen = new Pen(CheckedBackColor))
+            {
+                e.Graphics.DrawLine(fillPen, array[0].X + 1, array[0].Y, array[array.Length - 1].X - 1, array[array.Length - 1].Y);
+            }
             e.Graphics.DrawLine(penh, array[array.Length - 1].X, array[array.Length - 1].Y, e.ToolStrip.ClientSize.Width, array[array.Length - 1].Y);
+            pen.Dispose();
         }
         else
         {
             e.Graphics.DrawLine(penh, 0, e.ToolStrip.Bottom - 1, e.ToolStrip.ClientSize.Width, e.ToolStrip.Bottom - 1);
         }
+        penh.Dispose();
     }
 
     /// <summary>

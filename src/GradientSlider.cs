@@ -172,7 +172,10 @@ public sealed class GradientSlider : Control
     }//else
 
     // finally fill the appropriate client area
-    gr.FillRectangle(gBrush, this.mGradientRect);
+    using (gBrush)
+    {
+      gr.FillRectangle(gBrush, this.mGradientRect);
+    }
 
   }   // DrawGradient
 
@@ -210,7 +213,10 @@ public sealed class GradientSlider : Control
     }//if
 
     gr.SmoothingMode = SmoothingMode.AntiAlias;
-    gr.FillPolygon(new SolidBrush(this.ForeColor), aTriangle);
+    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+    {
+      gr.FillPolygon(brush, aTriangle);
+    }
     gr.DrawPolygon(SystemPens.ButtonHighlight, aTriangle);
 
   }   // DrawCursor

@@ -18,9 +18,12 @@ public sealed class GraphicsHelper
     {
         // Partly transparent colours drawn over this light-grey and white pattern show their
         // transparency.
-        graphics.FillRectangle(new System.Drawing.Drawing2D.HatchBrush(
+        using (System.Drawing.Drawing2D.HatchBrush brush = new System.Drawing.Drawing2D.HatchBrush(
             System.Drawing.Drawing2D.HatchStyle.LargeCheckerBoard,
-            Color.LightGray, Color.White), x, y, width, height);
+            Color.LightGray, Color.White))
+        {
+            graphics.FillRectangle(brush, x, y, width, height);
+        }
     }
     /// <summary>
     /// Paints the specified color into the specified graphics context.
@@ -33,11 +36,17 @@ public sealed class GraphicsHelper
 
         // draw the inner color over the main color, if the color is not empty
         if (!innerColor.IsEmpty)
-            graphics.FillRectangle(new SolidBrush(innerColor), x, y, width, height);
+            using (SolidBrush brush = new SolidBrush(innerColor))
+            {
+                graphics.FillRectangle(brush, x, y, width, height);
+            }
 
         // draw the outline color over the main color, if the color is not empty
         if (!outerColor.IsEmpty)
-            graphics.DrawRectangle(new Pen(outerColor), x, y, width, height);
+            using (Pen pen = new Pen(outerColor))
+            {
+                graphics.DrawRectangle(pen, x, y, width, height);
+            }
     }
 
     /// <summary>
@@ -52,14 +61,23 @@ public sealed class GraphicsHelper
 
         // draw the inner color over the main color, if the color is not empty
         if (!innerColor.IsEmpty)
-            graphics.FillRectangle(new SolidBrush(innerColor), x, y, width, height);
+            using (SolidBrush brush = new SolidBrush(innerColor))
+            {
+                graphics.FillRectangle(brush, x, y, width, height);
+            }
 
         // draw the middle color over the main color, if the color is not empty
         if (!middleColor.IsEmpty)
-            graphics.DrawRectangle(new Pen(middleColor), x + 1, y + 1, width - 2, height - 2);
+            using (Pen pen = new Pen(middleColor))
+            {
+                graphics.DrawRectangle(pen, x + 1, y + 1, width - 2, height - 2);
+            }
 
         // draw the outline color over the main color, if the color is not empty
         if (!outerColor.IsEmpty)
-            graphics.DrawRectangle(new Pen(outerColor), x, y, width, height);
+            using (Pen pen = new Pen(outerColor))
+            {
+                graphics.DrawRectangle(pen, x, y, width, height);
+            }
     }
 }

@@ -24,8 +24,12 @@ public sealed class HoverToolStripTextBox : ToolStripTextBox {
 
     // The box is inset 2 pixels from the top and 3 from the bottom, so it sits vertically inside
     // the item.
-    e.Graphics.FillRectangle(new System.Drawing.SolidBrush(fillColor), 0, 2, Bounds.Width - 1, Bounds.Height - 5);
-    e.Graphics.DrawRectangle(new System.Drawing.Pen(borderColor), 0, 2, Bounds.Width - 1, Bounds.Height - 5);
+    using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(fillColor)) {
+      e.Graphics.FillRectangle(brush, 0, 2, Bounds.Width - 1, Bounds.Height - 5);
+    }
+    using (System.Drawing.Pen pen = new System.Drawing.Pen(borderColor)) {
+      e.Graphics.DrawRectangle(pen, 0, 2, Bounds.Width - 1, Bounds.Height - 5);
+    }
   }
 
   protected override void OnMouseLeave(EventArgs e) {

@@ -375,6 +375,7 @@ public sealed class PaletteToolbar
         }
         if(dialog.ShowDialog()!=DialogResult.OK)
         {
+            dialog.Dispose();
             return ;
         }
         #endregion

@@ -186,6 +186,7 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 			g.DrawLine(Pens.White, iX, ClientRectangle.Bottom, iX, iY + iThickness);
 			g.DrawLine(pen, iX, ClientRectangle.Top, iX, iY - iThickness - 1);
 			g.DrawLine(pen, iX, ClientRectangle.Bottom, iX, iY + iThickness + 1);
+			pen.Dispose();
 			g.DrawRectangle(Pens.White, iX - iThickness, iY - iThickness, iThickness * 2, iThickness * 2);
 			g.DrawRectangle(Pens.Black, iX - iThickness - 1, iY - iThickness - 1, iThickness * 2 + 2, iThickness * 2 + 2);
 		}

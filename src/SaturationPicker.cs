@@ -165,7 +165,9 @@ public sealed class SaturationPicker : ColorControlBase {
             // The marker contrasts with the chosen colour: dark on bright colours, white on dark
             // ones.
             Color markColor = color.GetBrightness() > 0.5 ? Color.Black : Color.White;
-            g.DrawRectangle(new Pen(markColor), x - markScale, y - markScale, 2 * markScale + 1, 2 * markScale + 1);
+            using (Pen pen = new Pen(markColor)) {
+                g.DrawRectangle(pen, x - markScale, y - markScale, 2 * markScale + 1, 2 * markScale + 1);
+            }
         }
     }
 

@@ -177,6 +177,7 @@ public sealed class ZoomableImageView : ScrollableControl {
                 g.DrawLine(Pens.White, pickerXZoom, zoomedRect.Bottom, pickerXZoom, pickerYZoom + markScale);
                 g.DrawLine(pen, pickerXZoom, zoomedRect.Top, pickerXZoom, pickerYZoom - markScale - 1);
                 g.DrawLine(pen, pickerXZoom, zoomedRect.Bottom, pickerXZoom, pickerYZoom + markScale + 1);
+                pen.Dispose();
                 g.DrawRectangle(Pens.White, pickerXZoom - markScale, pickerYZoom - markScale, 2 * markScale, 2 * markScale);
                 g.DrawRectangle(Pens.Black, pickerXZoom - markScale - 1, pickerYZoom - markScale - 1, 2 * markScale + 2, 2 * markScale + 2);
             }
