@@ -210,8 +210,8 @@ public sealed class ColorNameMatcher
         string name = string.Empty;
         try
         {
-            // Encoding.Unicode is UTF-16 little-endian, whatever byte order was chosen for the
-            // numbers.
+            // Encoding.Unicode is UTF-16 little-endian; for a big-endian file ReadBytes has already
+            // swapped each byte pair.
             name = System.Text.Encoding.Unicode.GetString(bytes);
         }
         catch

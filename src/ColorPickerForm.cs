@@ -92,6 +92,14 @@ public sealed class ColorPickerForm : Form
 		{
 			this.components.Dispose();
 		}
+		// The pages ride in the menu items' Tag, out of the control tree while not shown.
+		if (disposing)
+		{
+			foreach (ToolStripItem item in this.pageMenu.DropDownItems)
+			{
+				((Control)item.Tag).Dispose();
+			}
+		}
 		base.Dispose(disposing);
 	}
 

@@ -153,6 +153,10 @@ public sealed class ColorWheel : ColorControlBase
   /// <summary>Removes all nodes except the base one.</summary>
   public void ResetNodes()
   {
+    // Keep one node per color point, as a control that has not been given a color has no nodes
+    // yet.
+    if (this.mColorPoints.GetCount() != this.mIndicators.Count)
+      this.mIndicators.SetCount(this.mColorPoints.GetCount());
     // Runs down to index 1, so node 0, the base, is always kept; points and nodes are removed
     // together so their indices stay aligned.
     for (int i = this.mIndicators.Count - 1; i > 0; i--)
@@ -160,7 +164,7 @@ public sealed class ColorWheel : ColorControlBase
       this.mColorPoints.RemoveValue(i);
       this.mIndicators.RemoveAt(i);
     }//for i
-    // Assumes at least one node exists.
+    // Assumes at least one color point exists.
     this.mIndicators[0].isSelected = true;
     this.mSelectedIndex = 0;
     this.mPostDrawTask.Restart();
@@ -286,7 +290,8 @@ public sealed class ColorWheel : ColorControlBase
       // Disk boundary
       gr.SmoothingMode = SmoothingMode.HighQuality;
       if (scale > 0.1)
-        gr.DrawEllipse(new Pen(Color.White, (float)scale), this.mDiskRect);
+        using (Pen ringPen = new Pen(Color.White, (float)scale))
+          gr.DrawEllipse(ringPen, this.mDiskRect);
       gr.DrawEllipse(Pens.Black, this.mDiskRect);
     }
     catch { }
@@ -331,6 +336,8 @@ public sealed class ColorWheel : ColorControlBase
             //
             // draw spoke
             gr.DrawLine(linePen, indicator.location, centerPt);
+            linePen.Dispose();
+            lineBrush.Dispose();
           }
           catch {}
         }//if
@@ -354,6 +361,7 @@ public sealed class ColorWheel : ColorControlBase
         }//if
       }//if
     }//for i
+    whitePen.Dispose();
   }   // DrawIndicators
 
 
@@ -587,6 +595,8 @@ public sealed class ColorWheel : ColorControlBase
       // Alpha is forced to 255 so the node interior is opaque even if the base color is
       // translucent.
       node.color = Color.FromArgb(255, this.mColorList[i].GetColor());
+      if (node.fillBrush != null)
+        node.fillBrush.Dispose();
       node.fillBrush = new SolidBrush(node.color);
 
       double dx = 0.0, vy = 1.0, vz = 1.0;

@@ -498,12 +498,18 @@ public sealed class EditorForm : PickerControlBase
         }
         if (openFileDialog.ShowDialog() != DialogResult.OK)
         {
+            openFileDialog.Dispose();
             return;
         }
-        // Loading always replaces the current palette; the palette is emptied only after the
-        // dialog returns OK, so cancelling keeps the existing entries.
-        colorSource.GetPalette().Clear();
+        // Loading replaces the current palette, unless it came from the drop-down's Append item;
+        // the palette is emptied only after the dialog returns OK, so cancelling keeps the
+        // existing entries.
+        if (sender != this.toolStripMenuItem_File_Load_Append)
+        {
+            colorSource.GetPalette().Clear();
+        }
         new ColorNameSearcher().ReadPalette(openFileDialog.FileName, colorSource.GetPalette(), false);
+        openFileDialog.Dispose();
         this.listViewColors.BeginAdd();
     }
 
@@ -519,9 +525,11 @@ public sealed class EditorForm : PickerControlBase
         }
         if (saveFileDialog.ShowDialog() != DialogResult.OK)
         {
+            saveFileDialog.Dispose();
             return;
         }
         new ColorNameSearcher().WritePalette(saveFileDialog.FileName, colorSource.GetPalette());
+        saveFileDialog.Dispose();
     }
 
     void ActionAdd(object sender, EventArgs e)
@@ -530,10 +538,12 @@ public sealed class EditorForm : PickerControlBase
         formColor.Text = "Add color";
         if (formColor.ShowDialog() != DialogResult.OK)
         {
+            formColor.Dispose();
             return;
         }
         // New colors go to the top of the palette, index 0, not the end.
         colorSource.GetPalette().Insert(0, formColor.GetColor());
+        formColor.Dispose();
         this.listViewColors.BeginAdd();
     }
 
@@ -576,11 +586,13 @@ public sealed class EditorForm : PickerControlBase
         formColor.SetColor(selected[0]);
         if (formColor.ShowDialog() != DialogResult.OK)
         {
+            formColor.Dispose();
             return;
         }
         // The edited color is written back by the first selected index, not by looking up
         // selected[0], so the index and the item must refer to the same row.
         colorSource.GetPalette()[this.listViewColors.GetSelectedIndices()[0]] = formColor.GetColor();
+        formColor.Dispose();
         this.listViewColors.BeginAdd();
     }
 
@@ -659,15 +671,10 @@ public sealed class EditorForm : PickerControlBase
 
     void toolStripDropDownButton_File_Load_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
     {
-        if (e.ClickedItem == this.toolStripMenuItem_File_Load_Replace)
+        if (e.ClickedItem == this.toolStripMenuItem_File_Load_Replace || e.ClickedItem == this.toolStripMenuItem_File_Load_Append)
         {
-            colorSource.GetPalette().SortByName();
+            toolStripButton_File_Load_Click(e.ClickedItem, e);
         }
-        else if (e.ClickedItem == this.toolStripMenuItem_File_Load_Append)
-        {
-            colorSource.GetPalette().SortByColor();
-        }
-        this.listViewColors.BeginAdd();
     }
 
     /// <summary>

@@ -289,6 +289,8 @@ public sealed class ImageViewerForm : NamedColorBase {
                 bmp = new Bitmap(img.Width, img.Height);
                 Graphics g = Graphics.FromImage(bmp);
                 g.DrawImage(img, 0, 0, img.Width, img.Height);
+                g.Dispose();
+                img.Dispose();
             } else {
                 bmp = (Bitmap)img;
             }
@@ -305,10 +307,11 @@ public sealed class ImageViewerForm : NamedColorBase {
     /// <param name="sender">オブジェクト</param>
     /// <param name="e">イベント</param>
     private void ToolStripButtonRefreshDesktop_Click(object sender, EventArgs e) {
+        Form form = Form.ActiveForm;
         try {
-            Form form = Form.ActiveForm;
-            // The active form is hidden first so it does not appear in its own screen capture.
-            form.Hide(); // フォームを非表示にする。
+            // The active form, if there is one, is hidden first so it does not appear in its own
+            // screen capture.
+            if (form != null) form.Hide(); // フォームを非表示にする。
             Application.DoEvents(); // フォームの表示が消えるまで処理を中断する。
             // The one-second pause gives the window manager time to repaint the area the form
             // covered.
@@ -321,12 +324,14 @@ public sealed class ImageViewerForm : NamedColorBase {
             Bitmap picbmp = new Bitmap(rc.Width, rc.Height);
             Graphics g = Graphics.FromImage(picbmp);
             g.CopyFromScreen(Point.Empty, Point.Empty, rc.Size);
+            g.Dispose();
             RectColorSelector.SetImage(picbmp);
 
-            // If anything above throws, the form is not shown again, because the catch is empty.
-            form.Show(); // フォームを表示する。
+            if (form != null) form.Show(); // フォームを表示する。
             OnImageLoaded();
         } catch {
+            // A failed capture still brings the hidden form back.
+            if (form != null) form.Show();
         }
     }
 

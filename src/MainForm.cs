@@ -338,6 +338,16 @@ public sealed class MainForm : Form
         if (disposing && components != null)
             components.Dispose();
 
+        // Views are cached while hidden, out of the control tree that disposes the shown one.
+        if (disposing)
+        {
+            foreach (Control view in new Control[] { viewLH, viewRH, viewMF, viewColerPicker, viewSwatches })
+            {
+                if (view != null)
+                    view.Dispose();
+            }
+        }
+
         base.Dispose(disposing);
     }
 

@@ -536,10 +536,11 @@ public sealed class PaletteSelector : NamedColorBase
                 param.Palette.ContainsNameWhole(param.FilePath);
             }
         }
-        // An empty set returns without touching the grid, so the grid keeps the previous set's
-        // colours.
+        // An empty set empties the grid, so the previous set's colours are not left showing.
         if (param.Palette == null || param.Palette.Count < 1)
         {
+            this.entryGrid.SetPalette(new ColorPalette());
+            this.entryGrid.BeginAdd();
             return;
         }
 

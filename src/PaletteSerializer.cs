@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -83,7 +84,7 @@ public sealed class PaletteSerializer {
   public bool ReadPaletteList(List<ColorPalette> palettes, StringBuilder builder) {
     try {
       foreach (ColorPalette palette in palettes) {
-        WritePalette(palette, builder, true);
+        if (!WritePalette(palette, builder, true)) return false;
       }
 
       return true;
@@ -94,17 +95,17 @@ public sealed class PaletteSerializer {
 
   /// <summary>
   /// With writeHeader false only the entry lines are written, for callers that supply their own
-  /// enclosing element.
+  /// enclosing element. Names are escaped, since they are written inside XML attributes.
   /// </summary>
   public bool WritePalette(ColorPalette palette, StringBuilder builder, bool writeHeader) {
     try {
       if (writeHeader) {
-        if (!string.IsNullOrEmpty(palette.GetPaletteName())) builder.AppendLine(StringTable.GetString(356897836) + palette.GetPaletteName() + StringTable.GetString(356897878));
+        if (!string.IsNullOrEmpty(palette.GetPaletteName())) builder.AppendLine(StringTable.GetString(356897836) + SecurityElement.Escape(palette.GetPaletteName()) + StringTable.GetString(356897878));
         else builder.AppendLine(StringTable.GetString(356897871));
       }
 
       for (int index = 0; index < palette.Count; index++) {
-        if (!string.IsNullOrEmpty(palette[index].GetName())) builder.Append(StringTable.GetString(356897919) + palette[index].GetName() + StringTable.GetString(356897878));
+        if (!string.IsNullOrEmpty(palette[index].GetName())) builder.Append(StringTable.GetString(356897919) + SecurityElement.Escape(palette[index].GetName()) + StringTable.GetString(356897878));
         else builder.Append(StringTable.GetString(356897891));
         builder.AppendLine(ValueConverter.FormatColor(palette[index].GetColor(), true) + StringTable.GetString(356897949));
       }

@@ -310,6 +310,7 @@ public sealed class PaletteToolbar
         if(keyData==(Keys.LButton|Keys.Back|Keys.Control))
         {
             partMenu.SelectNext();
+            return true;
         }
         else
         {
@@ -392,11 +393,13 @@ public sealed class PaletteToolbar
             string message=StringTable.amm(356908335) + dialog.FileName;
             string caption=StringTable.amm(356908411);
             MessageBox.Show(message, caption, MessageBoxButtons.OK);
+            dialog.Dispose();
             return ;
         }
         #endregion
 
         settings.GetPaletteFiles().Insert(0, points);
+        dialog.Dispose();
 
     }
 

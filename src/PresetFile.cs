@@ -110,14 +110,14 @@ public sealed class PresetFile {
   }
 
   /// <summary>
-  /// Uses invariant culture with NumberStyles.Number, so thousands separators are accepted but
-  /// exponent notation is not.
+  /// Uses invariant culture with NumberStyles.Number and exponents, so thousands separators and
+  /// the exponent notation that SaveSections writes for very small or large values are accepted.
   /// </summary>
   private bool TryParseDouble(string text, out double value) {
     value = 0;
 
     try {
-      if (double.TryParse(text, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out value)) return true;
+      if (double.TryParse(text, NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out value)) return true;
     } catch { }
 
     return false;

@@ -129,6 +129,13 @@ public class SwatchGridControl : SwatchBase
 		brushes.textFormat.LineAlignment = StringAlignment.Far;
 		brushes.textFormat.FormatFlags |= StringFormatFlags.NoWrap;
 		brushes.textFormat.Trimming = StringTrimming.EllipsisCharacter;
+		// The previous set, if any, is released before it is replaced.
+		brushes.selectedBrush?.Dispose();
+		brushes.selectedPen?.Dispose();
+		brushes.hotPen?.Dispose();
+		brushes.pressedPen?.Dispose();
+		brushes.normalBrush?.Dispose();
+		brushes.textBrush?.Dispose();
 		brushes.selectedBrush = new SolidBrush(ProfessionalColors.ButtonSelectedHighlight);
 		brushes.selectedPen = new Pen(ProfessionalColors.ButtonSelectedHighlightBorder);
 		brushes.hotPen = new Pen(ProfessionalColors.ButtonSelectedHighlightBorder);

@@ -193,6 +193,7 @@ public sealed class SwatchPanel : Control
             if (newIndex != mSelectedIndex)
             {
                 mSelectedIndex = newIndex;
+                Invalidate();
                 OnSelectionChanged();
             }
         }
@@ -209,7 +210,8 @@ public sealed class SwatchPanel : Control
         if (mOuterColor.IsEmpty || mOuterColor.A < 1)
             return;
 
-        graphics.DrawRectangle(new Pen(mOuterColor), 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
+        using (Pen pen = new Pen(mOuterColor))
+            graphics.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
     }
 
     private void PaintMainContent(Graphics graphics)
@@ -270,10 +272,11 @@ public sealed class SwatchPanel : Control
 
             // draw the color on top, only if needed
             if (c.A > 0)
-                graphics.FillRectangle(new SolidBrush(c), tl, tt, cellSize, cellSize);
+                using (SolidBrush brush = new SolidBrush(c))
+                    graphics.FillRectangle(brush, tl, tt, cellSize, cellSize);
 
-            // draw the inner color over the main color
-            if (pSelectedInner != null)
+            // draw the inner color over the selected color
+            if (pSelectedInner != null && i == mSelectedIndex)
                 graphics.DrawRectangle(pSelectedInner, tl + 1, tt + 1, cellSize - 3, cellSize - 3);
 
             // draw the outline of each color
@@ -283,5 +286,10 @@ public sealed class SwatchPanel : Control
             // offset our size for the next color
             tl += cellSize + mInsideCellMargin;
         }
+
+        if (pInner != null)
+            pInner.Dispose();
+        if (pSelectedInner != null)
+            pSelectedInner.Dispose();
     }
 }

@@ -181,7 +181,7 @@ public sealed class ValueConverter
 		}
 
 		double result = defaultValue;
-		if (!double.TryParse(strInput, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result))
+		if (!double.TryParse(strInput, NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out result))
 		{
 			return defaultValue;
 		}
@@ -395,8 +395,9 @@ public sealed class ValueConverter
 			return result;
 		}
 		long num = ParseLong(strInput, long.MinValue);
-		// long.MinValue stands for a failed parse, so that exact tick value can never be loaded.
-		if (long.MinValue != num)
+		// long.MinValue stands for a failed parse; a count outside DateTime's range gives the default
+		// as well.
+		if (long.MinValue != num && num >= DateTime.MinValue.Ticks && num <= DateTime.MaxValue.Ticks)
 		{
 			return new DateTime(num);
 		}

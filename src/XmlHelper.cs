@@ -50,9 +50,8 @@ using System.Xml;
         #region [ - NodeText - ]
 
         /// <summary>
-        /// Returns the inner text of the node found by SelectNode. Because SelectNode never returns
-        /// null for a valid path, an unmatched path gives the text of the deepest node it could
-        /// reach, often the start node itself, rather than the default.
+        /// Returns the inner text of the node found by SelectNode, or the default when the path
+        /// does not match.
         /// </summary>
         public static string  GetElementText(XmlNode node, string path, string defaultValue)
         {
@@ -79,8 +78,8 @@ using System.Xml;
         /// <summary>
         /// Walks the path one segment at a time, comparing child names without case. The separator
         /// is '/' if the path holds one, otherwise '\\', so the two styles cannot be mixed in one
-        /// path. A segment with no matching child is skipped and the walk carries on from the same
-        /// node, so "a/x/b" behaves like "a/b" when x is absent.
+        /// path. A segment with no matching child gives null, so "a/x/b" finds nothing when x is
+        /// absent.
         /// </summary>
         public static XmlNode  SelectNode(XmlNode node, string path)
         {
@@ -91,13 +90,14 @@ using System.Xml;
                 {
                     separator='/';
                 }
-                // An empty path splits to one empty segment, which matches no child, so the start
-                // node is returned.
+                // An empty path splits to one empty segment, which matches no child, so null is
+                // returned.
                 string[] parts=path.Split(separator);
 
                 XmlNode current=node;
                 for(int partIndex=0; partIndex<parts.Length; ++partIndex)
                 {
+                    XmlNode parent=current;
                     for(int childIndex=0; childIndex<current.ChildNodes.Count; ++childIndex)
                     {
                         if(0==string.Compare(current.ChildNodes[childIndex].Name, parts[partIndex], true))
@@ -105,6 +105,10 @@ using System.Xml;
                             current=current.ChildNodes[childIndex];
                             break;
                         }
+                    }
+                    if(current==parent)
+                    {
+                        return null;
                     }
                 }
 
@@ -114,7 +118,7 @@ using System.Xml;
             {
             }
 
-            // Only reached when an exception is thrown, for example with a null node or path.
+            // Also reached when an exception is thrown, for example with a null node or path.
             return null;
         }
 
@@ -124,8 +128,8 @@ using System.Xml;
 
         /// <summary>
         /// Walks every segment but the last like SelectNode and, at the last segment, collects
-        /// every child whose name matches, ignoring case. An empty list is returned on no match or
-        /// on any exception, never null.
+        /// every child whose name matches, ignoring case. An empty list is returned on no match, an
+        /// unmatched segment before the last, or any exception, never null.
         /// </summary>
         public static List<XmlNode>  SelectNodes(XmlNode node, string path)
         {
@@ -143,6 +147,7 @@ using System.Xml;
                 XmlNode current=node;
                 for(int partIndex=0; partIndex<parts.Length; ++partIndex)
                 {
+                    XmlNode parent=current;
                     for(int childIndex=0; childIndex<current.ChildNodes.Count; ++childIndex)
                     {
                         if(0==string.Compare(current.ChildNodes[childIndex].Name, parts[partIndex], true))
@@ -157,6 +162,10 @@ using System.Xml;
 
                             result.Add(current.ChildNodes[childIndex]);
                         }
+                    }
+                    if(partIndex!=parts.Length-1 && current==parent)
+                    {
+                        return result;
                     }
                 }
             }
@@ -281,8 +290,8 @@ using System.Xml;
         }
 
         /// <summary>
-        /// NumberStyles.Number takes no exponent, so a value written as "1E-05" reads back as the
-        /// default. The double overload of WrapElement can produce such text.
+        /// Exponents are allowed besides NumberStyles.Number, so a value written as "1E-05" by the
+        /// double overload of WrapElement reads back as it was.
         /// </summary>
         public static double  GetDouble(XmlNode node, string name, double defaultValue)
         {
@@ -293,7 +302,7 @@ using System.Xml;
             }
 
             double value=defaultValue;
-            if(!double.TryParse(text, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out value))
+            if(!double.TryParse(text, NumberStyles.Number|NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out value))
             {
                 return defaultValue;
             }

@@ -34,7 +34,7 @@ public class ContextTests
         WriteSettings(folder, "<settings>"
             + "<s356898591><CurrentColor>" + Color.FromArgb(255, 128, 0).ToArgb() + "</CurrentColor></s356898591>"
             + "<s356898562><s356906030 s356903887=\"Sky\">#87CEEB</s356906030>"
-            + "<s356906030 s356903887=\"Leaf\">0xFF228B22</s356906030></s356898562>"
+            + "<s356906030 s356903887=\"Leaf &amp; &lt;Stem&gt;\">0xFF228B22</s356906030></s356898562>"
             + "<s356905224><s356898609>1</s356898609>"
             + "<s356898592><DaH41Vw0fQZJbkLBRJ>2</DaH41Vw0fQZJbkLBRJ>"
             + "<FdGXIfQ1AtQ45MLuvA>40|50</FdGXIfQ1AtQ45MLuvA></s356898592></s356905224>"
@@ -47,11 +47,14 @@ public class ContextTests
         Assert.Equal(2, context.GetPalette().Count);
         Assert.Equal("Sky", context.GetPalette()[0].GetName());
         Assert.Equal(Color.SkyBlue.ToArgb(), context.GetPalette()[0].GetColor().ToArgb());
-        Assert.Equal("Leaf", context.GetPalette()[1].GetName());
+        Assert.Equal("Leaf & <Stem>", context.GetPalette()[1].GetName());
         Assert.Equal(Color.ForestGreen.ToArgb(), context.GetPalette()[1].GetColor().ToArgb());
         Assert.Equal(1, context.Store.GetSelectedIndex());
         Assert.Equal(2, context.Store.GetWheelSettings().GetIndex());
         Assert.Equal(new Point(40, 50), context.Store.GetWheelSettings().GetOrigin());
+        // The name goes back into an attribute escaped.
+        Assert.True(context.Store.Save(context.GetSettingsPath()));
+        Assert.Contains("Leaf &amp; &lt;Stem&gt;", File.ReadAllText(context.GetSettingsPath()));
     }
 
     [Fact]

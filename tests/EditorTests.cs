@@ -223,27 +223,25 @@ public class EditorTests
     }
 
     [Fact]
-    public void TheDropDownsTwoItemsSortByNameAndByColour()
+    public void TheLoadDropDownAppendsOrReplacesWithTheChosenFile()
     {
+        string path = System.IO.Path.Combine(TestFolder.Create(), "colors.txt");
+        System.IO.File.WriteAllLines(path, new[] { "a=#FF0000", "c=0,0,255" });
         ColorContext context = TestUi.NewContext();
         context.GetPalette().Clear();
-        context.GetPalette().Add(new ColorItem("b", Color.Blue));
-        context.GetPalette().Add(new ColorItem("a", Color.Red));
-        context.GetPalette().Add(new ColorItem("c", Color.Lime));
+        context.GetPalette().Add(new ColorItem("b", Color.Lime));
         using (Form host = TestUi.ShowView(new EditorForm(), context))
         {
-            ToolStripDropDownButton sort = (ToolStripDropDownButton)GetToolStrip(host).Items["toolStripDropDownButton_File_Load"];
+            ToolStripDropDownButton load = (ToolStripDropDownButton)GetToolStrip(host).Items["toolStripDropDownButton_File_Load"];
 
-            sort.DropDownItems["toolStripMenuItem_File_Load_Replace"].PerformClick();
-            Application.DoEvents();
+            MainWindowTests.OpenThroughDialog(load.DropDownItems["toolStripMenuItem_File_Load_Append"], path);
 
-            Assert.Equal("abc", Names(context.GetPalette()));
-            Assert.Same(context.GetPalette()[0], GetGrid(host).GetItems()[0].Value);
+            Assert.Equal("bac", Names(context.GetPalette()));
+            Assert.Equal(3, GetGrid(host).GetItems().Count);
 
-            sort.DropDownItems["toolStripMenuItem_File_Load_Append"].PerformClick();
-            Application.DoEvents();
+            MainWindowTests.OpenThroughDialog(load.DropDownItems["toolStripMenuItem_File_Load_Replace"], path);
 
-            Assert.Equal("acb", Names(context.GetPalette()));
+            Assert.Equal("ac", Names(context.GetPalette()));
             Assert.Same(context.GetPalette()[0], GetGrid(host).GetItems()[0].Value);
         }
     }

@@ -305,6 +305,11 @@ public class MainWindowTests
             Assert.True((bool)TestUi.Call(entry, "ProcessCmdKey", message, Keys.Left));
             Assert.Equal(1, fieldX.Value);
             AssertShows(context, entry, pixels[1, 0]);
+
+            // The desktop button captures the screen, with or without an active form to hide.
+            TestUi.Field<ToolStripButton>(viewer, "ToolStripButtonRefreshDesktop").PerformClick();
+            Assert.Equal(Screen.GetBounds(Point.Empty).Width, image.GetImageWidth());
+            Assert.True(TestUi.Field<MainForm>(context, "myScreenMgr").Visible);
         }
         finally
         {
@@ -429,6 +434,13 @@ public class MainWindowTests
             Color chosen = (Color)context.GetPalette()[2];
             Assert.Equal(chosen.ToArgb(), preview.GetColor().ToArgb());
             Assert.Equal(chosen.ToArgb(), ((Color)context.GetCurrentColor()).ToArgb());
+            // Only the chosen favourite gets the inner ring.
+            using (Bitmap bitmap = new Bitmap(swatches.Width, swatches.Height))
+            {
+                swatches.DrawToBitmap(bitmap, new Rectangle(Point.Empty, swatches.Size));
+                Assert.Equal(SystemColors.ButtonShadow.ToArgb(), bitmap.GetPixel(third.Left + 1, third.Top + 1).ToArgb());
+                Assert.Equal(((Color)context.GetPalette()[0]).ToArgb(), bitmap.GetPixel(TestUi.Field<System.Collections.Generic.List<Rectangle>>(swatches, "mColorBoundaries")[0].Left + 1, third.Top + 1).ToArgb());
+            }
 
             // The add button takes the current colour.
             actions.PerformDefaultAction();
@@ -503,7 +515,7 @@ public class MainWindowTests
     }
 
     /// <summary>Clicks the open button and, once the file dialog shows, types the path and presses Open.</summary>
-    private static void OpenThroughDialog(ToolStripButton openButton, string path)
+    internal static void OpenThroughDialog(ToolStripItem openButton, string path)
     {
         Timer timer = new Timer();
         timer.Interval = 100;

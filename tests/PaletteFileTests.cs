@@ -52,7 +52,7 @@ public class PaletteFileTests
         {
             "[one]", "s356903887=Pair", "p=0|1|1", "p=180|0.5|0.75",
             "[empty]", "s356903887=Nothing",
-            "[two]", "s356903887=Single", "p=30|1|1", "p=40|1", "p=x|1|1",
+            "[two]", "s356903887=Single", "p=30|1|1", "p=40|1", "p=x|1|1", "p=2.5E-05|1|1",
         });
         List<ColorPointList> sections = new List<ColorPointList>();
 
@@ -60,10 +60,13 @@ public class PaletteFileTests
 
         Assert.Equal(new[] { "Pair", "Single" }, sections.Select(section => section.GetName()));
         Assert.Equal(2, sections[0].GetCount());
-        Assert.Equal(1, sections[1].GetCount());
+        Assert.Equal(2, sections[1].GetCount());
         double hue = 0, saturation = 0, value = 0;
         sections[0].GetPoint(1, ref hue, ref saturation, ref value);
         Assert.Equal(new[] { 180, 0.5, 0.75 }, new[] { hue, saturation, value });
+        // A very small position is written with an exponent.
+        sections[1].GetPoint(1, ref hue, ref saturation, ref value);
+        Assert.Equal(2.5E-05, hue);
     }
 
     [Fact]

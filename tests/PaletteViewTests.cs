@@ -236,6 +236,12 @@ public class PaletteViewTests
             ICollection nodes = TestUi.Field<ICollection>(TestUi.Field<ColorWheel>(toolbar, "colorWheel"), "mIndicators");
             Assert.Equal(context.GetPalette().Count, nodes.Count);
         }
+        // A wheel that was never given a colour resets to its base node too.
+        using (ColorWheel fresh = new ColorWheel())
+        {
+            fresh.ResetNodes();
+            Assert.Single(TestUi.Field<ICollection>(fresh, "mIndicators"));
+        }
     }
 
     [Fact]
