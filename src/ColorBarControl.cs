@@ -33,21 +33,21 @@ public sealed partial class ColorBarControl : ColorControlBase
     }
     #region Color
     /// <summary>This method adds a handler that is called when the user picks a color.</summary>
-    /// <param name="args">The handler to add.</param>
+    /// <param name="handler">The handler to add.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddColorChanged(EventHandler args)
+    public void AddColorChanged(EventHandler handler)
     {
          // Synchronized locks this instance, so two threads that subscribe at once cannot lose
          // each other's handler.
-         myColorChanged += args;
+         myColorChanged += handler;
     }
 
     /// <summary>This method removes a handler that is called when the user picks a color.</summary>
-    /// <param name="args">The handler to remove.</param>
+    /// <param name="handler">The handler to remove.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveColorChanged(EventHandler args)
+    public void RemoveColorChanged(EventHandler handler)
     {
-         myColorChanged -= args;
+         myColorChanged -= handler;
     }
 
     private void OnColorChanged()
@@ -148,33 +148,33 @@ public sealed partial class ColorBarControl : ColorControlBase
 
             // Segment 0 keeps the exact input color, so the selected face matches it without HSL
             // rounding.
-            f.SegmentColor = i == 0 ? color : ColorConverter.HslToColor((int)color.A, h, sat, lum);
+            f.SegmentColor = i == 0 ? color : ColorConverter.HslToColor(color.A, h, sat, lum);
             f.Brush?.Dispose();
             f.Brush = new SolidBrush(f.SegmentColor);
             f.IsHovered = false;
             // Clearing the geometry makes MouseDebounce skip this segment until DesignColorMap
             // rebuilds it on the next paint.
             f.HitPolygon = null;
-            f.Liner1 = null;
-            f.InnerEdge = null;
+            f.InnerArc = null;
+            f.OuterArc = null;
 
             // Liners get 0.1 more saturation, clamped at 1, so 0.95 becomes 1.0. Inner segments
             // get 0.1 less, clamped at 0.
-            l.SegmentColor = ColorConverter.HslToColor((int)color.A, h, Math.Min(1, sat + 0.1), lum);
+            l.SegmentColor = ColorConverter.HslToColor(color.A, h, Math.Min(1, sat + 0.1), lum);
             l.Brush?.Dispose();
             l.Brush = new SolidBrush(l.SegmentColor);
             l.IsHovered = false;
             l.HitPolygon = null;
-            l.Liner1 = null;
-            l.InnerEdge = null;
+            l.InnerArc = null;
+            l.OuterArc = null;
 
-            t.SegmentColor = ColorConverter.HslToColor((int)color.A, h, Math.Max(0, sat - 0.1), lum);
+            t.SegmentColor = ColorConverter.HslToColor(color.A, h, Math.Max(0, sat - 0.1), lum);
             t.Brush?.Dispose();
             t.Brush = new SolidBrush(t.SegmentColor);
             t.IsHovered = false;
             t.HitPolygon = null;
-            t.Liner1 = null;
-            t.InnerEdge = null;
+            t.InnerArc = null;
+            t.OuterArc = null;
         }
 
         // An empty rectangle makes mouse hit tests skip the wheel until DesignMe lays it out
@@ -183,45 +183,45 @@ public sealed partial class ColorBarControl : ColorControlBase
         myColorCenter = Point.Empty;
 
         // Create the grid stuff.
-        double wRatio = -0.15;
-        double hRatio = 10;
-        int hitCols = columnCount / 2;
-        int hitRows = rowCount / 2;
+        double lightnessStep = -0.15;
+        double hueStep = 10;
+        int centerCol = columnCount / 2;
+        int centerRow = rowCount / 2;
         int gridIndex = 0;
-        double hv;
-        double sv;
+        double cellHue;
+        double rowLightness;
         for (int row = 0; row < rowCount; row++)
         {
             // Each row away from the middle changes lightness by -0.15. With 9 rows the middle is
             // row 4, so row 0 gets lum + 0.6 and row 8 gets lum - 0.6, both clamped to 0..1.
-            sv = lum + (wRatio * (row - hitRows));
-            sv = Math.Max(0, Math.Min(1, sv));
+            rowLightness = lum + (lightnessStep * (row - centerRow));
+            rowLightness = Math.Max(0, Math.Min(1, rowLightness));
 
             for (int col = 0; col < columnCount; col++)
             {
                 // Each column shifts the hue by 10 degrees, so 3 columns give -10, 0 and +10. The
                 // shift can be negative, which is why both wraps are needed: hue 5 in column 0
                 // gives -5, which becomes 355.
-                hv = hue + (hRatio * (col - hitCols));
-                while (hv < 0)
+                cellHue = hue + (hueStep * (col - centerCol));
+                while (cellHue < 0)
                 {
-                    hv += 360;
+                    cellHue += 360;
                 }
-                while (hv >= 360)
+                while (cellHue >= 360)
                 {
-                    hv -= 360;
+                    cellHue -= 360;
                 }
 
                 Swatch cell = myGridCells[gridIndex];
                 // The center cell keeps the exact input color. It is the cell DrawGridMapPaths
                 // always outlines.
-                if (col == hitCols && row == hitRows)
+                if (col == centerCol && row == centerRow)
                 {
                     cell.SwatchColor = color;
                 }
                 else
                 {
-                    cell.SwatchColor = ColorConverter.HslToColor((int)color.A, hv, sat, sv);
+                    cell.SwatchColor = ColorConverter.HslToColor(color.A, cellHue, sat, rowLightness);
                 }
                 cell.Brush?.Dispose();
                 cell.Brush = new SolidBrush(cell.SwatchColor);
@@ -249,9 +249,8 @@ public sealed partial class ColorBarControl : ColorControlBase
         try
         {
             // Exit if not visible.
-            Size clientSize = ClientSize;
             // A zero-size client area, for example while minimized, has nothing to lay out.
-            if (clientSize.Width < 1 || ClientSize.Height < 1)
+            if (ClientSize.Width < 1 || ClientSize.Height < 1)
             {
                 return;
             }
@@ -349,20 +348,20 @@ public sealed partial class ColorBarControl : ColorControlBase
         {
             foreach (WheelSegment piece in myPieceTypes[i].Segments)
             {
-                graphics.DrawLines(blackPen, piece.Liner1);
-                graphics.DrawLines(blackPen, piece.InnerEdge);
+                graphics.DrawLines(blackPen, piece.InnerArc);
+                graphics.DrawLines(blackPen, piece.OuterArc);
             }
         }
 
         int pieceCount = myPieceTypes[0].Segments.Count;
         for (int i = 0; i < pieceCount; i++)
         {
-            WheelSegment p2 = myPieceTypes[2].Segments[i];
-            WheelSegment p1 = myPieceTypes[1].Segments[i];
-            // Liner1[0] of an inner segment is its start angle at radius 0.30. The last InnerEdge
+            WheelSegment inner = myPieceTypes[2].Segments[i];
+            WheelSegment liner = myPieceTypes[1].Segments[i];
+            // InnerArc[0] of an inner segment is its start angle at radius 0.30. The last OuterArc
             // point of a liner segment is the same angle at radius 1.00. This line is the radial
             // divider across all three rings.
-            graphics.DrawLine(blackPen, p2.Liner1[0], p1.InnerEdge[p1.InnerEdge.Length - 1]);
+            graphics.DrawLine(blackPen, inner.InnerArc[0], liner.OuterArc[liner.OuterArc.Length - 1]);
         }
     }
 
@@ -482,12 +481,12 @@ public sealed partial class ColorBarControl : ColorControlBase
                     {
                         continue;
                     }
-                    PointF center = piece.Liner1[0];
-                    PointF offCenter = piece.InnerEdge[0];
-                    // Liner1[0] is the start angle at the inner radius, and InnerEdge[0] is the
+                    PointF innerStart = piece.InnerArc[0];
+                    PointF outerEnd = piece.OuterArc[0];
+                    // InnerArc[0] is the start angle at the inner radius, and OuterArc[0] is the
                     // end angle at the outer radius. These are the two opposite corners of the
                     // segment.
-                    if (LocationInPolygon(location, myColorCenter, center, offCenter))
+                    if (LocationInPolygon(location, myColorCenter, innerStart, outerEnd))
                     {
                         if (!piece.IsHovered)
                         {
@@ -600,16 +599,16 @@ public sealed partial class ColorBarControl : ColorControlBase
 
         // Design the color circles.
         double width = Math.Min(ClientSize.Width, ClientSize.Height);
-        // Example: a 400 x 200 client gives width 200, margin 10 and outsideR 90, so the center is
+        // Example: a 400 x 200 client gives width 200, margin 10 and radius 90, so the center is
         // (100, 100) and the rectangle is (10, 10, 180, 180).
         double margin = 0.05 * width;
-        double tempW = 0.9 * width;
-        double outsideR = 0.5 * tempW;
+        double diameter = 0.9 * width;
+        double radius = 0.5 * diameter;
 
-        double centerX = margin + outsideR;
-        double centerY = margin + outsideR;
+        double centerX = margin + radius;
+        double centerY = margin + radius;
         myColorCenter = new Point((int)centerX, (int)centerY);
-        myColorRectangle = new Rectangle((int)(myColorCenter.X - outsideR), (int)(myColorCenter.Y - outsideR), (int)(2 * outsideR), (int)(2 * outsideR));
+        myColorRectangle = new Rectangle((int)(myColorCenter.X - radius), (int)(myColorCenter.Y - radius), (int)(2 * radius), (int)(2 * radius));
 
         // Design the grid cells.
         double gridTop = margin * 2;
@@ -618,41 +617,41 @@ public sealed partial class ColorBarControl : ColorControlBase
         // raised to 30. The grid then ends at 300.
         double gridBottom = ClientSize.Height - (2 * margin);
         double rowHeight = (gridBottom - gridTop) / rowCount;
-        double gridIsNarrow = myColorRectangle.Right + (2 * margin);
-        double columnWidth = Math.Max(30, Math.Min(1.3 * rowHeight, (ClientSize.Width - margin - gridIsNarrow) / columnCount));
-        double gridIsWide = gridIsNarrow + (columnCount * columnWidth);
+        double gridLeft = myColorRectangle.Right + (2 * margin);
+        double columnWidth = Math.Max(30, Math.Min(1.3 * rowHeight, (ClientSize.Width - margin - gridLeft) / columnCount));
+        double gridRight = gridLeft + (columnCount * columnWidth);
         // Columns are at least 30 wide, so if the grid does not fit it is dropped entirely and
         // only the wheel is drawn.
-        if (gridIsWide > ClientSize.Width - margin)
+        if (gridRight > ClientSize.Width - margin)
         {
             myGridRectangle = Rectangle.Empty;
         }
         else
         {
-            myGridRectangle = new Rectangle((int)gridIsNarrow, (int)gridTop, (int)(gridIsWide - gridIsNarrow), (int)(gridBottom - gridTop));
+            myGridRectangle = new Rectangle((int)gridLeft, (int)gridTop, (int)(gridRight - gridLeft), (int)(gridBottom - gridTop));
         }
 
         // Center the drawing.
-        int tempLeftW = myColorRectangle.Left;
-        int tempTopH = myColorRectangle.Top;
-        int tempRightW = myColorRectangle.Right;
-        int tempBottomH = myColorRectangle.Bottom;
+        int left = myColorRectangle.Left;
+        int top = myColorRectangle.Top;
+        int right = myColorRectangle.Right;
+        int bottom = myColorRectangle.Bottom;
         if (!myGridRectangle.IsEmpty)
         {
-            tempRightW = myGridRectangle.Right;
+            right = myGridRectangle.Right;
         }
         // This centers the combined wheel-and-grid box. In the example, left 10 and right 300 give
-        // fixW = (400 - 310) / 2 = 45, and top 10 and bottom 190 give fixH = 0.
-        int fixW = (ClientSize.Width - (tempLeftW + tempRightW)) / 2;
-        int fixH = (ClientSize.Height - (tempTopH + tempBottomH)) / 2;
-        myColorRectangle.X += fixW;
-        myColorRectangle.Y += fixH;
-        myColorCenter.X += fixW;
-        myColorCenter.Y += fixH;
+        // offsetX = (400 - 310) / 2 = 45, and top 10 and bottom 190 give offsetY = 0.
+        int offsetX = (ClientSize.Width - (left + right)) / 2;
+        int offsetY = (ClientSize.Height - (top + bottom)) / 2;
+        myColorRectangle.X += offsetX;
+        myColorRectangle.Y += offsetY;
+        myColorCenter.X += offsetX;
+        myColorCenter.Y += offsetY;
         if (!myGridRectangle.IsEmpty)
         {
-            myGridRectangle.X += fixW;
-            myGridRectangle.Y += fixH;
+            myGridRectangle.X += offsetX;
+            myGridRectangle.Y += offsetY;
         }
 
         #endregion
@@ -681,17 +680,15 @@ public sealed partial class ColorBarControl : ColorControlBase
 
         double totalAngle = 0;
         int sections;
-        double angleToOuterEdgeI;
-        double angleToOuterEdgeO;
-        List<PointF> outsideI;
+        double innerRadians;
+        double outerRadians;
+        List<PointF> innerPoints;
         int stepsI;
-        List<PointF> outsideO;
+        List<PointF> outerPoints;
         int stepsO;
-        double angleI;
-        PointF pI;
-        double angleO;
-        PointF pO;
-        List<PointF> inside;
+        double x;
+        double y;
+        List<PointF> outline;
         foreach (Ring pieceType in myPieceTypes)
         {
             // Backing off half of 360 / count centers segment 0 on myColorAngle, provided segments
@@ -706,39 +703,37 @@ public sealed partial class ColorBarControl : ColorControlBase
 
                 // Create the "inside wall" of the piece.
                 stepsI = (int)Math.Max(2, piece.EndAngle - piece.StartAngle);
-                outsideI = new List<PointF>();
+                innerPoints = new List<PointF>();
                 for (int j = 0; j <= stepsI; j++)
                 {
-                    angleToOuterEdgeI = (totalAngle + piece.StartAngle + ((piece.EndAngle - piece.StartAngle) * j / stepsI)) * 2 * Math.PI / 360;
-                    angleI = centerX + (R * Math.Cos(angleToOuterEdgeI) * pieceType.InnerRatio);
-                    angleO = centerY + (R * Math.Sin(angleToOuterEdgeI) * pieceType.InnerRatio);
-                    pI = new PointF((float)angleI, (float)angleO);
-                    outsideI.Add(pI);
+                    innerRadians = (totalAngle + piece.StartAngle + ((piece.EndAngle - piece.StartAngle) * j / stepsI)) * 2 * Math.PI / 360;
+                    x = centerX + (R * Math.Cos(innerRadians) * pieceType.InnerRatio);
+                    y = centerY + (R * Math.Sin(innerRadians) * pieceType.InnerRatio);
+                    innerPoints.Add(new PointF((float)x, (float)y));
                 }
 
                 // Create the "outside wall" of the piece.
                 stepsO = (int)Math.Max(2, piece.EndAngle - piece.StartAngle);
-                outsideO = new List<PointF>();
+                outerPoints = new List<PointF>();
                 // The outer wall runs from end to start, so the inner points followed by the outer
                 // points trace the outline without crossing.
                 for (int j = stepsO; j >= 0; --j)
                 {
-                    angleToOuterEdgeO = (totalAngle + piece.StartAngle + ((piece.EndAngle - piece.StartAngle) * j / stepsO)) * 2 * Math.PI / 360;
-                    angleI = centerX + (R * Math.Cos(angleToOuterEdgeO) * pieceType.OuterRatio);
-                    angleO = centerY + (R * Math.Sin(angleToOuterEdgeO) * pieceType.OuterRatio);
-                    pO = new PointF((float)angleI, (float)angleO);
-                    outsideO.Add(pO);
+                    outerRadians = (totalAngle + piece.StartAngle + ((piece.EndAngle - piece.StartAngle) * j / stepsO)) * 2 * Math.PI / 360;
+                    x = centerX + (R * Math.Cos(outerRadians) * pieceType.OuterRatio);
+                    y = centerY + (R * Math.Sin(outerRadians) * pieceType.OuterRatio);
+                    outerPoints.Add(new PointF((float)x, (float)y));
                 }
 
-                inside = new List<PointF>();
-                inside.AddRange(outsideI);
-                inside.AddRange(outsideO);
+                outline = new List<PointF>();
+                outline.AddRange(innerPoints);
+                outline.AddRange(outerPoints);
 
-                // The hit test and the liner drawing depend on this orientation: Liner1 goes start
-                // to end at the inner radius, and InnerEdge goes end to start at the outer radius.
-                piece.Liner1 = outsideI.ToArray();
-                piece.InnerEdge = outsideO.ToArray();
-                piece.HitPolygon = inside.ToArray();
+                // The hit test and the liner drawing depend on this orientation: InnerArc goes start
+                // to end at the inner radius, and OuterArc goes end to start at the outer radius.
+                piece.InnerArc = innerPoints.ToArray();
+                piece.OuterArc = outerPoints.ToArray();
+                piece.HitPolygon = outline.ToArray();
             }
         }
     }
@@ -882,10 +877,10 @@ public sealed partial class ColorBarControl : ColorControlBase
         public bool IsHovered;
 
         /// <summary>Drawing liner one.</summary>
-        public PointF[] Liner1;
+        public PointF[] InnerArc;
 
         /// <summary>Drawing liner two.</summary>
-        public PointF[] InnerEdge;
+        public PointF[] OuterArc;
 
         /// <summary>Drawing path.</summary>
         public PointF[] HitPolygon;
@@ -917,12 +912,12 @@ public sealed partial class ColorBarControl : ColorControlBase
         }
 
         /// <summary>Create a <see cref="Ring"/> instance.</summary>
-        /// <param name="in">Inside radial percent of full circle.</param>
-        /// <param name="out">Outside radial percent of full circle.</param>
-        public Ring(double @in, double @out, double start, double stop, int octave, int count)
+        /// <param name="innerRatio">Inside radial percent of full circle.</param>
+        /// <param name="outerRatio">Outside radial percent of full circle.</param>
+        public Ring(double innerRatio, double outerRatio, double start, double stop, int octave, int count)
         {
-            InnerRatio = @in;
-            OuterRatio = @out;
+            InnerRatio = innerRatio;
+            OuterRatio = outerRatio;
 
             Segments.Create(start, stop, octave, count);
         }
