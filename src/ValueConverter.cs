@@ -86,21 +86,21 @@ public sealed class ValueConverter
 
 	/// <summary>
 	/// An entry is dropped both when the file is absent and when the existence check throws,
-	/// because the flag starts as true.
+	/// because isMissing starts as true.
 	/// </summary>
 	public static void RemoveMissingFiles(List<string> list)
 	{
 		for (int i = list.Count - 1; i >= 0; i--)
 		{
-			bool flag = true;
+			bool isMissing = true;
 			try
 			{
-				flag = !File.Exists(list[i]);
+				isMissing = !File.Exists(list[i]);
 			}
 			catch
 			{
 			}
-			if (flag)
+			if (isMissing)
 			{
 				list.RemoveAt(i);
 			}
@@ -219,10 +219,10 @@ public sealed class ValueConverter
 			return defaultValue;
 		}
 
-		int result = 0;
-		if (int.TryParse(strInput, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result))
+		int argb = 0;
+		if (int.TryParse(strInput, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out argb))
 		{
-			return Color.FromArgb(result);
+			return Color.FromArgb(argb);
 		}
 
 		try
@@ -246,22 +246,22 @@ public sealed class ValueConverter
 		{
 			return defaultValue;
 		}
-		string[] array = strInput.Split('|');
-		if (array == null || 2 != array.Length)
+		string[] parts = strInput.Split('|');
+		if (parts == null || 2 != parts.Length)
 		{
 			return defaultValue;
 		}
-		int result = defaultValue.X;
-		if (!int.TryParse(array[0], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result))
+		int x = defaultValue.X;
+		if (!int.TryParse(parts[0], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out x))
 		{
 			return defaultValue;
 		}
-		int result2 = defaultValue.Y;
-		if (!int.TryParse(array[1], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result2))
+		int y = defaultValue.Y;
+		if (!int.TryParse(parts[1], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out y))
 		{
 			return defaultValue;
 		}
-		return new Point(result, result2);
+		return new Point(x, y);
 	}
 
 	/// <summary>
@@ -274,22 +274,22 @@ public sealed class ValueConverter
 		{
 			return defaultValue;
 		}
-		string[] array = strInput.Split('|');
-		if (array == null || 2 != array.Length)
+		string[] parts = strInput.Split('|');
+		if (parts == null || 2 != parts.Length)
 		{
 			return defaultValue;
 		}
-		double result = defaultValue.X;
-		if (!double.TryParse(array[0], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out result))
+		double x = defaultValue.X;
+		if (!double.TryParse(parts[0], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out x))
 		{
 			return defaultValue;
 		}
-		double result2 = defaultValue.Y;
-		if (!double.TryParse(array[1], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out result2))
+		double y = defaultValue.Y;
+		if (!double.TryParse(parts[1], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out y))
 		{
 			return defaultValue;
 		}
-		return new PointF((float)result, (float)result2);
+		return new PointF((float)x, (float)y);
 	}
 
 	public static Size ParseSize(string strInput, Size defaultValue)
@@ -298,22 +298,22 @@ public sealed class ValueConverter
 		{
 			return defaultValue;
 		}
-		string[] array = strInput.Split('|');
-		if (array == null || 2 != array.Length)
+		string[] parts = strInput.Split('|');
+		if (parts == null || 2 != parts.Length)
 		{
 			return defaultValue;
 		}
-		int result = 0;
-		if (!int.TryParse(array[0], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result))
+		int width = 0;
+		if (!int.TryParse(parts[0], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out width))
 		{
 			return defaultValue;
 		}
-		int result2 = 0;
-		if (!int.TryParse(array[1], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result2))
+		int height = 0;
+		if (!int.TryParse(parts[1], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out height))
 		{
 			return defaultValue;
 		}
-		return new Size(result, result2);
+		return new Size(width, height);
 	}
 
 	public static SizeF ParseSizeF(string strInput, SizeF defaultValue)
@@ -322,22 +322,22 @@ public sealed class ValueConverter
 		{
 			return defaultValue;
 		}
-		string[] array = strInput.Split('|');
-		if (array == null || 2 != array.Length)
+		string[] parts = strInput.Split('|');
+		if (parts == null || 2 != parts.Length)
 		{
 			return defaultValue;
 		}
-		float result = 0f;
-		if (!float.TryParse(array[0], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result))
+		float width = 0f;
+		if (!float.TryParse(parts[0], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out width))
 		{
 			return defaultValue;
 		}
-		float result2 = 0f;
-		if (!float.TryParse(array[1], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out result2))
+		float height = 0f;
+		if (!float.TryParse(parts[1], NumberStyles.Number, NumberFormatInfo.InvariantInfo, out height))
 		{
 			return defaultValue;
 		}
-		return new SizeF(result, result2);
+		return new SizeF(width, height);
 	}
 
 	/// <summary>
@@ -352,28 +352,28 @@ public sealed class ValueConverter
 			{
 				return defaultValue;
 			}
-			string[] array = strInput.Split('|');
-			if (array == null || 4 != array.Length)
+			string[] parts = strInput.Split('|');
+			if (parts == null || 4 != parts.Length)
 			{
 				return defaultValue;
 			}
-			string text = array[0];
-			string s = array[1];
-			string s2 = array[2];
-			string s3 = array[3];
-			if (!double.TryParse(s, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out var result))
+			string fontName = parts[0];
+			string sizeText = parts[1];
+			string styleText = parts[2];
+			string unitText = parts[3];
+			if (!double.TryParse(sizeText, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out var size))
 			{
 				return defaultValue;
 			}
-			if (!int.TryParse(s2, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out var result2))
+			if (!int.TryParse(styleText, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out var style))
 			{
 				return defaultValue;
 			}
-			if (!int.TryParse(s3, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out var result3))
+			if (!int.TryParse(unitText, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out var unit))
 			{
 				return defaultValue;
 			}
-			return new Font(text, (float)result, (FontStyle)result2, (GraphicsUnit)result3);
+			return new Font(fontName, (float)size, (FontStyle)style, (GraphicsUnit)unit);
 		}
 		catch
 		{
@@ -394,12 +394,12 @@ public sealed class ValueConverter
 		{
 			return result;
 		}
-		long num = ParseLong(strInput, long.MinValue);
+		long ticks = ParseLong(strInput, long.MinValue);
 		// long.MinValue stands for a failed parse; a count outside DateTime's range gives the default
 		// as well.
-		if (long.MinValue != num && num >= DateTime.MinValue.Ticks && num <= DateTime.MaxValue.Ticks)
+		if (long.MinValue != ticks && ticks >= DateTime.MinValue.Ticks && ticks <= DateTime.MaxValue.Ticks)
 		{
-			return new DateTime(num);
+			return new DateTime(ticks);
 		}
 		return defaultValue;
 	}
@@ -533,18 +533,15 @@ public sealed class ValueConverter
 		string text = string.Empty;
 		if (dByteValue < 1000000.0)
 		{
-			double value = dByteValue / 1024.0;
-			text = value.ToString("F2", NumberFormatInfo.InvariantInfo) + "KiB";
+			text = (dByteValue / 1024.0).ToString("F2", NumberFormatInfo.InvariantInfo) + "KiB";
 		}
 		else if (dByteValue < 1E+09)
 		{
-			double value2 = dByteValue / 1048576.0;
-			text = value2.ToString("F2", NumberFormatInfo.InvariantInfo) + "MiB";
+			text = (dByteValue / 1048576.0).ToString("F2", NumberFormatInfo.InvariantInfo) + "MiB";
 		}
 		else
 		{
-			double value3 = dByteValue / 1073741824.0;
-			text = value3.ToString("F2", NumberFormatInfo.InvariantInfo) + "GiB";
+			text = (dByteValue / 1073741824.0).ToString("F2", NumberFormatInfo.InvariantInfo) + "GiB";
 		}
 		if (!bIncludeBytesInAllCases)
 		{
