@@ -755,7 +755,7 @@ using System.Xml;
             {
                 for(int index=0; index<Count; ++index)
                 {
-                    if(0==string.Compare(((object)this[index] as NamedValue).Name, name, ignoreCase))
+                    if(0==string.Compare((this[index] as NamedValue).Name, name, ignoreCase))
                     {
                         return index;
                     }
@@ -789,7 +789,7 @@ using System.Xml;
                     return defaultValue;
                 }
 
-                return ((object)this[index] as NamedValue).Value;
+                return (this[index] as NamedValue).Value;
             }
 
             #endregion
