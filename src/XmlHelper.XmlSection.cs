@@ -6,8 +6,7 @@ using System.Xml;
 public sealed partial class XmlHelper
 {
     /// <summary>
-    /// The reading, writing and look-up half of a section: an XML element held as its name, its
-    /// text value, its attributes and its child sections.
+    /// An XML element held as its name, text value, attributes and child sections.
     /// </summary>
     public partial class XmlSection
     {
