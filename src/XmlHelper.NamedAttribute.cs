@@ -3,7 +3,7 @@ using System.Xml;
 
 public sealed partial class XmlHelper
 {
-    /// <summary>The half of an attribute that is read from an XML attribute.</summary>
+    /// <summary>Reads the name and value from an XML attribute.</summary>
     public sealed partial class NamedAttribute
     {
         /// <summary>Takes the name and the value of the XML attribute.</summary>
