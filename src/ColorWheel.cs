@@ -83,8 +83,8 @@ public sealed class ColorWheel : ColorControlBase
   private Rectangle mSwatchArea = Rectangle.Empty;  // Area of swatches
   private Rectangle mDiskRect = Rectangle.Empty;  // Actual area of color disk display
   //  Cached disk images
-  private Bitmap mColorPickerRect;
-  private Bitmap mColorPickerImage;
+  private Bitmap mSaturationDiskImage;
+  private Bitmap mBrightnessDiskImage;
 
   private Debouncer mPostDrawTask = new Debouncer(10);   // Delayed redraw
 
@@ -190,7 +190,7 @@ public sealed class ColorWheel : ColorControlBase
     this.mIndicators[0].isSelected = true;
     this.mSelectedIndex = 0;
     // The first palette color becomes the base and sets the base hue, saturation and brightness.
-    this.ProcessBaseColor((Color)palette[0]);
+    this.ProcessBaseColor(palette[0]);
     this.OnValueChanged();
   }   // SetSwatches
 
@@ -247,9 +247,8 @@ public sealed class ColorWheel : ColorControlBase
   {
     try
     {
-      Size size = this.ClientSize;
       // A zero-size client area would make the disk and swatch layout degenerate.
-      if ((size.Width < 1) || (this.ClientSize.Height < 1))
+      if ((this.ClientSize.Width < 1) || (this.ClientSize.Height < 1))
         return;
 
       // First make sure node and swatch layout is up to date
@@ -262,7 +261,7 @@ public sealed class ColorWheel : ColorControlBase
       this.DrawIndicators(gr);
 
       // Draw swatches
-      this.DrawGrip(gr);
+      this.DrawSwatches(gr);
     }
     catch { }
   }   // PaintControl
@@ -280,7 +279,7 @@ public sealed class ColorWheel : ColorControlBase
         gr.InterpolationMode = InterpolationMode.HighQualityBicubic;
         gr.SmoothingMode = SmoothingMode.None;
         // Get used image
-        Bitmap image = this.mShowBrightness ? this.mColorPickerImage : this.mColorPickerRect;
+        Bitmap image = this.mShowBrightness ? this.mBrightnessDiskImage : this.mSaturationDiskImage;
         gr.DrawImage(image, this.mDiskRect);
         // The division is between integers, so scale is a whole number; it is 0 until the control
         // is at least half the 200 pixel image size, and then no white ring is drawn.
@@ -365,13 +364,13 @@ public sealed class ColorWheel : ColorControlBase
   }   // DrawIndicators
 
 
-  private void DrawGrip(Graphics gr)
+  private void DrawSwatches(Graphics gr)
   {
     // Not visible if not requested
     if (!this.mShowSwatches)
       return;
 
-    Color gripSelColor = System.Drawing.SystemColors.ButtonShadow;
+    Color borderColor = System.Drawing.SystemColors.ButtonShadow;
     Color areaColor = BackColor;
     Pen selPen = Pens.Black;
     // Draw swatches
@@ -383,12 +382,12 @@ public sealed class ColorWheel : ColorControlBase
         return;
       Color color = items[i].GetColor();
       Rectangle rect = this.mSwatchRects[i];
-      GraphicsHelper.DrawBorderedCell(gr, rect.Left, rect.Top, rect.Width, rect.Height, color, gripSelColor, areaColor);
+      GraphicsHelper.DrawBorderedCell(gr, rect.Left, rect.Top, rect.Width, rect.Height, color, borderColor, areaColor);
       // Draw solid thin line around entire area if selected
       if (this.mSelectedIndex == i)
         gr.DrawRectangle(selPen, rect);
     }//for i
-  }   // DrawGrip
+  }   // DrawSwatches
 
 
   private void ProcessMouse(MouseEventArgs e, bool isDown)
@@ -468,7 +467,7 @@ public sealed class ColorWheel : ColorControlBase
         continue;
       // The integer product can only overflow at extreme distances; e.g. dx 3 and dy 4 give a
       // distance of 5.
-      double dist = Math.Sqrt((double)((node.location.X - e.Location.X) * (node.location.X - e.Location.X) + (node.location.Y - e.Location.Y) * (node.location.Y - e.Location.Y)));
+      double dist = Math.Sqrt((node.location.X - e.Location.X) * (node.location.X - e.Location.X) + (node.location.Y - e.Location.Y) * (node.location.Y - e.Location.Y));
       if (dist < node.radius)
       {
         index = i;
@@ -579,8 +578,7 @@ public sealed class ColorWheel : ColorControlBase
     this.PrepareColorList();
 
     // Disk takes most of the available square area
-    Size clientSize = this.ClientSize;
-    int minSize = Math.Min(clientSize.Width, this.ClientSize.Height);
+    int minSize = Math.Min(this.ClientSize.Width, this.ClientSize.Height);
     // The disk is 90% of the shorter side, e.g. 180 pixels in a 200 by 300 control, and is
     // centered.
     int diskSize = minSize * 9 / 10;
@@ -697,7 +695,7 @@ public sealed class ColorWheel : ColorControlBase
     try
     {
       // Use image that user wants to see (two pre-compiled ones)
-      image = this.mShowBrightness ? this.mColorPickerImage : this.mColorPickerRect;
+      image = this.mShowBrightness ? this.mBrightnessDiskImage : this.mSaturationDiskImage;
 
       // Make sure needed image is cached
       if (image == null)
@@ -705,28 +703,28 @@ public sealed class ColorWheel : ColorControlBase
         // A fixed 200 pixel image is scaled into the disk rectangle by DrawImage.
         int size = 200;
         if (this.mShowBrightness)
-          image = this.mColorPickerImage = new Bitmap(size, size);
+          image = this.mBrightnessDiskImage = new Bitmap(size, size);
         else
-          image = this.mColorPickerRect = new Bitmap(size, size);
+          image = this.mSaturationDiskImage = new Bitmap(size, size);
 
         if (image != null)
         {
           System.Drawing.Imaging.BitmapData data = image.LockBits(new Rectangle(0, 0, size, size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-          byte* basePt1 = (byte*)(void*)data.Scan0;
+          byte* rowPtr = (byte*)data.Scan0;
           // colors used in loop
           int a = 255;
           int r = 0; int g = 0; int b = 0;
           double h = 0.0;
           double v = 0.0;
-          double center = 0.5 * size;
+          double radius = 0.5 * size;
           double xCenter = 0.5 * size;
           double yCenter = 0.5 * size;
           for (int y = 0; y < size; ++y)
           {
-            byte* pPixel = basePt1;
+            byte* pPixel = rowPtr;
             for (int x = 0; x < size; ++x)
             {
-              this.EvaluatePoint(x, y, xCenter, yCenter, center, ref h, ref v);
+              this.EvaluatePoint(x, y, xCenter, yCenter, radius, ref h, ref v);
               // Pixels outside the circle are left transparent white, so the corners show the
               // background.
               if ((v < 0.0) || (v > 1.0))
@@ -752,7 +750,7 @@ public sealed class ColorWheel : ColorControlBase
             }//for x
             //
             // Move to start of next row
-            basePt1 += data.Stride;
+            rowPtr += data.Stride;
           }//for y
           image.UnlockBits(data);
         }//if
@@ -775,18 +773,18 @@ public sealed class ColorWheel : ColorControlBase
     }//if
 
     // compute delta difference with respect to center
-    double xCtrl = 0.5 * (this.mDiskRect.Left + this.mDiskRect.Right);
-    double yCtrl = 0.5 * (this.mDiskRect.Top + this.mDiskRect.Bottom);
+    double xCenter = 0.5 * (this.mDiskRect.Left + this.mDiskRect.Right);
+    double yCenter = 0.5 * (this.mDiskRect.Top + this.mDiskRect.Bottom);
     double radius = 0.5 * (this.mDiskRect.Bottom - this.mDiskRect.Top);
-    EvaluatePoint(x, y, xCtrl, yCtrl, radius, ref hue, ref val);
+    EvaluatePoint(x, y, xCenter, yCenter, radius, ref hue, ref val);
     // Limit radius to what is actually available
     val = Math.Min(1.0, Math.Max(0.0, val));
   }   // EvaluateClientPoint
 
-  private void EvaluatePoint(int x, int y, double xCenter, double yCenter, double center, ref double hue, ref double val)
+  private void EvaluatePoint(int x, int y, double xCenter, double yCenter, double radius, ref double hue, ref double val)
   {
     // translate into presumed point
-    val = Math.Max(0, Math.Sqrt((x - xCenter) * (x - xCenter) + (y - yCenter) * (y - yCenter)) / center);
+    val = Math.Max(0, Math.Sqrt((x - xCenter) * (x - xCenter) + (y - yCenter) * (y - yCenter)) / radius);
 
     // get angle
     if (Math.Abs(x - xCenter) < 1E-4)
