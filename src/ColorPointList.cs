@@ -55,7 +55,7 @@ public class ColorPointList
     }
 
     /// <summary>Replaces the point at the index.</summary>
-    public void SetValue(int index, double hue, double saturation, double value)
+    public void SetPoint(int index, double hue, double saturation, double value)
     {
         points[index] = new double[] { hue, saturation, value };
     }
@@ -67,7 +67,7 @@ public class ColorPointList
         value = points[index][2];
     }
 
-    public void RemoveValue(int index)
+    public void RemovePoint(int index)
     {
         points.RemoveAt(index);
     }
@@ -95,11 +95,11 @@ public class ColorPointList
             return;
         }
         double baseHue, baseSat, baseVal;
-        ColorConverter.ColorToHsl((Color)palette[0], out baseHue, out baseSat, out baseVal);
+        ColorConverter.ColorToHsl(palette[0], out baseHue, out baseSat, out baseVal);
         foreach (ColorItem item in palette)
         {
             double hue, sat, val;
-            ColorConverter.ColorToHsl((Color)item, out hue, out sat, out val);
+            ColorConverter.ColorToHsl(item, out hue, out sat, out val);
             AddPoint(hue - baseHue, sat / Math.Max(0.001, baseSat), val / Math.Max(0.001, baseVal));
         }
     }

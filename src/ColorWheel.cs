@@ -161,7 +161,7 @@ public sealed class ColorWheel : ColorControlBase
     // together so their indices stay aligned.
     for (int i = this.mIndicators.Count - 1; i > 0; i--)
     {
-      this.mColorPoints.RemoveValue(i);
+      this.mColorPoints.RemovePoint(i);
       this.mIndicators.RemoveAt(i);
     }//for i
     // Assumes at least one color point exists.
@@ -231,7 +231,7 @@ public sealed class ColorWheel : ColorControlBase
     if (this.mSelectedIndex < 1)
       return false;
 
-    this.mColorPoints.RemoveValue(this.mSelectedIndex);
+    this.mColorPoints.RemovePoint(this.mSelectedIndex);
     this.mIndicators.RemoveAt(this.mSelectedIndex);
     // Selection moves to the previous node, which is the base node at worst.
     this.mSelectedIndex--;
@@ -529,7 +529,7 @@ public sealed class ColorWheel : ColorControlBase
         vz = val / Math.Max(0.001, this.mBaseVal);
       else
         vy = val / Math.Max(0.001, this.mBaseSat);
-      this.mColorPoints.SetValue(this.mSelectedIndex, dx, vy, vz);
+      this.mColorPoints.SetPoint(this.mSelectedIndex, dx, vy, vz);
     }//if
     else
     {
