@@ -46,7 +46,7 @@ public sealed class EditorForm : PickerControlBase
 
         // Each resize recomputes the silly list layout, which depends on the current client width.
         listViewColors.Resize += delegate { RefreshListView(); return; };
-        listViewColors.MouseDoubleClick += delegate(object sender, MouseEventArgs e) { listBox1_MouseDoubleClick(sender, e); return; };
+        listViewColors.MouseDoubleClick += delegate(object sender, MouseEventArgs e) { listViewColors_MouseDoubleClick(sender, e); return; };
 
         toolStripButton_File_Clear.Click += delegate(object sender, EventArgs e) { ActionClear(sender, e); return; };
         toolStripButton_File_Load.Click += delegate(object sender, EventArgs e) { toolStripButton_File_Load_Click(sender, e); return; };
@@ -177,21 +177,21 @@ public sealed class EditorForm : PickerControlBase
         // 
         // toolStripButton_File_Clear
         // 
-        this.toolStripButton_File_Clear.Image = (Image)ImageResources.GetImageResource9();
+        this.toolStripButton_File_Clear.Image = ImageResources.GetImageResource9();
         this.toolStripButton_File_Clear.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_File_Clear.Name = "toolStripButton_File_Clear";
         this.toolStripButton_File_Clear.Size = new Size(23, 22);
         // 
         // toolStripButton_File_Load
         // 
-        this.toolStripButton_File_Load.Image = (Image)ImageResources.GetImageResource3();
+        this.toolStripButton_File_Load.Image = ImageResources.GetImageResource3();
         this.toolStripButton_File_Load.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_File_Load.Name = "toolStripButton_File_Load";
         this.toolStripButton_File_Load.Size = new Size(23, 22);
         // 
         // toolStripButton_File_Save
         // 
-        this.toolStripButton_File_Save.Image = (Image)ImageResources.GetImageResource12();
+        this.toolStripButton_File_Save.Image = ImageResources.GetImageResource12();
         this.toolStripButton_File_Save.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_File_Save.Name = "toolStripButton_File_Save";
         this.toolStripButton_File_Save.Size = new Size(23, 22);
@@ -209,21 +209,21 @@ public sealed class EditorForm : PickerControlBase
         // 
         // toolStripButton_Add
         // 
-        this.toolStripButton_Add.Image = (Image)ImageResources.GetImageResource10();
+        this.toolStripButton_Add.Image = ImageResources.GetImageResource10();
         this.toolStripButton_Add.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_Add.Name = "toolStripButton_Add";
         this.toolStripButton_Add.Size = new Size(23, 22);
         // 
         // toolStripButton_Edit
         // 
-        this.toolStripButton_Edit.Image = (Image)ImageResources.GetImageResource11();
+        this.toolStripButton_Edit.Image = ImageResources.GetImageResource11();
         this.toolStripButton_Edit.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_Edit.Name = "toolStripButton_Edit";
         this.toolStripButton_Edit.Size = new Size(23, 22);
         // 
         // toolStripButton_Delete
         // 
-        this.toolStripButton_Delete.Image = (Image)ImageResources.GetImageResource2();
+        this.toolStripButton_Delete.Image = ImageResources.GetImageResource2();
         this.toolStripButton_Delete.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_Delete.Name = "toolStripButton_Delete";
         this.toolStripButton_Delete.Size = new Size(23, 22);
@@ -235,14 +235,14 @@ public sealed class EditorForm : PickerControlBase
         // 
         // toolStripButton_Up
         // 
-        this.toolStripButton_Up.Image = (Image)ImageResources.GetImageResource8();
+        this.toolStripButton_Up.Image = ImageResources.GetImageResource8();
         this.toolStripButton_Up.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_Up.Name = "toolStripButton_Up";
         this.toolStripButton_Up.Size = new Size(23, 22);
         // 
         // toolStripButton_Down
         // 
-        this.toolStripButton_Down.Image = (Image)ImageResources.GetImageResource7();
+        this.toolStripButton_Down.Image = ImageResources.GetImageResource7();
         this.toolStripButton_Down.ImageTransparentColor = Color.Magenta;
         this.toolStripButton_Down.Name = "toolStripButton_Down";
         this.toolStripButton_Down.Size = new Size(23, 22);
@@ -257,7 +257,7 @@ public sealed class EditorForm : PickerControlBase
         this.toolStripDropDownButton_File_Load.DropDownItems.AddRange(new ToolStripItem[] {
             this.toolStripMenuItem_File_Load_Replace,
             this.toolStripMenuItem_File_Load_Append});
-        this.toolStripDropDownButton_File_Load.Image = (Image)ImageResources.GetImageResource13();
+        this.toolStripDropDownButton_File_Load.Image = ImageResources.GetImageResource13();
         this.toolStripDropDownButton_File_Load.ImageTransparentColor = Color.Magenta;
         this.toolStripDropDownButton_File_Load.Name = "toolStripDropDownButton_File_Load";
         this.toolStripDropDownButton_File_Load.SetCheckedItem(null);
@@ -286,7 +286,7 @@ public sealed class EditorForm : PickerControlBase
             this.toolStripMenuItem_View_SpaceGrayLarge,
             this.toolStripMenuItem_View_ContentLarge,
             this.toolStripMenuItem_View_SillyList});
-        this.toolStripDropDownButton_View.Image = (Image)ImageResources.GetImageResource4();
+        this.toolStripDropDownButton_View.Image = ImageResources.GetImageResource4();
         this.toolStripDropDownButton_View.ImageTransparentColor = Color.Magenta;
         this.toolStripDropDownButton_View.Name = "toolStripDropDownButton_View";
         this.toolStripDropDownButton_View.SetCheckedItem(null);
@@ -373,7 +373,7 @@ public sealed class EditorForm : PickerControlBase
     /// <summary>
     /// Double-click on an empty selection adds a color; otherwise it edits the first selected one.
     /// </summary>
-    void listBox1_MouseDoubleClick(object sender, MouseEventArgs e)
+    void listViewColors_MouseDoubleClick(object sender, MouseEventArgs e)
     {
         if (this.listViewColors.GetSelectedColors().Count < 1)
         {
@@ -401,9 +401,9 @@ public sealed class EditorForm : PickerControlBase
     /// The list is pointed at the session's palette before being refreshed, so later edits act on
     /// that same palette object.
     /// </summary>
-    protected override void SetContext(ColorContext e)
+    protected override void SetContext(ColorContext context)
     {
-        base.SetContext(e);
+        base.SetContext(context);
         this.listViewColors.SetPalette(colorSource.GetPalette());
         this.listViewColors.BeginAdd();
     }
@@ -636,36 +636,36 @@ public sealed class EditorForm : PickerControlBase
 
     void ActionMoveDown(object sender, EventArgs e)
     {
-        List<int> index = this.listViewColors.GetSelectedIndices();
-        if (index.Count < 1)
+        List<int> selectedIndexes = this.listViewColors.GetSelectedIndices();
+        if (selectedIndexes.Count < 1)
         {
             return;
         }
         // Only the last index is checked against Count - 1, so a selection touching the end of the
         // list does not move at all.
-        if ((index[index.Count - 1] < colorSource.GetPalette().Count - 1))
+        if ((selectedIndexes[selectedIndexes.Count - 1] < colorSource.GetPalette().Count - 1))
         {
             this.listViewColors.GetLayout().SaveScrollPosition(this.listViewColors);
             // Walk bottom to top so the lowest selected item moves first and the next one up still
             // finds its old neighbour below. Example: selection {2,3} in a list of 5 becomes
             // {3,4}.
-            for (int i = index.Count - 1; i >= 0; i--)
+            for (int i = selectedIndexes.Count - 1; i >= 0; i--)
             {
                 #region Move
 
                 // The entry below is lifted out and reinserted at the selected index, which shifts
                 // the selected item down by one.
-                ColorItem moveThis = colorSource.GetPalette()[index[i] + 1];
-                colorSource.GetPalette().RemoveAt(index[i] + 1);
-                colorSource.GetPalette().Insert(index[i], moveThis);
+                ColorItem moveThis = colorSource.GetPalette()[selectedIndexes[i] + 1];
+                colorSource.GetPalette().RemoveAt(selectedIndexes[i] + 1);
+                colorSource.GetPalette().Insert(selectedIndexes[i], moveThis);
                 #endregion
 
-                index[i] = index[i] + 1;
+                selectedIndexes[i] = selectedIndexes[i] + 1;
             }
             this.listViewColors.BeginAdd();
-            this.listViewColors.SetSelectedIndices(index);
+            this.listViewColors.SetSelectedIndices(selectedIndexes);
             // Scroll to the last index because that item moved toward the bottom edge.
-            this.listViewColors.ScrollToItem(index[index.Count - 1]);
+            this.listViewColors.ScrollToItem(selectedIndexes[selectedIndexes.Count - 1]);
         }
     }
 
