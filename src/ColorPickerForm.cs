@@ -290,17 +290,17 @@ public sealed class ColorPickerForm : Form
 		{
 			base.StartPosition = FormStartPosition.WindowsDefaultLocation;
 		}
-		this.colorSwatch.SetColor((Color)this.context.GetCurrentColor());
+		this.colorSwatch.SetColor(this.context.GetCurrentColor());
 		this.UpdateChannels();
 		this.UpdateCurrentPage();
 		// Cleared before the saved page is restored, so that page receives the loaded colour
 		// through its own SetColor.
 		this.updating = false;
-		int num = this.context.Store.GetWheelSettings().GetIndex();
+		int pageIndex = this.context.Store.GetWheelSettings().GetIndex();
 		// A stored index outside the current page list is ignored and the first page stays shown.
-		if (num >= 0 && num < this.pageMenu.DropDownItems.Count)
+		if (pageIndex >= 0 && pageIndex < this.pageMenu.DropDownItems.Count)
 		{
-			this.pageMenu.SetCheckedItem(this.pageMenu.DropDownItems[num]);
+			this.pageMenu.SetCheckedItem(this.pageMenu.DropDownItems[pageIndex]);
 			this.OnPageItemClicked(this, new ToolStripItemClickedEventArgs(this.pageMenu.GetSelectedItem()));
 		}
 	}
@@ -342,10 +342,9 @@ public sealed class ColorPickerForm : Form
 		}
 		try
 		{
-			foreach (object obj in this.pageMenu.DropDownItems)
+			foreach (ToolStripMenuItem menuItem in this.pageMenu.DropDownItems)
 			{
-				ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)obj;
-				toolStripMenuItem.Checked = (toolStripMenuItem == e.ClickedItem);
+				menuItem.Checked = (menuItem == e.ClickedItem);
 			}
 			NamedColorBase page = (NamedColorBase)e.ClickedItem.Tag;
 			page.Bounds = this.pagePanel.ClientRectangle;
@@ -363,7 +362,7 @@ public sealed class ColorPickerForm : Form
 				this.pagePanel.Controls.RemoveAt(0);
 			}
 			// The new page is shown with the swatch colour so it starts on the current selection.
-			page.SetColor((ColorItem)this.colorSwatch.GetColor());
+			page.SetColor(this.colorSwatch.GetColor());
 		}
 		catch
 		{
@@ -399,11 +398,11 @@ public sealed class ColorPickerForm : Form
 		// colour does not reset transparency.
 		if (page.HasAlpha())
 		{
-			this.colorSwatch.SetColor((Color)page.GetColor());
+			this.colorSwatch.SetColor(page.GetColor());
 		}
 		else
 		{
-			this.colorSwatch.SetColor(Color.FromArgb((int)this.alphaSlider.Value, (Color)page.GetColor()));
+			this.colorSwatch.SetColor(Color.FromArgb((int)this.alphaSlider.Value, page.GetColor()));
 		}
 		this.UpdateChannels();
 		this.NotifyContext();
@@ -437,23 +436,23 @@ public sealed class ColorPickerForm : Form
 
 	private void AddPage(NamedColorBase page)
 	{
-		ToolStripItem value = this.pageMenu.DropDownItems.Add(page.GetDisplayName());
+		ToolStripItem menuItem = this.pageMenu.DropDownItems.Add(page.GetDisplayName());
 		page.AddColorChanged(delegate(object sender, EventArgs e)
 		{
 			this.OnPageColorChanged(sender, e);
 		});
 		// The page object rides in Tag so a menu click can find which page to show.
-		value.Tag = page;
+		menuItem.Tag = page;
 	}
 
 	private void UpdateChannels()
 	{
 		// Each assignment raises ValueChanged; callers must have set updating first or the swatch
 		// is rebuilt from partly updated sliders.
-		this.redSlider.Value = (decimal)this.colorSwatch.GetColor().R;
-		this.greenSlider.Value = (decimal)this.colorSwatch.GetColor().G;
-		this.blueSlider.Value = (decimal)this.colorSwatch.GetColor().B;
-		this.alphaSlider.Value = (decimal)this.colorSwatch.GetColor().A;
+		this.redSlider.Value = this.colorSwatch.GetColor().R;
+		this.greenSlider.Value = this.colorSwatch.GetColor().G;
+		this.blueSlider.Value = this.colorSwatch.GetColor().B;
+		this.alphaSlider.Value = this.colorSwatch.GetColor().A;
 	}
 
 	private void UpdateCurrentPage()
@@ -467,7 +466,7 @@ public sealed class ColorPickerForm : Form
 			// Only the page at index 0 is updated; OnPageItemClicked keeps that the single visible
 			// page.
 			NamedColorBase page = (NamedColorBase)this.pagePanel.Controls[0];
-			page.SetColor((ColorItem)this.colorSwatch.GetColor());
+			page.SetColor(this.colorSwatch.GetColor());
 		}
 		catch
 		{
@@ -478,7 +477,7 @@ public sealed class ColorPickerForm : Form
 	{
 		if (this.context != null)
 		{
-			this.context.SetCurrentColor((ColorItem)this.colorSwatch.GetColor());
+			this.context.SetCurrentColor(this.colorSwatch.GetColor());
 		}
 	}
 }
