@@ -19,7 +19,7 @@ public sealed class PresetFile {
     int separator;
     string key, value;
     string[] parts;
-    double position, first, second;
+    double hueOffset, saturation, lightness;
     int count;
 
     try {
@@ -47,10 +47,10 @@ public sealed class PresetFile {
             // A point needs exactly three fields and all must parse, otherwise the whole line is
             // skipped.
             if (parts != null && parts.Length == 3) {
-              position = 0;
-              first = 1;
-              second = 1;
-              if (TryParseDouble(parts[0], out position) && TryParseDouble(parts[1], out first) && TryParseDouble(parts[2], out second)) section.AddPoint(position, first, second);
+              hueOffset = 0;
+              saturation = 1;
+              lightness = 1;
+              if (TryParseDouble(parts[0], out hueOffset) && TryParseDouble(parts[1], out saturation) && TryParseDouble(parts[2], out lightness)) section.AddPoint(hueOffset, saturation, lightness);
             }
           }
         }
@@ -67,15 +67,15 @@ public sealed class PresetFile {
 
   public bool SaveSections(string path, List<ColorPointList> sections) {
     List<string> lines;
-    double position, first, second;
+    double hueOffset, saturation, lightness;
     int index;
 
     try {
       lines = new List<string>();
 
-      position = 0;
-      first = 1;
-      second = 1;
+      hueOffset = 0;
+      saturation = 1;
+      lightness = 1;
 
       foreach (ColorPointList section in sections) {
         // A blank line separates sections, but none precedes the first.
@@ -86,10 +86,10 @@ public sealed class PresetFile {
         if (!string.IsNullOrEmpty(section.GetName())) lines.Add(StringTable.GetString(356897840) + section.GetName());
 
         for (index = 0; index < section.GetCount(); index++) {
-          section.GetPoint(index, ref position, ref first, ref second);
+          section.GetPoint(index, ref hueOffset, ref saturation, ref lightness);
           // Invariant formatting keeps the decimal point stable across locales, matching the
           // invariant parse in TryParseDouble.
-          lines.Add(StringTable.GetString(356898010) + position.ToString(NumberFormatInfo.InvariantInfo) + StringTable.GetString(356903584) + first.ToString(NumberFormatInfo.InvariantInfo) + StringTable.GetString(356903584) + second.ToString(NumberFormatInfo.InvariantInfo));
+          lines.Add(StringTable.GetString(356898010) + hueOffset.ToString(NumberFormatInfo.InvariantInfo) + StringTable.GetString(356903584) + saturation.ToString(NumberFormatInfo.InvariantInfo) + StringTable.GetString(356903584) + lightness.ToString(NumberFormatInfo.InvariantInfo));
         }
       }
 
