@@ -130,7 +130,7 @@ public sealed class ColorPickerControl : PickerControlBase {
     paletteToolbar.Location = new Point(0, 2);
     paletteToolbar.SetSettings(null);
     paletteToolbar.Name = StringTable.GetString(356905612);
-    paletteToolbar.SetColor((ColorItem)Color.Black);
+    paletteToolbar.SetColor(Color.Black);
     paletteToolbar.Size = new Size(417, 301);
     paletteToolbar.TabIndex = 0;
     paletteToolbar.TabStop = false;
@@ -268,22 +268,20 @@ public sealed class ColorPickerControl : PickerControlBase {
     // redSlider
     // 
     redSlider.Location = new Point(42, 110);
-    int[] argb1 = new int[] {
+    redSlider.Maximum = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    redSlider.Maximum = new decimal(argb1);
+          0});
     redSlider.Name = StringTable.GetString(356905248);
     redSlider.Size = new Size(50, 20);
     redSlider.TabIndex = 4;
     redSlider.TextAlign = HorizontalAlignment.Right;
-    int[] argb2 = new int[] {
+    redSlider.Value = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    redSlider.Value = new decimal(argb2);
+          0});
     // 
     // hexInput
     // 
@@ -306,22 +304,20 @@ public sealed class ColorPickerControl : PickerControlBase {
     // greenSlider
     // 
     greenSlider.Location = new Point(42, 134);
-    int[] argb3 = new int[] {
+    greenSlider.Maximum = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    greenSlider.Maximum = new decimal(argb3);
+          0});
     greenSlider.Name = StringTable.GetString(356905299);
     greenSlider.Size = new Size(50, 20);
     greenSlider.TabIndex = 6;
     greenSlider.TextAlign = HorizontalAlignment.Right;
-    int[] argb4 = new int[] {
+    greenSlider.Value = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    greenSlider.Value = new decimal(argb4);
+          0});
     // 
     // hslSeparator
     // 
@@ -338,32 +334,29 @@ public sealed class ColorPickerControl : PickerControlBase {
     saturationSlider.Size = new Size(50, 20);
     saturationSlider.TabIndex = 15;
     saturationSlider.TextAlign = HorizontalAlignment.Right;
-    int[] argb5 = new int[] {
+    saturationSlider.Value = new decimal(new int[] {
           100,
           0,
           0,
-          0};
-    saturationSlider.Value = new decimal(argb5);
+          0});
     // 
     // blueSlider
     // 
     blueSlider.Location = new Point(42, 158);
-    int[] argb6 = new int[] {
+    blueSlider.Maximum = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    blueSlider.Maximum = new decimal(argb6);
+          0});
     blueSlider.Name = StringTable.GetString(356905282);
     blueSlider.Size = new Size(50, 20);
     blueSlider.TabIndex = 8;
     blueSlider.TextAlign = HorizontalAlignment.Right;
-    int[] argb7 = new int[] {
+    blueSlider.Value = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    blueSlider.Value = new decimal(argb7);
+          0});
     // 
     // lightnessSlider
     // 
@@ -372,42 +365,38 @@ public sealed class ColorPickerControl : PickerControlBase {
     lightnessSlider.Size = new Size(50, 20);
     lightnessSlider.TabIndex = 13;
     lightnessSlider.TextAlign = HorizontalAlignment.Right;
-    int[] argb8 = new int[] {
+    lightnessSlider.Value = new decimal(new int[] {
           100,
           0,
           0,
-          0};
-    lightnessSlider.Value = new decimal(argb8);
+          0});
     // 
     // alphaSlider
     // 
     alphaSlider.Location = new Point(42, 86);
-    int[] argb9 = new int[] {
+    alphaSlider.Maximum = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    alphaSlider.Maximum = new decimal(argb9);
+          0});
     alphaSlider.Name = StringTable.GetString(356905341);
     alphaSlider.Size = new Size(50, 20);
     alphaSlider.TabIndex = 2;
     alphaSlider.TextAlign = HorizontalAlignment.Right;
-    int[] argb10 = new int[] {
+    alphaSlider.Value = new decimal(new int[] {
           255,
           0,
           0,
-          0};
-    alphaSlider.Value = new decimal(argb10);
+          0});
     // 
     // hueSlider
     // 
     hueSlider.Location = new Point(42, 193);
-    int[] argb11 = new int[] {
+    hueSlider.Maximum = new decimal(new int[] {
           360,
           0,
           0,
-          0};
-    hueSlider.Maximum = new decimal(argb11);
+          0});
     hueSlider.Name = StringTable.GetString(356905324);
     hueSlider.Size = new Size(50, 20);
     hueSlider.TabIndex = 11;
@@ -506,7 +495,7 @@ public sealed class ColorPickerControl : PickerControlBase {
   }
 
   private void OnPaletteColorPicked(object sender, EventArgs e) {
-    ApplyColor((Color)paletteToolbar.GetColor(), true, false, true, true, true, true);
+    ApplyColor(paletteToolbar.GetColor(), true, false, true, true, true, true);
   }
 
   private ColorPalette GetSelectedColors() {
@@ -532,7 +521,7 @@ public sealed class ColorPickerControl : PickerControlBase {
   }
 
   public override void LoadCurrentColor() {
-    ApplyColor((Color)colorSource.GetCurrentColor(), true, true, true, true, true, true);
+    ApplyColor(colorSource.GetCurrentColor(), true, true, true, true, true, true);
 
     actionBar.BackColor = this.BackColor;
     actionBar.SetColors(colorSource.GetPalette());
@@ -547,15 +536,15 @@ public sealed class ColorPickerControl : PickerControlBase {
     if (isEnabled) return;
     isEnabled = true;
 
-    colorSource.SetCurrentColor((ColorItem)color);
+    colorSource.SetCurrentColor(color);
 
     if (updateSwatch) colorSwatch.SetColor(color);
-    if (updatePalette) paletteToolbar.SetColor((ColorItem)color);
-    if (updateAlpha) alphaSlider.Value = (decimal)color.A;
+    if (updatePalette) paletteToolbar.SetColor(color);
+    if (updateAlpha) alphaSlider.Value = color.A;
     if (updateRgb) {
-      redSlider.Value = (decimal)color.R;
-      greenSlider.Value = (decimal)color.G;
-      blueSlider.Value = (decimal)color.B;
+      redSlider.Value = color.R;
+      greenSlider.Value = color.G;
+      blueSlider.Value = color.B;
     }
     if (updateHsl) {
       double hue, saturation, lightness;
@@ -563,9 +552,9 @@ public sealed class ColorPickerControl : PickerControlBase {
       ColorConverter.ColorToHsl(color, out hue, out saturation, out lightness);
 
       // HSL values are truncated toward zero, e.g. lightness 0.567 shows as 56.
-      hueSlider.Value = (decimal)(int)hue;
-      lightnessSlider.Value = (decimal)(int)(100d * lightness);
-      saturationSlider.Value = (decimal)(int)(100d * saturation);
+      hueSlider.Value = (int)hue;
+      lightnessSlider.Value = (int)(100d * lightness);
+      saturationSlider.Value = (int)(100d * saturation);
     }
     if (updateHex) hexInput.SetValueText(ColorConverter.ToHexString(color, true));
 
