@@ -128,7 +128,7 @@ public sealed class ColorPickerControl : PickerControlBase {
                 | AnchorStyles.Left)
                 | AnchorStyles.Right);
     paletteToolbar.Location = new Point(0, 2);
-    paletteToolbar.SetSettings(null);
+    paletteToolbar.SetContext(null);
     paletteToolbar.Name = StringTable.GetString(356905612);
     paletteToolbar.SetColor(Color.Black);
     paletteToolbar.Size = new Size(417, 301);
@@ -428,7 +428,7 @@ public sealed class ColorPickerControl : PickerControlBase {
   protected override void SetContext(ColorContext context) {
     base.SetContext(context);
 
-    paletteToolbar.SetSettings(context);
+    paletteToolbar.SetContext(context);
 
     actionBar.SetColors(GetContext().GetPalette());
   }

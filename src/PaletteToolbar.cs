@@ -30,7 +30,7 @@ public sealed class PaletteToolbar
 
 
     private EventHandler changed;
-    private ColorContext settings;
+    private ColorContext context;
     private ColorWheel colorWheel;
     private SwatchPaletteControl swatchPalette;
 
@@ -136,7 +136,7 @@ public sealed class PaletteToolbar
             this.restorePartItem,
             this.savePartItem,
             this.loadPartItem});
-        this.partMenu.Image = (System.Drawing.Image)ImageResources.GetImageResource1();
+        this.partMenu.Image = ImageResources.GetImageResource1();
         this.partMenu.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.partMenu.Name = StringTable.amm(356907849);
         this.partMenu.SetCheckedItem(null);
@@ -166,28 +166,28 @@ public sealed class PaletteToolbar
         this.commandsButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.favColorsItem,
             this.favPartItem});
-        this.commandsButton.Image = (System.Drawing.Image)ImageResources.GetImageResource9();
+        this.commandsButton.Image = ImageResources.GetImageResource9();
         this.commandsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.commandsButton.Name = StringTable.amm(356907521);
         this.commandsButton.Size = new System.Drawing.Size(29, 22);
         // 
         // saveButton
         // 
-        this.saveButton.Image = (System.Drawing.Image)ImageResources.GetImageResource12();
+        this.saveButton.Image = ImageResources.GetImageResource12();
         this.saveButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.saveButton.Name = StringTable.amm(356907563);
         this.saveButton.Size = new System.Drawing.Size(23, 22);
         // 
         // selectButton
         // 
-        this.selectButton.Image = (System.Drawing.Image)ImageResources.GetImageResource10();
+        this.selectButton.Image = ImageResources.GetImageResource10();
         this.selectButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.selectButton.Name = StringTable.amm(356907602);
         this.selectButton.Size = new System.Drawing.Size(23, 22);
         // 
         // removeButton
         // 
-        this.removeButton.Image = (System.Drawing.Image)ImageResources.GetImageResource2();
+        this.removeButton.Image = ImageResources.GetImageResource2();
         this.removeButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.removeButton.Name = StringTable.amm(356907590);
         this.removeButton.Size = new System.Drawing.Size(23, 22);
@@ -250,14 +250,14 @@ public sealed class PaletteToolbar
 
     #region [ - ConfigFile - ]
 
-    public ColorContext  GetSettings()
+    public ColorContext  GetContext()
     {
-        return settings;
+        return context;
     }
 
-    public void  SetSettings(ColorContext value)
+    public void  SetContext(ColorContext value)
     {
-        settings=value;
+        context=value;
     }
 
     #endregion
@@ -307,7 +307,7 @@ public sealed class PaletteToolbar
     {
         // This combined key value is matched exactly, so other modifier combinations fall through
         // to the wheel instead.
-        if(keyData==(Keys.LButton|Keys.Back|Keys.Control))
+        if(keyData==(Keys.Control|Keys.Tab))
         {
             partMenu.SelectNext();
             return true;
@@ -355,7 +355,7 @@ public sealed class PaletteToolbar
 
     private void  OnFavPartClick(object sender, EventArgs e)
     {
-        colorWheel.SetColorPoints(settings.GetFavoritePoints());
+        colorWheel.SetColorPoints(context.GetFavoritePoints());
     }
 
     /// <summary>
@@ -370,9 +370,9 @@ public sealed class PaletteToolbar
         SaveFileDialog dialog=new SaveFileDialog();
         dialog.Title=StringTable.amm(356907747);
         dialog.Filter=StringTable.amm(356908307);
-        if(!string.IsNullOrEmpty(settings.GetLastDirectory()) && Directory.Exists(settings.GetLastDirectory()))
+        if(!string.IsNullOrEmpty(context.GetLastDirectory()) && Directory.Exists(context.GetLastDirectory()))
         {
-            dialog.InitialDirectory=settings.GetLastDirectory();
+            dialog.InitialDirectory=context.GetLastDirectory();
         }
         if(dialog.ShowDialog()!=DialogResult.OK)
         {
@@ -398,7 +398,7 @@ public sealed class PaletteToolbar
         }
         #endregion
 
-        settings.GetPaletteFiles().Insert(0, points);
+        context.GetPaletteFiles().Insert(0, points);
         dialog.Dispose();
 
     }
@@ -415,7 +415,7 @@ public sealed class PaletteToolbar
 
     private void  OnWheelChanged(object sender, EventArgs e)
     {
-        baseColor=(ColorItem)colorWheel.GetBaseColor();
+        baseColor=colorWheel.GetBaseColor();
         NotifyColorChanged();
     }
 
@@ -446,11 +446,11 @@ public sealed class PaletteToolbar
 
         if(partsHolder.Contains(colorWheel))
         {
-            colorWheel.SetBaseColor((Color)baseColor);
+            colorWheel.SetBaseColor(baseColor);
         }
         else if(partsHolder.Contains(swatchPalette))
         {
-            swatchPalette.SetColor((Color)baseColor);
+            swatchPalette.SetColor(baseColor);
         }
     }
 
@@ -496,7 +496,7 @@ public sealed class PaletteToolbar
         // extra change events from the wheel.
         if(!isShown || force || colorWheel.GetBaseColor().ToArgb()!=baseColor.ToArgb())
         {
-            colorWheel.SetBaseColor((Color)baseColor);
+            colorWheel.SetBaseColor(baseColor);
         }
 
         SetToolsVisible(true);
@@ -539,12 +539,12 @@ public sealed class PaletteToolbar
 
             swatchPalette.GetColorSets().Clear();
             swatchPalette.GetColorSets().Add(current);
-            foreach(ColorPointList saved in settings.GetPaletteFiles())
+            foreach(ColorPointList saved in context.GetPaletteFiles())
             {
                 swatchPalette.GetColorSets().Add(saved.Copy());
             }
 
-            swatchPalette.SetColor((Color)baseColor);
+            swatchPalette.SetColor(baseColor);
         }
 
         // Palette mode hides the tools that act only on the wheel.
