@@ -19,7 +19,7 @@ public sealed class MainForm : Form
     private System.ComponentModel.IContainer components = null;
     private MenuStrip menuStripMain;
     private ToolStripMenuItem menuItemFile;
-    private ToolStripMenuItem menuItemLoad;
+    private ToolStripMenuItem menuItemExit;
     private ToolStripMenuItem menuItemEdit;
     private ToolStripMenuItem menuItemCopy;
     private ToolStripMenuItem menuItemPaste;
@@ -53,7 +53,7 @@ public sealed class MainForm : Form
 
         toolStripColorMaker.Renderer = new CustomToolStripRenderer();
 
-        menuItemLoad.Click += OnLoad_Click;
+        menuItemExit.Click += OnExit_Click;
         menuItemCopy.Click += OnCopy_Click;
         menuItemPaste.Click += OnPaste_Click;
         menuItemLH.Click += OnView_Click;
@@ -91,12 +91,12 @@ public sealed class MainForm : Form
     /// </summary>
     public Color GetDocumentColor()
     {
-        return (Color)manager.GetCurrentColor();
+        return manager.GetCurrentColor();
     }
 
     public void SetDocumentColor(Color c)
     {
-        manager.SetCurrentColor((ColorItem)c);
+        manager.SetCurrentColor(c);
     }
 
     /// <summary>
@@ -180,7 +180,7 @@ public sealed class MainForm : Form
 
     #region Menu items
 
-    private void OnLoad_Click(object sender, EventArgs e)
+    private void OnExit_Click(object sender, EventArgs e)
     {
         Close();
     }
@@ -228,7 +228,7 @@ public sealed class MainForm : Form
             return;
 
         tsiSelectedView = (ToolStripItem)sender;
-        OnView_Click(sender);
+        ShowView(sender);
     }
 
     private void OnHelpAbout_Click(object sender, EventArgs e)
@@ -241,7 +241,7 @@ public sealed class MainForm : Form
     /// when the sender is one of the ten view items. Any other sender clears every check and leaves
     /// the current view in place.
     /// </summary>
-    private void OnView_Click(object sender)
+    private void ShowView(object sender)
     {
         updateButtonLH.Checked = menuItemLH.Checked = (sender == updateButtonLH || sender == menuItemLH);
         updateButtonRH.Checked = menuItemRH.Checked = (sender == updateButtonRH || sender == menuItemRH);
@@ -355,7 +355,7 @@ public sealed class MainForm : Form
     {
         this.menuStripMain = new System.Windows.Forms.MenuStrip();
         this.menuItemFile = new System.Windows.Forms.ToolStripMenuItem();
-        this.menuItemLoad = new System.Windows.Forms.ToolStripMenuItem();
+        this.menuItemExit = new System.Windows.Forms.ToolStripMenuItem();
         this.menuItemEdit = new System.Windows.Forms.ToolStripMenuItem();
         this.menuItemCopy = new System.Windows.Forms.ToolStripMenuItem();
         this.menuItemPaste = new System.Windows.Forms.ToolStripMenuItem();
@@ -397,16 +397,16 @@ public sealed class MainForm : Form
         // menuItemFile
         //
         this.menuItemFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.menuItemLoad});
+            this.menuItemExit});
         this.menuItemFile.Name = StringTable.amm(356906995);
         this.menuItemFile.Size = new System.Drawing.Size(37, 20);
         this.menuItemFile.Text = StringTable.amm(356906978);
         //
-        // menuItemLoad
+        // menuItemExit
         //
-        this.menuItemLoad.Name = StringTable.amm(356906521);
-        this.menuItemLoad.Size = new System.Drawing.Size(92, 22);
-        this.menuItemLoad.Text = StringTable.amm(356906508);
+        this.menuItemExit.Name = StringTable.amm(356906521);
+        this.menuItemExit.Size = new System.Drawing.Size(92, 22);
+        this.menuItemExit.Text = StringTable.amm(356906508);
         //
         // menuItemEdit
         //
