@@ -2,14 +2,14 @@ using System;
 using System.Drawing;
 
 public sealed class ColorConverter {
-    private static bool applyFilmCurve = true;
+    private static bool applyHueCorrection = true;
 
     public static bool GetHueCorrection() {
-        return applyFilmCurve;
+        return applyHueCorrection;
     }
 
     public static void SetHueCorrection(bool enabled) {
-        applyFilmCurve = enabled;
+        applyHueCorrection = enabled;
     }
 
     public static void ColorToHsl(Color color, out double h, out double s, out double l) {
@@ -60,17 +60,17 @@ public sealed class ColorConverter {
             while (h < 0) { h += 360.0; }
         }
 
-        if (applyFilmCurve) {
-            double[] a_range = new double[]
+        if (applyHueCorrection) {
+            double[] sourceHues = new double[]
                      {  0.0,  30.0,  60.0,  90.0, 120.0, 150.0, 180.0, 210.0, 240.0, 270.0,  300.0, 330.0, 360.0 };
-            double[] a_values = new double[]
+            double[] correctedHues = new double[]
                      {  0.0,  45.0, 120.0, 160.0, 180.0, 193.0, 204.0, 240.0, 261.0, 290.0,  312.0, 333.0, 360.0 };
 
-            // Map the computed hue through the curve: a hue found at a_range[i] becomes
-            // a_values[i]. For example, 30 becomes 45, and 15 becomes 22.5 by linear
+            // Map the computed hue through the curve: a hue found at sourceHues[i] becomes
+            // correctedHues[i]. For example, 30 becomes 45, and 15 becomes 22.5 by linear
             // interpolation. HslToRgb applies the inverse, so a round trip needs the flag to be
             // the same on both sides.
-            h = interpolateArray(h, a_range, a_values);
+            h = interpolateArray(h, sourceHues, correctedHues);
         }
     }
     public static Color HslToColor(int alpha, double h, double s, double l) {
@@ -94,16 +94,16 @@ public sealed class ColorConverter {
     }
 
     public static void HslToRgb(double h, double s, double l, out double r, out double g, out double b) {
-        if (applyFilmCurve) {
-            double[] a_range = new double[]
+        if (applyHueCorrection) {
+            double[] sourceHues = new double[]
                      {  0.0,  30.0,  60.0,  90.0, 120.0, 150.0, 180.0, 210.0, 240.0, 270.0,  300.0, 330.0, 360.0 };
-            double[] a_values = new double[]
+            double[] correctedHues = new double[]
                      {  0.0,  45.0, 120.0, 160.0, 180.0, 193.0, 204.0, 240.0, 261.0, 290.0,  312.0, 333.0, 360.0 };
 
             // Same tables with the arguments swapped, which inverts the forward curve. This works
             // because both tables rise steadily from 0 to 360. For example, 45 maps back to 30 and
             // 180 back to 120.
-            h = interpolateArray(h, a_values, a_range);
+            h = interpolateArray(h, correctedHues, sourceHues);
         }
 
         double p, q;
@@ -124,15 +124,15 @@ public sealed class ColorConverter {
 
         // The red and blue channels are sampled 120 degrees either side of the hue, so one helper
         // builds all three channels.
-        r = calc(p, q, h + 120.0);
-        g = calc(p, q, h);
-        b = calc(p, q, h - 120.0);
+        r = HueToChannel(p, q, h + 120.0);
+        g = HueToChannel(p, q, h);
+        b = HueToChannel(p, q, h - 120.0);
     }
     /// <summary>
     /// A trapezoid over the wrapped angle. It ramps from p to q over 0-60, holds at q to 180, falls
     /// back to p by 240 and stays at p after that.
     /// </summary>
-    private static double calc(double p, double q, double angle) {
+    private static double HueToChannel(double p, double q, double angle) {
         while (angle > 360) { angle -= 360; }
         while (angle < 0) { angle += 360; }
 
@@ -288,11 +288,11 @@ public sealed class ColorConverter {
         }
 
         // The 0.001 floor bounds the divisor. Pure black has already returned above.
-        double recreatedColorR = 1.0 / Math.Max(0.001, 1.0 - source_key);
+        double inkScale = 1.0 / Math.Max(0.001, 1.0 - source_key);
 
-        source_cyan = (1.0 - r - source_key) * recreatedColorR;
-        source_magenta = (1.0 - g - source_key) * recreatedColorR;
-        source_yellow = (1.0 - b - source_key) * recreatedColorR;
+        source_cyan = (1.0 - r - source_key) * inkScale;
+        source_magenta = (1.0 - g - source_key) * inkScale;
+        source_yellow = (1.0 - b - source_key) * inkScale;
     }
 
     public static void CmykToRgb(double cyan, double magenta, double yellow, double key, out double r, out double g, out double b) {
@@ -314,22 +314,22 @@ public sealed class ColorConverter {
 
     //-----
 
-    public static void XyzToRgb(double r, double g, double b, out double x, out double y, out double z) {
+    public static void XyzToRgb(double x, double y, double z, out double r, out double g, out double b) {
         double[] rgb = new double[3];
 
         // Linear transform followed by the sRGB gamma curve. Results are clamped to 0..1 because
         // Lab colours can fall outside the RGB gamut.
-        rgb[0] = r * 3.2410 - g * 1.5374 - b * 0.4986;
-        rgb[1] = -r * 0.9692 + g * 1.8760 + b * 0.0416;
-        rgb[2] = r * 0.0556 - g * 0.2040 + b * 1.0570;
+        rgb[0] = x * 3.2410 - y * 1.5374 - z * 0.4986;
+        rgb[1] = -x * 0.9692 + y * 1.8760 + z * 0.0416;
+        rgb[2] = x * 0.0556 - y * 0.2040 + z * 1.0570;
 
         for (int i = 0; i < rgb.Length; i++) {
             rgb[i] = rgb[i] <= 0.0031308 ? 12.92 * rgb[i] : 1.055 * Math.Pow(rgb[i], 1 / 2.4) - 0.055;
         }
 
-        x = Math.Max(0.0, Math.Min(1.0, rgb[0]));
-        y = Math.Max(0.0, Math.Min(1.0, rgb[1]));
-        z = Math.Max(0.0, Math.Min(1.0, rgb[2]));
+        r = Math.Max(0.0, Math.Min(1.0, rgb[0]));
+        g = Math.Max(0.0, Math.Min(1.0, rgb[1]));
+        b = Math.Max(0.0, Math.Min(1.0, rgb[2]));
     }
     public static void LabToXyz(double l, double a, double b, out double x, out double y, out double z) {
         // 6/29 is the threshold between the cube branch and the linear branch of the inverse Lab
@@ -396,9 +396,9 @@ public sealed class ColorConverter {
 
             // With hexOnly false, the parts start out empty. int.TryParse fails on an empty
             // string, so short inputs are rejected unless they fill every part.
-            string a = hexOnly ? StringTable.Format("System_NeedsReview_9748841") : String.Empty;
-            string r = hexOnly ? StringTable.Format("System_NeedsReview_9748841") : String.Empty;
-            string g = hexOnly ? StringTable.Format("System_NeedsReview_9748841") : String.Empty;
+            string redText = hexOnly ? StringTable.Format("System_NeedsReview_9748841") : String.Empty;
+            string greenText = hexOnly ? StringTable.Format("System_NeedsReview_9748841") : String.Empty;
+            string blueText = hexOnly ? StringTable.Format("System_NeedsReview_9748841") : String.Empty;
 
             // The digits are taken from the right in pairs. For example, "12345678" gives "34",
             // "56" and "78", and the leading "12" is ignored. "abc" gives "a" and "bc".
@@ -406,26 +406,25 @@ public sealed class ColorConverter {
                 value = value.Substring(1);
             }
             if (value.Length <= 2) {
-                g = value;
+                blueText = value;
             } else if (value.Length <= 4) {
-                int red = value.Length - 2;
-                r = value.Substring(0, red);
-                g = value.Substring(value.Length - 2, 2);
+                greenText = value.Substring(0, value.Length - 2);
+                blueText = value.Substring(value.Length - 2, 2);
             } else {
                 int strip = Math.Min(2, value.Length - 4);
 
-                a = value.Substring(value.Length - 4 - strip, strip);
-                r = value.Substring(value.Length - 4, 2);
-                g = value.Substring(value.Length - 2, 2);
+                redText = value.Substring(value.Length - 4 - strip, strip);
+                greenText = value.Substring(value.Length - 4, 2);
+                blueText = value.Substring(value.Length - 2, 2);
             }
 
-            int digits1 = 0; int digits2 = 0; int digits3 = 0;
-            if (int.TryParse(a, System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out digits1)
-                && int.TryParse(r, System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out digits2)
-                && int.TryParse(g, System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out digits3)) {
+            int red = 0; int green = 0; int blue = 0;
+            if (int.TryParse(redText, System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out red)
+                && int.TryParse(greenText, System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out green)
+                && int.TryParse(blueText, System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out blue)) {
                 // The three parsed parts become red, green and blue, in that order. Any value over
                 // 255 makes FromArgb throw, and the outer catch turns that into false.
-                outColor = Color.FromArgb(digits1, digits2, digits3);
+                outColor = Color.FromArgb(red, green, blue);
                 return true;
             }
         } catch { }
@@ -525,38 +524,38 @@ public sealed class ColorConverter {
             // blue.
             if (values == null || values.Length < 1 || values.Length > 4) return false;
 
-            string ar = StringTable.Format("System_NeedsReview_9857193");
-            string ag = StringTable.Format("System_NeedsReview_9748841");
-            string ab = StringTable.Format("System_NeedsReview_9748841");
-            string aa = StringTable.Format("System_NeedsReview_9748841");
+            string alphaText = StringTable.Format("System_NeedsReview_9857193");
+            string redText = StringTable.Format("System_NeedsReview_9748841");
+            string greenText = StringTable.Format("System_NeedsReview_9748841");
+            string blueText = StringTable.Format("System_NeedsReview_9748841");
 
             if (values.Length == 4) {
                 // argb
-                ar = values[0];
-                ag = values[1];
-                ab = values[2];
-                aa = values[3];
+                alphaText = values[0];
+                redText = values[1];
+                greenText = values[2];
+                blueText = values[3];
             } else {
                 // rgb
-                ag = values[0];
+                redText = values[0];
                 // Missing trailing components take the StringTable defaults.
-                ab = values.Length > 1 ? values[1] : StringTable.Format("System_NeedsReview_9748841");
-                aa = values.Length > 2 ? values[2] : StringTable.Format("System_NeedsReview_9748841");
+                greenText = values.Length > 1 ? values[1] : StringTable.Format("System_NeedsReview_9748841");
+                blueText = values.Length > 2 ? values[2] : StringTable.Format("System_NeedsReview_9748841");
             }
 
             //------
-            int iar = 255; int iag = 0; int iab = 0; int iaa = 0;
-            if (int.TryParse(ar, System.Globalization.NumberStyles.Number,
-                             System.Globalization.NumberFormatInfo.InvariantInfo, out iar)
-                && int.TryParse(ag, System.Globalization.NumberStyles.Number,
-                             System.Globalization.NumberFormatInfo.InvariantInfo, out iag)
-                && int.TryParse(ab, System.Globalization.NumberStyles.Number,
-                             System.Globalization.NumberFormatInfo.InvariantInfo, out iab)
-                && int.TryParse(aa, System.Globalization.NumberStyles.Number,
-                             System.Globalization.NumberFormatInfo.InvariantInfo, out iaa)) {
+            int alpha = 255; int red = 0; int green = 0; int blue = 0;
+            if (int.TryParse(alphaText, System.Globalization.NumberStyles.Number,
+                             System.Globalization.NumberFormatInfo.InvariantInfo, out alpha)
+                && int.TryParse(redText, System.Globalization.NumberStyles.Number,
+                             System.Globalization.NumberFormatInfo.InvariantInfo, out red)
+                && int.TryParse(greenText, System.Globalization.NumberStyles.Number,
+                             System.Globalization.NumberFormatInfo.InvariantInfo, out green)
+                && int.TryParse(blueText, System.Globalization.NumberStyles.Number,
+                             System.Globalization.NumberFormatInfo.InvariantInfo, out blue)) {
                 // Values outside 0..255 make FromArgb throw, and the catch reports that as a
                 // failed parse.
-                valueOut = Color.FromArgb(iar, iag, iab, iaa);
+                valueOut = Color.FromArgb(alpha, red, green, blue);
                 return true;
             }
         } catch { }
