@@ -8,79 +8,79 @@ public sealed class ColorContext
 {
     #region Events
     /// <summary>This method adds a handler that is called when the current color is set.</summary>
-    /// <param name="args">The handler to add.</param>
+    /// <param name="handler">The handler to add.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddLoadedHandler(EventHandler args)
+    public void AddLoadedHandler(EventHandler handler)
     {
          // Synchronized locks this instance, so concurrent subscriptions cannot lose a handler.
-         myNewColorChanged += args;
+         myColorChanged += handler;
     }
 
     /// <summary>This method removes a handler that is called when the current color is set.</summary>
-    /// <param name="args">The handler to remove.</param>
+    /// <param name="handler">The handler to remove.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveLoadedHandler(EventHandler args)
+    public void RemoveLoadedHandler(EventHandler handler)
     {
-         myNewColorChanged -= args;
+         myColorChanged -= handler;
     }
 
     /// <summary>This method calls the handlers for the current color.</summary>
     public void RaiseLoaded()
     {
-        if (myNewColorChanged != null)
+        if (myColorChanged != null)
         {
             // Handlers receive null args, not EventArgs.Empty.
-            myNewColorChanged(this, null);
+            myColorChanged(this, null);
         }
     }
 
     /// <summary>This method adds a handler for the second event.</summary>
-    /// <param name="args">The handler to add.</param>
+    /// <param name="handler">The handler to add.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddSavedHandler(EventHandler args)
+    public void AddSavedHandler(EventHandler handler)
     {
-         myNewMessageChanged += args;
+         mySaved += handler;
     }
 
     /// <summary>This method removes a handler for the second event.</summary>
-    /// <param name="args">The handler to remove.</param>
+    /// <param name="handler">The handler to remove.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveSavedHandler(EventHandler args)
+    public void RemoveSavedHandler(EventHandler handler)
     {
-         myNewMessageChanged -= args;
+         mySaved -= handler;
     }
 
     /// <summary>This method calls the handlers for the second event.</summary>
     public void RaiseSaved()
     {
-        if (myNewMessageChanged != null)
+        if (mySaved != null)
         {
-            myNewMessageChanged(this, null);
+            mySaved(this, null);
         }
     }
 
     /// <summary>This method adds a handler that is called on <see cref="NotifyChanged"/>.</summary>
-    /// <param name="args">The handler to add.</param>
+    /// <param name="handler">The handler to add.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddChangedHandler(EventHandler args)
+    public void AddChangedHandler(EventHandler handler)
     {
-         myNewPalettesChanged += args;
+         myChanged += handler;
     }
 
     /// <summary>This method removes a handler that is called on <see cref="NotifyChanged"/>.</summary>
-    /// <param name="args">The handler to remove.</param>
+    /// <param name="handler">The handler to remove.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveChangedHandler(EventHandler args)
+    public void RemoveChangedHandler(EventHandler handler)
     {
-         myNewPalettesChanged -= args;
+         myChanged -= handler;
     }
 
     /// <summary>This method calls the handlers for changes.</summary>
-    private void NewPalettesThatChanged()
+    private void RaiseChanged()
     {
-        if (myNewPalettesChanged != null)
+        if (myChanged != null)
         {
-            myNewPalettesChanged(this, null);
+            myChanged(this, null);
         }
     }
     #endregion
@@ -215,7 +215,7 @@ public sealed class ColorContext
 
     /// <summary>This method writes the settings file.</summary>
     /// <returns>True if successful.</returns>
-    public bool LoadSettings()
+    public bool SaveSettings()
     {
         try
         {
@@ -233,7 +233,7 @@ public sealed class ColorContext
     /// <summary>This method writes the settings file and tells the subscribers that the context has closed.</summary>
     public void CloseContext()
     {
-        LoadSettings();
+        SaveSettings();
         RaiseSaved();
     }
 
@@ -253,17 +253,17 @@ public sealed class ColorContext
             myPaletteInventories.Clear();
             // Stock lists always come first, followed by whatever the files provide.
             myPaletteInventories.AddRange(ColorPointList.GetStock());
-            List<string> stack = new List<string>();
-            stack.Add(root);
+            List<string> folders = new List<string>();
+            folders.Add(root);
             // This is a breadth-first walk over every subfolder depth. The list acts as a queue
             // that grows while it is read. If a folder cannot be listed, the catch ends the scan
             // there and keeps what was added so far.
-            for (int i = 0; i < stack.Count; i++)
+            for (int i = 0; i < folders.Count; i++)
             {
-                string path = stack[i];
+                string path = folders[i];
                 foreach (string folderName in Directory.GetDirectories(path))
                 {
-                    stack.Add(folderName);
+                    folders.Add(folderName);
                 }
                 foreach (string fileName in Directory.GetFiles(path))
                 {
@@ -288,7 +288,7 @@ public sealed class ColorContext
     /// <summary>This method tells the subscribers that something changed.</summary>
     public void NotifyChanged()
     {
-        NewPalettesThatChanged();
+        RaiseChanged();
     }
 
     /// <summary>This method shows the screen that was selected last.</summary>
@@ -358,9 +358,9 @@ public sealed class ColorContext
     #endregion
 
     #region Data Members
-    private EventHandler myNewColorChanged;
-    private EventHandler myNewMessageChanged;
-    private EventHandler myNewPalettesChanged;
+    private EventHandler myColorChanged;
+    private EventHandler mySaved;
+    private EventHandler myChanged;
     private ColorPickerForm myScreenColor;
     private MainForm myScreenMgr;
     public ColorSchemeSettings Store = new ColorSchemeSettings();

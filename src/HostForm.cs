@@ -50,7 +50,7 @@ public sealed class HostForm
         // The context is notified only after the base closing handlers have run.
         base.OnFormClosing(e);
 
-        context.LoadSettings();
+        context.SaveSettings();
     }
 
     #endregion
