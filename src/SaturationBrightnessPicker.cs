@@ -13,9 +13,9 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 {
 	/// <summary>
 	/// Picks two values in 0..1 from mouse position over a gradient bitmap; the third value,
-	/// _dBrightness, fixes the remaining channel and is set only through Configure.
+	/// _fixedValue, fixes the remaining channel and is set only through Configure.
 	/// </summary>
-	private EventHandler _HandlerMousePosition;
+	private EventHandler _valueChanged;
 
 	private Bitmap _Image;
 
@@ -23,23 +23,23 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 
 	private int _ImageHeight = 1;
 
-	private GradientMode _cyt = GradientMode.Hue;
+	private GradientMode _mode = GradientMode.Hue;
 
-	private Color _clrMax = Color.White;
+	private Color _color = Color.White;
 
 	/// <summary>
 	/// The value -1 marks "no position yet", so no crosshair is drawn until the values fall within
 	/// 0..1.
 	/// </summary>
-	private double _dValue = -1.0;
+	private double _xValue = -1.0;
 
-	private double _dBrightY = -1.0;
+	private double _yValue = -1.0;
 
-	private double _dBrightness = -1.0;
+	private double _fixedValue = -1.0;
 
 	private bool _bMouseCursorIsVisible = true;
 
-	private Debouncer _EventsProc = new Debouncer(10);
+	private Debouncer _repaintDebouncer = new Debouncer(10);
 
 	/// <summary>
 	/// Default construction.
@@ -48,61 +48,60 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 	{
 		// Configure restarts this debouncer, so a burst of Configure calls ends in a single
 		// repaint.
-		_EventsProc.AddTriggeredHandler(new EventHandler(OnTimerCallback));
+		_repaintDebouncer.AddTriggeredHandler(new EventHandler(OnTimerCallback));
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddValueChanged(EventHandler handler)
 	{
-		_HandlerMousePosition += handler;
+		_valueChanged += handler;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void RemoveValueChanged(EventHandler handler)
 	{
-		_HandlerMousePosition -= handler;
+		_valueChanged -= handler;
 	}
 
 	private void OnValueChanged()
 	{
-		if (_HandlerMousePosition != null)
+		if (_valueChanged != null)
 		{
-			_HandlerMousePosition.Invoke(this, null);
+			_valueChanged.Invoke(this, null);
 		}
 	}
 
 	public GradientMode GetMode()
 	{
-		return _cyt;
+		return _mode;
 	}
 
 	public double GetXValue()
 	{
-		return _dValue;
+		return _xValue;
 	}
 
 	public double GetYValue()
 	{
-		return _dBrightY;
+		return _yValue;
 	}
 
 	public double GetBrightness()
 	{
-		return _dBrightness;
+		return _fixedValue;
 	}
 
 	protected override void PaintControl(Graphics g)
 	{
 		try
 		{
-			Size clientSize = ClientSize;
-			if (clientSize.Width < 1 || ClientSize.Height < 1)
+			if (ClientSize.Width < 1 || ClientSize.Height < 1)
 			{
 				return;
 			}
 			if (_Image == null)
 			{
-				CreateFullColorSelector();
+				CreateGradientImage();
 			}
 			if (_Image != null)
 			{
@@ -111,7 +110,7 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 				g.InterpolationMode = InterpolationMode.NearestNeighbor;
 				g.SmoothingMode = SmoothingMode.None;
 				g.DrawImage(_Image, ClientRectangle);
-				DrawGridLines(g);
+				DrawCrosshair(g);
 			}
 		}
 		catch
@@ -152,28 +151,26 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 		Invalidate();
 	}
 
-	public void Configure(GradientMode cyt, Color clrMax, double dValue, double dBrightY, double dBrightness)
+	public void Configure(GradientMode mode, Color color, double xValue, double yValue, double fixedValue)
 	{
-		_cyt = cyt;
-		_clrMax = clrMax;
-		_dValue = dValue;
-		_dBrightY = dBrightY;
-		_dBrightness = dBrightness;
+		_mode = mode;
+		_color = color;
+		_xValue = xValue;
+		_yValue = yValue;
+		_fixedValue = fixedValue;
 		// Dropping the bitmap makes the next paint rebuild it with the new mode and fixed value.
 		BitmapHelper.DisposeBitmap(ref _Image, true);
-		_EventsProc.Restart();
+		_repaintDebouncer.Restart();
 	}
 
-	private void DrawGridLines(Graphics g)
+	private void DrawCrosshair(Graphics g)
 	{
 		// The crosshair is drawn only when both values are in 0..1; it is white lines with a
 		// dotted black overlay so it stays visible on any color.
-		if (0.0 <= _dValue && 0.0 <= _dBrightY && 1.0 >= _dValue && 1.0 >= _dBrightY)
+		if (0.0 <= _xValue && 0.0 <= _yValue && 1.0 >= _xValue && 1.0 >= _yValue)
 		{
-			Rectangle clientRectangle = ClientRectangle;
-			int iX = (int)((double)clientRectangle.Left + (double)(ClientRectangle.Width * _dValue));
-			Rectangle rectangle = ClientRectangle;
-			int iY = (int)((double)rectangle.Top + (double)(ClientRectangle.Height * _dBrightY));
+			int iX = (int)(ClientRectangle.Left + ClientRectangle.Width * _xValue);
+			int iY = (int)(ClientRectangle.Top + ClientRectangle.Height * _yValue);
 			int iThickness = 2;
 			g.PixelOffsetMode = PixelOffsetMode.Default;
 			Pen pen = new Pen(Color.Black);
@@ -212,15 +209,15 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 		}
 		// Dividing by width-1 maps the last pixel column to exactly 1.0; Math.Max guards
 		// one-pixel-wide controls. With a width of 101, x=50 gives 0.5.
-		_dValue = (double)(me.Location.X - ClientRectangle.Left) / (double)Math.Max(1, ClientRectangle.Width - 1);
-		_dBrightY = (double)(me.Location.Y - ClientRectangle.Top) / (double)Math.Max(1, ClientRectangle.Height - 1);
-		_dValue = Math.Max(0.0, Math.Min(1.0, _dValue));
-		_dBrightY = Math.Max(0.0, Math.Min(1.0, _dBrightY));
+		_xValue = (double)(me.Location.X - ClientRectangle.Left) / (double)Math.Max(1, ClientRectangle.Width - 1);
+		_yValue = (double)(me.Location.Y - ClientRectangle.Top) / (double)Math.Max(1, ClientRectangle.Height - 1);
+		_xValue = Math.Max(0.0, Math.Min(1.0, _xValue));
+		_yValue = Math.Max(0.0, Math.Min(1.0, _yValue));
 		OnValueChanged();
 		Invalidate();
 	}
 
-	private unsafe bool CreateFullColorSelector()
+	private unsafe bool CreateGradientImage()
 	{
 		try
 		{
@@ -230,7 +227,7 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 				// 256 by 256 for RGB modes, one per channel step.
 				_ImageWidth = 359;
 				_ImageHeight = 255;
-				if (_cyt == GradientMode.Red || _cyt == GradientMode.Green || _cyt == GradientMode.Blue)
+				if (_mode == GradientMode.Red || _mode == GradientMode.Green || _mode == GradientMode.Blue)
 				{
 					_ImageWidth = 255;
 				}
@@ -238,14 +235,13 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 				if (_Image != null)
 				{
 					BitmapData bitmapData = _Image.LockBits(new Rectangle(0, 0, _ImageWidth + 1, _ImageHeight + 1), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-					byte* pBase = (byte*)(void*)bitmapData.Scan0;
-					byte* pRow = pBase;
-					int iAlpha = _clrMax.A;
+					byte* pRow = (byte*)bitmapData.Scan0;
+					int iAlpha = _color.A;
 					int iRed = 0;
 					int iGreen = 0;
 					int iBlue = 0;
-					// _dBrightness in 0..1 becomes the fixed channel byte, so 0.5 gives 127.
-					int iFlat = (int)(255.0 * _dBrightness);
+					// _fixedValue in 0..1 becomes the fixed channel byte, so 0.5 gives 127.
+					int iFlat = (int)(255.0 * _fixedValue);
 					double dH = 0.0;
 					double dS = 0.0;
 					double dL = 0.0;
@@ -256,7 +252,7 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 						byte* pX = pRow;
 						for (int i = 0; i <= _ImageWidth; i++)
 						{
-							switch (_cyt)
+							switch (_mode)
 							{
 							case GradientMode.Red:
 								iRed = iFlat;
@@ -276,29 +272,29 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 								iBlue = iFlat;
 								break;
 							case GradientMode.Hue:
-								// In Hue mode _dBrightness is passed directly as the hue, while
+								// In Hue mode _fixedValue is passed directly as the hue, while
 								// the other HSL modes use the column index i in degrees.
-								dH = _dBrightness;
+								dH = _fixedValue;
 								dL = (double)i / (double)_ImageWidth;
 								dS = 1.0 - (double)j / (double)_ImageHeight;
 								break;
 							case GradientMode.Lightness:
 								dH = i;
-								dL = _dBrightness;
+								dL = _fixedValue;
 								dS = 1.0 - (double)j / (double)_ImageHeight;
 								break;
 							case GradientMode.Saturation:
 								dH = i;
 								dL = 1.0 - (double)j / (double)_ImageHeight;
-								dS = _dBrightness;
+								dS = _fixedValue;
 								break;
 							case GradientMode.Brightness:
 								dH = i;
-								dL = _dBrightness;
+								dL = _fixedValue;
 								dS = 1.0 - (double)j / (double)_ImageHeight;
 								break;
 							}
-							if (_cyt != GradientMode.Red && _cyt != GradientMode.Green && _cyt != GradientMode.Blue)
+							if (_mode != GradientMode.Red && _mode != GradientMode.Green && _mode != GradientMode.Blue)
 							{
 								ColorConverter.HslToRgbBytes(dH, dS, dL, out iRed, out iGreen, out iBlue);
 							}
