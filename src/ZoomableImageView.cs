@@ -11,13 +11,13 @@ public sealed class ZoomableImageView : ScrollableControl {
     /// <summary>ビットマップの幅を取得</summary>
     /// <returns>ビットマップの幅を取得</returns>
     public int GetImageWidth() {
-        return value_width;
+        return imageWidth;
     }
 
     /// <summary>ビットマップの高さを取得</summary>
     /// <returns>ビットマップの高さを取得</returns>
     public int GetImageHeight() {
-        return value_height;
+        return imageHeight;
     }
 
     /// <summary>ピッカーの位置を取得</summary>
@@ -35,8 +35,8 @@ public sealed class ZoomableImageView : ScrollableControl {
             return;
         }
         // The point is clamped to the pixel grid, e.g. x=500 on a 320-wide image becomes 319.
-        pick.X = Math.Max(0, Math.Min(value.X, value_width - 1));
-        pick.Y = Math.Max(0, Math.Min(value.Y, value_height - 1));
+        pick.X = Math.Max(0, Math.Min(value.X, imageWidth - 1));
+        pick.Y = Math.Max(0, Math.Min(value.Y, imageHeight - 1));
         OnPositionChanged();
         this.Invalidate();
     }
@@ -111,11 +111,11 @@ public sealed class ZoomableImageView : ScrollableControl {
             BitmapHelper.DisposeBitmap(ref editBitmap, true);
             editBitmap = value;
             if (editBitmap != null) {
-                value_width = editBitmap.Width;
-                value_height = editBitmap.Height;
+                imageWidth = editBitmap.Width;
+                imageHeight = editBitmap.Height;
                 // The initial zoom fits the image to about 80 percent of the client area, capped
                 // at 1000 and floored at 100: a 100x50 image in 417x277 gives min(333, 443) = 333.
-                int value_zoom = Math.Min(1000, Math.Min(80 * this.ClientSize.Width / value_width, 80 * this.ClientSize.Height / value_height));
+                int value_zoom = Math.Min(1000, Math.Min(80 * this.ClientSize.Width / imageWidth, 80 * this.ClientSize.Height / imageHeight));
                 zoom = Math.Max(100, value_zoom);
                 ZoomBitmap();
                 return;
@@ -124,7 +124,7 @@ public sealed class ZoomableImageView : ScrollableControl {
         }
         // Reached on null input or on any failure while measuring, leaving an empty view.
         editBitmap = null;
-        this.value_height = this.value_width = 0;
+        this.imageHeight = this.imageWidth = 0;
         ZoomBitmap();
     }
 
@@ -149,7 +149,7 @@ public sealed class ZoomableImageView : ScrollableControl {
             if (editBitmap != null && zoomedRect.Width > 4 && zoomedRect.Height > 4) {
                 // Downscaling is smoothed; upscaling keeps hard pixel edges so single pixels stay
                 // visible for picking.
-                g.InterpolationMode = (value_width > zoomedRect.Width)
+                g.InterpolationMode = (imageWidth > zoomedRect.Width)
                     ? InterpolationMode.Bilinear
                     : InterpolationMode.NearestNeighbor;
                 g.SmoothingMode = SmoothingMode.HighSpeed;
@@ -163,8 +163,8 @@ public sealed class ZoomableImageView : ScrollableControl {
                 g.DrawRectangle(Pens.Black, zoomedRect.Left - 1, zoomedRect.Top - 1, zoomedRect.Width + 1, zoomedRect.Height + 1);
 
                  // ピッカー表示
-                int pickerXZoom = (int)(zoomedRect.Left + zoomedRect.Width * (0.5 + pick.X) / Math.Max(1, value_width));
-                int pickerYZoom = (int)(zoomedRect.Top + zoomedRect.Height * (0.5 + pick.Y) / Math.Max(1, value_height));
+                int pickerXZoom = (int)(zoomedRect.Left + zoomedRect.Width * (0.5 + pick.X) / Math.Max(1, imageWidth));
+                int pickerYZoom = (int)(zoomedRect.Top + zoomedRect.Height * (0.5 + pick.Y) / Math.Max(1, imageHeight));
                 int markScale = 2;
                 Pen pen = new Pen(Color.Black); pen.DashStyle = DashStyle.Dot;
                 g.DrawLine(Pens.White, zoomedRect.Left, pickerYZoom, pickerXZoom - markScale, pickerYZoom);
@@ -210,8 +210,8 @@ public sealed class ZoomableImageView : ScrollableControl {
     /// <param name="e">マウス</param>
     protected override void OnMouseLeave(EventArgs e) {
         base.OnMouseLeave(e);
-        if (!cursorIsVisibled) {
-            cursorIsVisibled = true;
+        if (!isCursorVisible) {
+            isCursorVisible = true;
             Cursor.Show();
         }
     }
@@ -245,39 +245,39 @@ public sealed class ZoomableImageView : ScrollableControl {
 
         // 表示サイズを求める
         double ratio = zoom / 100.0;
-        double value = ratio * value_width;
-        double value2 = ratio * value_height;
+        double zoomedWidth = ratio * imageWidth;
+        double zoomedHeight = ratio * imageHeight;
 
         // 表示サイズは最大16000に制限する
         int max = 16000;
         // The displayed size is capped at 16000 pixels per side; a 4000-wide image at 1000 percent
         // gets a ratio of 4.0.
-        if (value > max) {
-            ratio = Math.Min(ratio, (double)max / value_width);
+        if (zoomedWidth > max) {
+            ratio = Math.Min(ratio, (double)max / imageWidth);
         }
-        if (value2 > max) {
-            ratio = Math.Min(ratio, (double)max / value_height);
+        if (zoomedHeight > max) {
+            ratio = Math.Min(ratio, (double)max / imageHeight);
         }
-        value = Math.Max(1, ratio * value_width);
-        value2 = Math.Max(1, ratio * value_height);
+        zoomedWidth = Math.Max(1, ratio * imageWidth);
+        zoomedHeight = Math.Max(1, ratio * imageHeight);
 
         // 最低サイズをチェックする
         int min = 16;
         // Tiny results are raised to at least 16 pixels, so a 4-pixel image at 100 percent becomes
         // 400 percent.
-        if (value < min) {
-            ratio = Math.Max(ratio, (double)min / value_width);
+        if (zoomedWidth < min) {
+            ratio = Math.Max(ratio, (double)min / imageWidth);
         }
-        if (value2 < min) {
-            ratio = Math.Max(ratio, (double)min / value_height);
+        if (zoomedHeight < min) {
+            ratio = Math.Max(ratio, (double)min / imageHeight);
         }
-        value = Math.Max(1, ratio * value_width);
-        value2 = Math.Max(1, ratio * value_height);
+        zoomedWidth = Math.Max(1, ratio * imageWidth);
+        zoomedHeight = Math.Max(1, ratio * imageHeight);
 
         // The stored zoom reflects these limits, so GetZoomPercent can differ from the value just
         // set.
         zoom = (int)(ratio * 100);
-        zoomedRect = new Rectangle(this.Margin.Left, this.Margin.Top, (int)value, (int)value2);
+        zoomedRect = new Rectangle(this.Margin.Left, this.Margin.Top, (int)zoomedWidth, (int)zoomedHeight);
 
         // スクロールバーを更新
         this.SuspendLayout();
@@ -300,28 +300,28 @@ public sealed class ZoomableImageView : ScrollableControl {
         // button is held.
         if (editBitmap == null || e.Button == MouseButtons.None) {
             // マウスボタンが押されていない場合
-            if (!cursorIsVisibled) {
+            if (!isCursorVisible) {
                 Cursor.Show();
-                cursorIsVisibled = true;
+                isCursorVisible = true;
             }
         } else {
             // マウスボタンが押されている場合
             this.Focus();
             // カーソルを隠す
-            if (cursorIsVisibled) {
+            if (isCursorVisible) {
                 // The cursor is hidden while dragging so the crosshair stays visible; OnMouseLeave
                 // shows it again.
                 Cursor.Hide();
-                cursorIsVisibled = false;
+                isCursorVisible = false;
             }
 
             // 新しいピッカー位置
-            int newPickerX = (value_width * (e.Location.X - this.AutoScrollPosition.X - zoomedRect.Left))
+            int newPickerX = (imageWidth * (e.Location.X - this.AutoScrollPosition.X - zoomedRect.Left))
                     / Math.Max(1, zoomedRect.Width);
-            int newPickerY = (value_height * (e.Location.Y - this.AutoScrollPosition.Y - zoomedRect.Top))
+            int newPickerY = (imageHeight * (e.Location.Y - this.AutoScrollPosition.Y - zoomedRect.Top))
                     / Math.Max(1, zoomedRect.Height);
-            newPickerX = Math.Max(0, Math.Min(value_width - 1, newPickerX));
-            newPickerY = Math.Max(0, Math.Min(value_height - 1, newPickerY));
+            newPickerX = Math.Max(0, Math.Min(imageWidth - 1, newPickerX));
+            newPickerY = Math.Max(0, Math.Min(imageHeight - 1, newPickerY));
 
 
             // Only a changed pixel raises the event, so small moves within one zoomed pixel do not
@@ -333,10 +333,10 @@ public sealed class ZoomableImageView : ScrollableControl {
     }
     private EventHandler positionChanged;
     private Bitmap editBitmap;
-    private int value_width;
-    private int value_height;
+    private int imageWidth;
+    private int imageHeight;
     private Point pick = new Point(0, 0);
     private int zoom = 100;
     private Rectangle zoomedRect = new Rectangle(0, 0, 100, 100);
-    private bool cursorIsVisibled = true;
+    private bool isCursorVisible = true;
 }
