@@ -185,7 +185,7 @@ public sealed partial class ColorEntryControl
 		numericUpDown1.Maximum = image == null ? 0 : image.Width - 1;
 		numericUpDown2.Maximum = image == null ? 0 : image.Height - 1;
 		isEnabled = false;
-		imageViewer.SetImageOffset(imageViewer.GetImageOffset());
+		imageViewer.SetSelectedPoint(imageViewer.GetSelectedPoint());
 	}
 
 	/// <summary>
@@ -199,7 +199,7 @@ public sealed partial class ColorEntryControl
 			return false;
 		}
 		int step = (keyData & (Keys.Shift | Keys.Control)) != 0 ? 10 : 1;
-		Point point = imageViewer.GetImageOffset();
+		Point point = imageViewer.GetSelectedPoint();
 		switch (keyData & Keys.KeyCode)
 		{
 			case Keys.Left:
@@ -217,7 +217,7 @@ public sealed partial class ColorEntryControl
 			default:
 				return false;
 		}
-		imageViewer.SetImageOffset(point);
+		imageViewer.SetSelectedPoint(point);
 		return true;
 	}
 
@@ -262,8 +262,8 @@ public sealed partial class ColorEntryControl
 	private void OnHistoryCleared(object sender, EventArgs e)
 	{
 		isEnabled = true;
-		numericUpDown1.Value = imageViewer.GetImageOffset().X;
-		numericUpDown2.Value = imageViewer.GetImageOffset().Y;
+		numericUpDown1.Value = imageViewer.GetSelectedPoint().X;
+		numericUpDown2.Value = imageViewer.GetSelectedPoint().Y;
 		isEnabled = false;
 	}
 
@@ -273,7 +273,7 @@ public sealed partial class ColorEntryControl
 		{
 			return;
 		}
-		imageViewer.SetImageOffset(new Point((int)numericUpDown1.Value, (int)numericUpDown2.Value));
+		imageViewer.SetSelectedPoint(new Point((int)numericUpDown1.Value, (int)numericUpDown2.Value));
 	}
 
 	/// <summary>

@@ -235,13 +235,13 @@ public sealed class ImageViewerForm : NamedColorBase {
 
     /// <summary>ピッカーの位置を求める</summary>
     /// <returns>ピッカーの位置</returns>
-    public Point GetImageOffset() {
+    public Point GetSelectedPoint() {
         return RectColorSelector.GetSelectedPoint();
     }
 
     /// <summary>ピッカーの位置を設定する</summary>
     /// <param name="value">ピッカーの位置</param>
-    public void SetImageOffset(Point value) {
+    public void SetSelectedPoint(Point value) {
         RectColorSelector.SetSelectedPoint(value);
     }
 
