@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 public sealed partial class ColorEntryControl
 {
-	private void ConfigureControls()
+	private void InitializeComponent()
 	{
 		panelControls = new Panel();
 		colorPreview = new ColorSwatch();
@@ -178,7 +178,7 @@ public sealed partial class ColorEntryControl
 	/// image); isEnabled keeps a value cut by the new maximum from moving the point. The pixel at the
 	/// point, kept inside the new image, is then picked.
 	/// </summary>
-	private void ConfigureControls(object sender, EventArgs e)
+	private void OnImageLoaded(object sender, EventArgs e)
 	{
 		Bitmap image = imageViewer.GetImage();
 		isEnabled = true;
@@ -192,7 +192,7 @@ public sealed partial class ColorEntryControl
 	/// Moves the picking point by an arrow key, one pixel or ten with Shift or Control; false
 	/// while no image is shown.
 	/// </summary>
-	private bool ConfigureControls(Keys keyData)
+	private bool MovePickPoint(Keys keyData)
 	{
 		if (imageViewer.GetImage() == null)
 		{
@@ -223,7 +223,7 @@ public sealed partial class ColorEntryControl
 
 	public override void LoadCurrentColor()
 	{
-		ShowColor((Color)colorSource.GetCurrentColor());
+		ShowColor(colorSource.GetCurrentColor());
 
 		actionBar.BackColor = this.BackColor;
 		actionBar.SetColors(colorSource.GetPalette());
@@ -236,30 +236,30 @@ public sealed partial class ColorEntryControl
 	private void OnActionRequested(object sender, EventArgs e)
 	{
 		colorSource.SetCurrentColor((ColorItem)sender);
-		ShowColor((Color)(ColorItem)sender);
+		ShowColor((ColorItem)sender);
 	}
 
 	/// <summary>
 	/// Shows the viewer's picked colour.
 	/// </summary>
-	private void OnHistoryChanged()
+	private void ShowPickedColor()
 	{
-		ShowColor((Color)imageViewer.GetColor());
+		ShowColor(imageViewer.GetColor());
 	}
 
 	/// <summary>
 	/// A picked pixel becomes the current colour.
 	/// </summary>
-	private void OnHistoryChanged(object sender, EventArgs e)
+	private void OnPickedColorChanged(object sender, EventArgs e)
 	{
 		colorSource.SetCurrentColor(imageViewer.GetColor());
-		OnHistoryChanged();
+		ShowPickedColor();
 	}
 
 	/// <summary>
 	/// Shows the picking point in the X and Y fields without moving it again.
 	/// </summary>
-	private void OnHistoryCleared(object sender, EventArgs e)
+	private void OnPickPointChanged(object sender, EventArgs e)
 	{
 		isEnabled = true;
 		numericUpDown1.Value = imageViewer.GetSelectedPoint().X;

@@ -24,16 +24,16 @@ public sealed partial class ColorEntryControl : PickerControlBase
 
 	public ColorEntryControl()
 	{
-		ConfigureControls();
+		InitializeComponent();
 		actionBar.AddColorChosenHandler(new EventHandler(OnActionRequested));
-		imageViewer.AddImageLoadedHandler(new EventHandler(ConfigureControls));
-		imageViewer.AddColorChanged(new EventHandler(OnHistoryChanged));
-		imageViewer.AddColorPickedHandler(new EventHandler(OnHistoryCleared));
+		imageViewer.AddImageLoadedHandler(new EventHandler(OnImageLoaded));
+		imageViewer.AddColorChanged(new EventHandler(OnPickedColorChanged));
+		imageViewer.AddColorPickedHandler(new EventHandler(OnPickPointChanged));
 		numericUpDown1.ValueChanged += new EventHandler(OnNumericValueChanged);
 		numericUpDown2.ValueChanged += new EventHandler(OnNumericValueChanged);
 		// Called once after the handlers are attached so the history state is shown from the
 		// start.
-		OnHistoryChanged();
+		ShowPickedColor();
 	}
 
 	protected override void Dispose(bool disposing)
@@ -81,9 +81,9 @@ public sealed partial class ColorEntryControl : PickerControlBase
 			case Keys.Control | Keys.Right:
 			case Keys.Control | Keys.Down:
 				// Arrow keys with or without Shift or Control are consumed only when the viewer
-				// has focus and ConfigureControls reports it handled the key; otherwise normal
+				// has focus and MovePickPoint reports it handled the key; otherwise normal
 				// navigation runs.
-				if (imageViewer.ContainsFocus && ConfigureControls(keyData))
+				if (imageViewer.ContainsFocus && MovePickPoint(keyData))
 				{
 					return true;
 				}
