@@ -359,7 +359,7 @@ public sealed partial class ColorMixerControl
 
 	public override void LoadCurrentColor()
 	{
-		ApplyColor((Color)colorSource.GetCurrentColor(), null);
+		ApplyColor(colorSource.GetCurrentColor(), null);
 
 		myColorSelector.BackColor = this.BackColor;
 		myColorSelector.SetColors(colorSource.GetPalette());
@@ -393,7 +393,7 @@ public sealed partial class ColorMixerControl
 		ApplyColor(ColorConverter.HsvToColor(255, hue, saturation, (double)slider_Light_Intensity.Value / 100d), sender);
 	}
 
-	private void OnSwatchClick(object sender, EventArgs e)
+	private void OnSwatchTextCommitted(object sender, EventArgs e)
 	{
 		Color color;
 		// Text that is no colour, or the empty colour, changes nothing.
@@ -453,7 +453,7 @@ public sealed partial class ColorMixerControl
 
 	private void OnActionInvoked(object sender, EventArgs e)
 	{
-		ApplyColor((Color)(ColorItem)sender, null);
+		ApplyColor((ColorItem)sender, null);
 	}
 
 	/// <summary>
@@ -471,19 +471,19 @@ public sealed partial class ColorMixerControl
 		else if (sender == slider_Light_Intensity) item = menuItem7;
 		if (item != null)
 		{
-			OnChannelGotFocus(item, false);
+			ShowMode(item, false);
 		}
 	}
 
-	private void OnChannelGotFocus(object sender, ToolStripItemClickedEventArgs e)
+	private void OnModeMenuItemClicked(object sender, ToolStripItemClickedEventArgs e)
 	{
-		OnChannelGotFocus(e.ClickedItem, false);
+		ShowMode(e.ClickedItem, false);
 	}
 
 	/// <summary>
 	/// The colours the action bar's add button takes: the current colour.
 	/// </summary>
-	private ColorPalette OnChannelGotFocus()
+	private ColorPalette GetCurrentColorPalette()
 	{
 		return new ColorPalette(new ColorItem((Color)colorSource.GetCurrentColor()));
 	}
@@ -491,7 +491,7 @@ public sealed partial class ColorMixerControl
 	/// <summary>
 	/// The mode menu's caption for a mode item's text, without its mnemonic mark.
 	/// </summary>
-	private string OnChannelGotFocus(string text)
+	private string StripMnemonic(string text)
 	{
 		return text.Replace("&", string.Empty);
 	}
@@ -500,7 +500,7 @@ public sealed partial class ColorMixerControl
 	/// Shows the picker of a mode item in palettePanel and checks the item; an item that is no mode
 	/// (a separator) is ignored, and the mode shown now is set again only when forced.
 	/// </summary>
-	private void OnChannelGotFocus(ToolStripItem item, bool force)
+	private void ShowMode(ToolStripItem item, bool force)
 	{
 		if (item == modeItem && !force)
 		{
@@ -516,7 +516,7 @@ public sealed partial class ColorMixerControl
 		}
 		modeItem = item;
 		modeMenu.SetCheckedItem(item);
-		modeMenu.Text = OnChannelGotFocus(item.Text);
+		modeMenu.Text = StripMnemonic(item.Text);
 		if (picker == colorWheel)
 		{
 			ConfigureGradient((GradientMode)item.Tag, colorPreview.GetColor());
@@ -571,12 +571,12 @@ public sealed partial class ColorMixerControl
 		if (isEnabled) return;
 		isEnabled = true;
 
-		colorSource.SetCurrentColor((ColorItem)color);
+		colorSource.SetCurrentColor(color);
 		colorPreview.SetColor(color);
 
-		slider_Red.Value = (decimal)color.R;
-		slider_Green.Value = (decimal)color.G;
-		slider_Blue.Value = (decimal)color.B;
+		slider_Red.Value = color.R;
+		slider_Green.Value = color.G;
+		slider_Blue.Value = color.B;
 
 		double hue, saturation, lightness;
 		ColorConverter.ColorToHsl(color, out hue, out saturation, out lightness);
@@ -584,13 +584,13 @@ public sealed partial class ColorMixerControl
 		// rounding cannot move them.
 		if (source != slider_Hue && source != slider_Saturation && source != slider_Light_Level)
 		{
-			if (source != slider_Light_Intensity) slider_Hue.Value = (decimal)(int)hue;
-			slider_Saturation.Value = (decimal)(int)(100d * saturation);
-			slider_Light_Level.Value = (decimal)(int)(100d * lightness);
+			if (source != slider_Light_Intensity) slider_Hue.Value = (int)hue;
+			slider_Saturation.Value = (int)(100d * saturation);
+			slider_Light_Level.Value = (int)(100d * lightness);
 		}
 		if (source != slider_Light_Intensity)
 		{
-			slider_Light_Intensity.Value = (decimal)(100 * Math.Max(color.R, Math.Max(color.G, color.B)) / 255);
+			slider_Light_Intensity.Value = 100 * Math.Max(color.R, Math.Max(color.G, color.B)) / 255;
 		}
 
 		if (source != swatchStrip) swatchStrip.SetValueText(ColorConverter.ToHexString(color, true));

@@ -75,10 +75,10 @@ public sealed partial class ColorMixerControl : PickerControlBase
 		{
 			slider.GotFocus += new EventHandler(OnChannelGotFocus);
 		}
-		modeMenu.DropDownItemClicked += new ToolStripItemClickedEventHandler(OnChannelGotFocus);
+		modeMenu.DropDownItemClicked += new ToolStripItemClickedEventHandler(OnModeMenuItemClicked);
 
 		swatchStrip.SetHint(StringTable.GetString(356905246));
-		swatchStrip.SetCommitHandler(new EventHandler(OnSwatchClick));
+		swatchStrip.SetCommitHandler(new EventHandler(OnSwatchTextCommitted));
 
 		// The wheel, bar and pad are created here rather than in InitializeComponent, so they
 		// exist only after this point; TabStop is off so Tab skips them.
@@ -96,7 +96,7 @@ public sealed partial class ColorMixerControl : PickerControlBase
 		saturationPad.AddColorChangedHandler(new EventHandler(OnPadColorChanged));
 
 		myColorSelector.AddColorChosenHandler(new EventHandler(OnActionInvoked));
-		myColorSelector.SetSelectionProvider(new ColorActionBar.ActionHandler(OnChannelGotFocus));
+		myColorSelector.SetSelectionProvider(new ColorActionBar.ActionHandler(GetCurrentColorPalette));
 	}
 
 	#region Methods
@@ -105,8 +105,8 @@ public sealed partial class ColorMixerControl : PickerControlBase
 		base.OnLoad(e);
 		// Runs after base.OnLoad so the menu caption and the first mode are applied once the
 		// control's handle and children exist.
-		modeMenu.Text = OnChannelGotFocus(menuItem4.Text);
-		OnChannelGotFocus(menuItem4, true);
+		modeMenu.Text = StripMnemonic(menuItem4.Text);
+		ShowMode(menuItem4, true);
 	}
 	protected override void OnBackColorChanged(EventArgs e)
 	{
