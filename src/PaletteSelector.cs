@@ -85,7 +85,7 @@ public sealed class PaletteSelector : NamedColorBase
         this.toolStrip.TabIndex = 0;
 
         this.layoutMenu.DropDownItems.AddRange(new ToolStripItem[] { this.size16MenuItem, this.size24MenuItem, this.size80MenuItem, this.size140MenuItem, this.size90MenuItem, this.size160MenuItem });
-        this.layoutMenu.Image = ((System.Drawing.Image)(ImageResources.GetImageResource4()));
+        this.layoutMenu.Image = ImageResources.GetImageResource4();
         this.layoutMenu.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.layoutMenu.Name = StringTable.amm(356907849);
         this.layoutMenu.SetCheckedItem(null);
@@ -112,7 +112,7 @@ public sealed class PaletteSelector : NamedColorBase
         this.size160MenuItem.Text = StringTable.amm(356908691);
 
         this.sortMenu.DropDownItems.AddRange(new ToolStripItem[] { this.noSortMenuItem, this.nameSortMenuItem, this.colorSortMenuItem });
-        this.sortMenu.Image = ((System.Drawing.Image)(ImageResources.GetImageResource13()));
+        this.sortMenu.Image = ImageResources.GetImageResource13();
         this.sortMenu.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.sortMenu.Name = StringTable.amm(356897376);
         this.sortMenu.SetCheckedItem(null);
@@ -411,9 +411,9 @@ public sealed class PaletteSelector : NamedColorBase
         // リスト表示
         this.paletteComboBox.BeginUpdate();
         this.paletteComboBox.Items.Clear();
-        foreach (PaletteEntry c1 in this.entries)
+        foreach (PaletteEntry entry in this.entries)
         {
-            this.paletteComboBox.Items.Add(c1.DisplayName);
+            this.paletteComboBox.Items.Add(entry.DisplayName);
         }
 
         // 0は必ずある前提
@@ -520,24 +520,24 @@ public sealed class PaletteSelector : NamedColorBase
             return;
         }
 
-        PaletteEntry param = this.entries[index];
+        PaletteEntry entry = this.entries[index];
         // 色セットパレット読み込み
-        if (param.Palette == null)
+        if (entry.Palette == null)
         {
             // Loaded lazily and cached on the entry; a file with neither extension stays as an
             // empty set.
-            param.Palette = new ColorPalette();
-            if (param.FilePath.EndsWith(StringTable.amm(356898234), StringComparison.InvariantCultureIgnoreCase))
+            entry.Palette = new ColorPalette();
+            if (entry.FilePath.EndsWith(StringTable.amm(356898234), StringComparison.InvariantCultureIgnoreCase))
             {
-                param.Palette.ContainsName(param.FilePath);
+                entry.Palette.ContainsName(entry.FilePath);
             }
-            else if (param.FilePath.EndsWith(StringTable.amm(356898225), StringComparison.InvariantCultureIgnoreCase))
+            else if (entry.FilePath.EndsWith(StringTable.amm(356898225), StringComparison.InvariantCultureIgnoreCase))
             {
-                param.Palette.ContainsNameWhole(param.FilePath);
+                entry.Palette.ContainsNameWhole(entry.FilePath);
             }
         }
         // An empty set empties the grid, so the previous set's colours are not left showing.
-        if (param.Palette == null || param.Palette.Count < 1)
+        if (entry.Palette == null || entry.Palette.Count < 1)
         {
             this.entryGrid.SetPalette(new ColorPalette());
             this.entryGrid.BeginAdd();
@@ -545,17 +545,17 @@ public sealed class PaletteSelector : NamedColorBase
         }
 
         // ソート
-        ColorPalette l = new ColorPalette();
+        ColorPalette shown = new ColorPalette();
         // Sorting and filtering work on this copy so the cached set keeps its file order.
-        l.AddRange(param.Palette);
+        shown.AddRange(entry.Palette);
 
         if (this.sortMode == 2)
         {
-            l.SortByName();
+            shown.SortByName();
         }
         else if (this.sortMode == 1)
         {
-            l.SortByColor();
+            shown.SortByColor();
         }
 
         // 絞り込み
@@ -564,20 +564,20 @@ public sealed class PaletteSelector : NamedColorBase
         if (!string.IsNullOrEmpty(word))
         {
             // Runs backwards so RemoveAt does not shift entries that are yet to be checked.
-            for (int c1 = l.Count - 1; c1 >= 0; c1--)
+            for (int i = shown.Count - 1; i >= 0; i--)
             {
                 // The text matched is name plus hex code, so the filter hits either one, ignoring
                 // case.
-                string s = l[c1].GetName() + StringTable.amm(356903910) + ColorConverter.ToHexString(l[c1].GetColor(), true);
+                string s = shown[i].GetName() + StringTable.amm(356903910) + ColorConverter.ToHexString(shown[i].GetColor(), true);
                 if (s.IndexOf(word, StringComparison.InvariantCultureIgnoreCase) < 0)
                 {
-                    l.RemoveAt(c1);
+                    shown.RemoveAt(i);
                 }
             }
         }
 
         // 描画
-        this.entryGrid.SetPalette(l);
+        this.entryGrid.SetPalette(shown);
         this.entryGrid.BeginAdd();
     }
 
