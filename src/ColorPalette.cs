@@ -104,9 +104,9 @@ public class ColorPalette : List<ColorItem>
 	{
 		for (int i = (int)KnownColor.AliceBlue; i <= (int)KnownColor.YellowGreen; i++)
 		{
-			// Goes through the explicit ColorItem conversion, so each entry keeps the known colour
+			// Goes through the implicit ColorItem conversion, so each entry keeps the known colour
 			// itself rather than a plain ARGB value.
-			this.Add((ColorItem)Color.FromKnownColor((KnownColor)i));
+			this.Add(Color.FromKnownColor((KnownColor)i));
 		}
 	}
 
@@ -254,17 +254,17 @@ public class ColorPalette : List<ColorItem>
 			// Float differences are scaled by 1000 before truncation so small gaps still order; a
 			// hue gap under 0.001 degrees truncates to 0 and falls through to saturation. Example:
 			// hues 120.4 and 120.0 give 400.
-			int num = (int)(1000f * (x.GetColor().GetHue() - y.GetColor().GetHue()));
-			if (num != 0)
+			int difference = (int)(1000f * (x.GetColor().GetHue() - y.GetColor().GetHue()));
+			if (difference != 0)
 			{
-				return num;
+				return difference;
 			}
 			// Saturation and brightness run 0 to 1, so the scaled difference stays within -1000 to
 			// 1000; gaps under 0.001 count as equal.
-			num = (int)(1000f * (x.GetColor().GetSaturation() - y.GetColor().GetSaturation()));
-			if (num != 0)
+			difference = (int)(1000f * (x.GetColor().GetSaturation() - y.GetColor().GetSaturation()));
+			if (difference != 0)
 			{
-				return num;
+				return difference;
 			}
 			return (int)(1000f * (x.GetColor().GetBrightness() - y.GetColor().GetBrightness()));
 		}
