@@ -9,20 +9,20 @@ using System.Drawing;
 /// </summary>
 public sealed class SwatchPanel : Control
 {
-    private EventHandler Signal_Local_OnCurrentChanged;
+    private EventHandler selectionChanged;
     private ColorPalette mColorCollection = new ColorPalette();
     private List<Rectangle> mColorBoundaries = new List<Rectangle>();
     private int mSelectedIndex = -1;
-    private Color mOuterColor = Color.Transparent;
-    private Color mInnerColor = SystemColors.ButtonShadow;
-    private Color mSelectedInnerColor = SystemColors.ButtonShadow;
-    private int mMarginPadding = 2;
-    private int mInsideCellMargin = 2;
+    private Color mBorderColor = Color.Transparent;
+    private Color mOuterBorderColor = SystemColors.ButtonShadow;
+    private Color mInnerBorderColor = SystemColors.ButtonShadow;
+    private int mPadding = 2;
+    private int mSpacing = 2;
     /// <summary>
     /// Style setters restart this debouncer instead of repainting straight away, so a burst of
     /// changes causes one Invalidate when it fires.
     /// </summary>
-    private Debouncer mSafeArea = new Debouncer(10);
+    private Debouncer mRepaintDebouncer = new Debouncer(10);
 
     public SwatchPanel()
     {
@@ -30,21 +30,21 @@ public sealed class SwatchPanel : Control
         SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
         SetStyle(ControlStyles.ResizeRedraw, true);
 
-        mSafeArea.AddTriggeredHandler(OnSafeArea_OnValidated);
+        mRepaintDebouncer.AddTriggeredHandler(OnRepaintDebouncerTriggered);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(
         System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public void AddSelectionChanged(EventHandler value)
     {
-        Signal_Local_OnCurrentChanged += value;
+        selectionChanged += value;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(
         System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public void RemoveSelectionChanged(EventHandler value)
     {
-        Signal_Local_OnCurrentChanged -= value;
+        selectionChanged -= value;
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public sealed class SwatchPanel : Control
     /// </summary>
     protected void OnSelectionChanged()
     {
-        var del = Signal_Local_OnCurrentChanged;
+        var del = selectionChanged;
         if (del != null)
             del(this, null);
     }
@@ -71,7 +71,7 @@ public sealed class SwatchPanel : Control
         mColorCollection = value;
         mColorBoundaries.Clear();
         mSelectedIndex = -1;
-        mSafeArea.RestartWithFlag(false);
+        mRepaintDebouncer.RestartWithFlag(false);
     }
 
     public int GetSelectedIndex()
@@ -89,60 +89,60 @@ public sealed class SwatchPanel : Control
 
     public Color GetBorderColor()
     {
-        return mOuterColor;
+        return mBorderColor;
     }
 
     public void SetBorderColor(Color value)
     {
-        mOuterColor = value;
-        mSafeArea.Restart();
+        mBorderColor = value;
+        mRepaintDebouncer.Restart();
     }
 
     public Color GetOuterBorderColor()
     {
-        return mInnerColor;
+        return mOuterBorderColor;
     }
 
     public void SetOuterBorderColor(Color value)
     {
-        mInnerColor = value;
-        mSafeArea.Restart();
+        mOuterBorderColor = value;
+        mRepaintDebouncer.Restart();
     }
 
     public Color GetInnerBorderColor()
     {
-        return mSelectedInnerColor;
+        return mInnerBorderColor;
     }
 
     public void SetInnerBorderColor(Color value)
     {
-        mSelectedInnerColor = value;
-        mSafeArea.Restart();
+        mInnerBorderColor = value;
+        mRepaintDebouncer.Restart();
     }
 
     public int GetPadding()
     {
-        return mMarginPadding;
+        return mPadding;
     }
 
     public void SetPadding(int value)
     {
-        mMarginPadding = Math.Max(0, value);
-        mSafeArea.Restart();
+        mPadding = Math.Max(0, value);
+        mRepaintDebouncer.Restart();
     }
 
     public int GetSpacing()
     {
-        return mInsideCellMargin;
+        return mSpacing;
     }
 
     public void SetSpacing(int value)
     {
-        mInsideCellMargin = Math.Max(0, value);
-        mSafeArea.Restart();
+        mSpacing = Math.Max(0, value);
+        mRepaintDebouncer.Restart();
     }
 
-    private void OnSafeArea_OnValidated(object sender, EventArgs e)
+    private void OnRepaintDebouncerTriggered(object sender, EventArgs e)
     {
         Invalidate();
     }
@@ -163,7 +163,7 @@ public sealed class SwatchPanel : Control
         // Draw background
         PaintBackground(e.Graphics);
         this.PaintMainContent(e.Graphics);
-        this.PaintOuterBackground(e.Graphics);
+        this.PaintBorder(e.Graphics);
     }
 
     protected override void OnMouseDown(MouseEventArgs e)
@@ -204,13 +204,13 @@ public sealed class SwatchPanel : Control
         graphics.Clear(BackColor);
     }
 
-    private void PaintOuterBackground(Graphics graphics)
+    private void PaintBorder(Graphics graphics)
     {
         // A fully transparent or empty border colour draws nothing.
-        if (mOuterColor.IsEmpty || mOuterColor.A < 1)
+        if (mBorderColor.IsEmpty || mBorderColor.A < 1)
             return;
 
-        using (Pen pen = new Pen(mOuterColor))
+        using (Pen pen = new Pen(mBorderColor))
             graphics.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
     }
 
@@ -225,28 +225,28 @@ public sealed class SwatchPanel : Control
         // A wide control uses its height for the cell size and a tall one uses its width, so the
         // swatches are square and fill one row or column. For example, at 200x30 with padding 2
         // the area height is 28 and the cell size is 28 - 2 = 26.
-        bool preferHorizontalRespect = ClientSize.Width > ClientSize.Height;
+        bool isWide = ClientSize.Width > ClientSize.Height;
 
-        int topMargin = mMarginPadding;
-        int leftMargin = mMarginPadding;
+        int topMargin = mPadding;
+        int leftMargin = mPadding;
 
-        int areaWidth = ClientSize.Width - mMarginPadding;
-        int areaHeight = ClientSize.Height - mMarginPadding;
-        int cellSize = Math.Max(0, preferHorizontalRespect ? areaHeight - topMargin : areaWidth - leftMargin);
+        int areaWidth = ClientSize.Width - mPadding;
+        int areaHeight = ClientSize.Height - mPadding;
+        int cellSize = Math.Max(0, isWide ? areaHeight - topMargin : areaWidth - leftMargin);
         if (cellSize < 1)
             return;
 
         // keep track of the temporary left and top edges
         int tl = leftMargin, tt = topMargin;
 
-        Pen pInner = null;
+        Pen outerBorderPen = null;
         // Alpha 0 or 1 is treated as invisible, so no pen is made for it.
-        if (!mInnerColor.IsEmpty && mInnerColor.A > 1)
-            pInner = new Pen(mInnerColor);
+        if (!mOuterBorderColor.IsEmpty && mOuterBorderColor.A > 1)
+            outerBorderPen = new Pen(mOuterBorderColor);
 
-        Pen pSelectedInner = null;
-        if (!mSelectedInnerColor.IsEmpty && mSelectedInnerColor.A > 1)
-            pSelectedInner = new Pen(mSelectedInnerColor);
+        Pen innerBorderPen = null;
+        if (!mInnerBorderColor.IsEmpty && mInnerBorderColor.A > 1)
+            innerBorderPen = new Pen(mInnerBorderColor);
 
         for (int i = 0; i < mColorCollection.Count; i++)
         {
@@ -256,7 +256,7 @@ public sealed class SwatchPanel : Control
             if ((tl + cellSize) > areaWidth)
             {
                 tl = leftMargin;
-                tt += cellSize + mInsideCellMargin;
+                tt += cellSize + mSpacing;
                 // Wrapping stops once the next row would start below the area, so swatches past
                 // that point are not drawn and cannot be clicked.
                 if (tt > areaHeight)
@@ -276,20 +276,20 @@ public sealed class SwatchPanel : Control
                     graphics.FillRectangle(brush, tl, tt, cellSize, cellSize);
 
             // draw the inner color over the selected color
-            if (pSelectedInner != null && i == mSelectedIndex)
-                graphics.DrawRectangle(pSelectedInner, tl + 1, tt + 1, cellSize - 3, cellSize - 3);
+            if (innerBorderPen != null && i == mSelectedIndex)
+                graphics.DrawRectangle(innerBorderPen, tl + 1, tt + 1, cellSize - 3, cellSize - 3);
 
             // draw the outline of each color
-            if (pInner != null)
-                graphics.DrawRectangle(pInner, tl, tt, cellSize - 1, cellSize - 1);
+            if (outerBorderPen != null)
+                graphics.DrawRectangle(outerBorderPen, tl, tt, cellSize - 1, cellSize - 1);
 
             // offset our size for the next color
-            tl += cellSize + mInsideCellMargin;
+            tl += cellSize + mSpacing;
         }
 
-        if (pInner != null)
-            pInner.Dispose();
-        if (pSelectedInner != null)
-            pSelectedInner.Dispose();
+        if (outerBorderPen != null)
+            outerBorderPen.Dispose();
+        if (innerBorderPen != null)
+            innerBorderPen.Dispose();
     }
 }
