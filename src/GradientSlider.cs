@@ -59,7 +59,7 @@ public sealed class GradientSlider : Control
   /// <summary>
   /// Starts at int.MinValue so the first mouse event never matches it and always updates the value.
   /// </summary>
-  private int mRampRct = int.MinValue;  // Last cursor position along ramp
+  private int mLastCursorPos = int.MinValue;  // Last cursor position along ramp
 
 
   /// <summary>Constructor.</summary>
@@ -148,7 +148,7 @@ public sealed class GradientSlider : Control
     else
     {
       // define gradient colors for range of positions in control client space
-      LinearGradientBrush gCtrl = new LinearGradientBrush(this.mGradientRect, this.mGradient[0].Color, this.mGradient[this.mGradient.Count - 1].Color, this.mIsVertical ? LinearGradientMode.Vertical : LinearGradientMode.Horizontal);
+      LinearGradientBrush gradientBrush = new LinearGradientBrush(this.mGradientRect, this.mGradient[0].Color, this.mGradient[this.mGradient.Count - 1].Color, this.mIsVertical ? LinearGradientMode.Vertical : LinearGradientMode.Horizontal);
       // compose color blend to map data values into desired colors
       double posMin = 0, posMax = 1;
       // Positions are normalized into 0..1 for ColorBlend; e.g. stops at 10, 30 and 50 map to 0,
@@ -165,10 +165,10 @@ public sealed class GradientSlider : Control
           blend.Positions[i] = (float)((this.mGradient[i].Position - posMin) / range);
           blend.Colors[i] = this.mGradient[i].Color;
         }//for i
-        gCtrl.InterpolationColors = blend;
+        gradientBrush.InterpolationColors = blend;
       }//if
       // Without a valid min/max the brush keeps a plain two-color blend of first and last stop.
-      gBrush = gCtrl;
+      gBrush = gradientBrush;
     }//else
 
     // finally fill the appropriate client area
@@ -204,12 +204,12 @@ public sealed class GradientSlider : Control
     {
       // One pixel is kept at each end of the ramp; e.g. a height of 102 maps values onto rows
       // Top+1 to Top+101.
-      this.mRampRct = (int)(this.mGradientRect.Top + 1 + (this.mGradientRect.Height - 2) * (this.mValue - posMin) / Math.Max(0.0001, posMax - posMin));
+      this.mLastCursorPos = (int)(this.mGradientRect.Top + 1 + (this.mGradientRect.Height - 2) * (this.mValue - posMin) / Math.Max(0.0001, posMax - posMin));
       // The cursor is a triangle pointing left from the right edge, with its tip at the value's
       // row.
-      aTriangle[0] = new Point(this.ClientRectangle.Right, this.mRampRct - this.mCursorSize / 2);
-      aTriangle[1] = new Point(this.ClientRectangle.Right - this.mCursorSize, this.mRampRct);
-      aTriangle[2] = new Point(this.ClientRectangle.Right, this.mRampRct + this.mCursorSize / 2);
+      aTriangle[0] = new Point(this.ClientRectangle.Right, this.mLastCursorPos - this.mCursorSize / 2);
+      aTriangle[1] = new Point(this.ClientRectangle.Right - this.mCursorSize, this.mLastCursorPos);
+      aTriangle[2] = new Point(this.ClientRectangle.Right, this.mLastCursorPos + this.mCursorSize / 2);
     }//if
 
     gr.SmoothingMode = SmoothingMode.AntiAlias;
@@ -229,18 +229,18 @@ public sealed class GradientSlider : Control
       return;
 
     // value defined by position relaive to area occupied by gradient bar
-    int rampRct = int.MinValue;
+    int cursorPos = int.MinValue;
     if (this.mIsVertical)
-      rampRct = Math.Min(this.mGradientRect.Bottom - 1, Math.Max(this.mGradientRect.Top + 1, e.Y));
+      cursorPos = Math.Min(this.mGradientRect.Bottom - 1, Math.Max(this.mGradientRect.Top + 1, e.Y));
     // This is compared with the row stored by the last paint, so a repeated event at the same row
     // neither fires the event nor repaints.
-    if (rampRct == this.mRampRct)
+    if (cursorPos == this.mLastCursorPos)
       return;  // mouse events are often repeated
 
     // Find cursor position within ramp value region
     double pos = 0;
     if (this.mIsVertical)
-      pos = (double)(rampRct - this.mGradientRect.Top - 1) / (double)Math.Max(1, (this.mGradientRect.Height - 2));
+      pos = (double)(cursorPos - this.mGradientRect.Top - 1) / Math.Max(1, (this.mGradientRect.Height - 2));
 
     // Translate into data space
     double posMin = 0;
