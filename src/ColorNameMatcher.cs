@@ -17,7 +17,7 @@ public sealed class ColorNameMatcher
     {
         // Declare state and assume failure.
         Stream stream = null;
-        EndianAwareReader @byte = null;
+        EndianAwareReader reader = null;
         ColorPalette palette = new ColorPalette();
         bool isSuccess = false;
 
@@ -29,27 +29,27 @@ public sealed class ColorNameMatcher
             {
                 return false;
             }
-            @byte = new EndianAwareReader(stream);
+            reader = new EndianAwareReader(stream);
 
             // Read the version. A swapped version number means the
             // file must be read with the other byte order.
-            short signature = @byte.ReadInt16();
+            short version = reader.ReadInt16();
             // Version 0 is accepted and read like version 1, with no names after the colors.
-            if (signature == 0 || signature == 1 || signature == 2)
+            if (version == 0 || version == 1 || version == 2)
             {
-                @byte.SetBigEndian(false);
+                reader.SetBigEndian(false);
             }
-            else if (signature == 0x0100)
+            else if (version == 0x0100)
             {
                 // Version 1 with the other byte order.
-                signature = 1;
-                @byte.SetBigEndian(true);
+                version = 1;
+                reader.SetBigEndian(true);
             }
-            else if (signature == 0x0200)
+            else if (version == 0x0200)
             {
                 // Version 2 with the other byte order.
-                signature = 2;
-                @byte.SetBigEndian(true);
+                version = 2;
+                reader.SetBigEndian(true);
             }
             else
             {
@@ -57,17 +57,17 @@ public sealed class ColorNameMatcher
             }
 
             // Get the count of colors.
-            short colorCount = @byte.ReadInt16();
+            short colorCount = reader.ReadInt16();
 
             // Get the colors.
             for (int i = 0; i < colorCount; i++)
             {
-                ColorItem pair = ReadOneColor(@byte, 2 == signature);
+                ColorItem item = ReadOneColor(reader, 2 == version);
                 // Unsupported color types give null and are skipped. Their bytes, including any
                 // name, have already been read, so the next record stays aligned.
-                if (pair != null)
+                if (item != null)
                 {
-                    palette.AddNamed(pair.GetName(), pair.GetColor());
+                    palette.AddNamed(item.GetName(), item.GetColor());
                 }
             }
             // Colors are collected in a scratch palette first, so a read that throws partway adds
@@ -87,9 +87,9 @@ public sealed class ColorNameMatcher
             try
             {
                 // The reader is closed before the stream. A second close that throws is swallowed.
-                if (@byte != null)
+                if (reader != null)
                 {
-                    @byte.Close();
+                    reader.Close();
                 }
                 if (stream != null)
                 {
@@ -106,59 +106,59 @@ public sealed class ColorNameMatcher
     }
 
     /// <summary>This method reads one color of the file.</summary>
-    /// <param name="byte">The reader positioned at the color.</param>
+    /// <param name="reader">The reader positioned at the color.</param>
     /// <param name="isVersion2">True if a color name follows the color.</param>
     /// <returns>Value or null if not able to read a color.</returns>
-    private ColorItem ReadOneColor(EndianAwareReader @byte, bool isVersion2)
+    private ColorItem ReadOneColor(EndianAwareReader reader, bool isVersion2)
     {
         // Read the native color.
         System.Drawing.Color color = System.Drawing.Color.Empty;
         // Every record holds five 16-bit values whatever the color space. Unused values are still
         // read to keep the stream aligned.
-        short colorFlags = @byte.ReadInt16();
-        short colorA = @byte.ReadInt16();
-        short colorB = @byte.ReadInt16();
-        short colorC = @byte.ReadInt16();
-        short colorD = @byte.ReadInt16();
+        short colorSpace = reader.ReadInt16();
+        short colorA = reader.ReadInt16();
+        short colorB = reader.ReadInt16();
+        short colorC = reader.ReadInt16();
+        short colorD = reader.ReadInt16();
 
         #region Analyze
-        if (colorFlags == 0)
+        if (colorSpace == 0)
         {
             // RGB.
-            int A = (int)((ushort)colorA / 256.0);
-            int B = (int)((ushort)colorB / 256.0);
-            int C = (int)((ushort)colorC / 256.0);
+            int red = (int)((ushort)colorA / 256.0);
+            int green = (int)((ushort)colorB / 256.0);
+            int blue = (int)((ushort)colorC / 256.0);
 
-            color = System.Drawing.Color.FromArgb(A, B, C);
+            color = System.Drawing.Color.FromArgb(red, green, blue);
         }
-        else if (colorFlags == 1)
+        else if (colorSpace == 1)
         {
             // HSB.
-            double A = ((ushort)colorA) / 182.04; // Actually 182.0444444444444444444444444444444444444444444
-            double B = ((ushort)colorB) / (double)65535;
-            double C = ((ushort)colorC) / (double)65535;
+            double hue = ((ushort)colorA) / 182.04; // Actually 182.0444444444444444444444444444444444444444444
+            double saturation = ((ushort)colorB) / 65535.0;
+            double brightness = ((ushort)colorC) / 65535.0;
 
-            color = ColorConverter.HsvToColor(255, A, B, C);
+            color = ColorConverter.HsvToColor(255, hue, saturation, brightness);
         }
-        else if (7 == colorFlags || 2 == colorFlags)
+        else if (7 == colorSpace || 2 == colorSpace)
         {
             // Not supported.
         }
-        else if (8 == colorFlags)
+        else if (8 == colorSpace)
         {
             // Grayscale.
-            int A = Math.Min(255, (int)((ushort)colorA / 39.0625));
-            color = System.Drawing.Color.FromArgb(A, A, A);
+            int gray = Math.Min(255, (int)((ushort)colorA / 39.0625));
+            color = System.Drawing.Color.FromArgb(gray, gray, gray);
         }
-        else if (9 == colorFlags)
+        else if (9 == colorSpace)
         {
             // CMYK.
-            double A = ((ushort)colorA) / (double)10000;
-            double B = ((ushort)colorB) / (double)10000;
-            double C = ((ushort)colorC) / (double)10000;
-            double D = ((ushort)colorD) / (double)10000;
+            double cyan = ((ushort)colorA) / 10000.0;
+            double magenta = ((ushort)colorB) / 10000.0;
+            double yellow = ((ushort)colorC) / 10000.0;
+            double black = ((ushort)colorD) / 10000.0;
 
-            color = ColorConverter.CmykToColor(255, A, B, C, D);
+            color = ColorConverter.CmykToColor(255, cyan, magenta, yellow, black);
         }
         #endregion
 
@@ -168,7 +168,7 @@ public sealed class ColorNameMatcher
         {
             // The name is read even when the color is unsupported, so the next record stays
             // aligned.
-            colorName = ReadColorName(@byte);
+            colorName = ReadColorName(reader);
         }
         // Color.Empty marks an unsupported color type. The check comes after the name has been
         // consumed.
@@ -180,14 +180,14 @@ public sealed class ColorNameMatcher
     }
 
     /// <summary>This method reads a color name.</summary>
-    /// <param name="byte">The reader positioned at the color name.</param>
-    private string ReadColorName(EndianAwareReader @byte)
+    /// <param name="reader">The reader positioned at the color name.</param>
+    private string ReadColorName(EndianAwareReader reader)
     {
         // Skip "checksum".
-        @byte.ReadInt16();
+        reader.ReadInt16();
 
         // Get the length of the string in characters of two bytes each.
-        short colorNameLength = @byte.ReadInt16();
+        short colorNameLength = reader.ReadInt16();
 
         // Sanity check the color name length.
         if (colorNameLength < 1)
@@ -198,7 +198,7 @@ public sealed class ColorNameMatcher
         }
 
         // Get the color name. Length is byte length, 2x number of characters.
-        byte[] bytes = @byte.ReadBytes((int)(2 * colorNameLength));
+        byte[] bytes = reader.ReadBytes(2 * colorNameLength);
 
         // Check length to make sure we got what we wanted.
         if (bytes.Length != 2 * colorNameLength)
