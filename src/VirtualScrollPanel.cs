@@ -48,10 +48,9 @@ public partial class VirtualScrollPanel : ScrollableControl {
             this.ClearBackground(g);
             int left, top, right, bottom;
             Rectangle itemBounds;
-            Point scrollPosition = AutoScrollPosition;
             // AutoScrollPosition is zero or negative in Windows Forms, so negating it gives the
             // visible content rectangle in scrolled coordinates.
-            left = -scrollPosition.X;
+            left = -AutoScrollPosition.X;
             top = -AutoScrollPosition.Y;
             right = left + this.ClientSize.Width;
             bottom = top + this.ClientSize.Height;
@@ -73,9 +72,8 @@ public partial class VirtualScrollPanel : ScrollableControl {
     public virtual void UpdateLayout () {
         if (Layout.NeedsLayout()) {
             int width, height;
-            Size clientSize = this.ClientSize;
             // Three pixels are held back from the client size before the layout is computed.
-            width = clientSize.Width - 3;
+            width = this.ClientSize.Width - 3;
             height = this.ClientSize.Height - 3;
             Layout.Calculate(new Size(width, height), this.ItemCount);
             // AutoScrollMinSize and the scroll restore are applied inside one suspend/resume pair,
