@@ -116,7 +116,7 @@ public sealed partial class ColorNavigatorControl
     /// Raised by the palette selector when its chosen colour changes; that colour becomes the
     /// current colour.
     /// </summary>
-    private void BuildLayout(object sender, EventArgs e)
+    private void OnPaletteSelectorChanged(object sender, EventArgs e)
     {
         ColorItem color = paletteSelector.GetColor();
         colorSource.SetCurrentColor(color);
@@ -126,7 +126,7 @@ public sealed partial class ColorNavigatorControl
     /// <summary>
     /// Raised by the action bar with the chosen colour as sender; it becomes the current colour.
     /// </summary>
-    private void OnActionPerformed(object sender, EventArgs e)
+    private void OnActionBarColor(object sender, EventArgs e)
     {
         ColorItem color = (ColorItem)sender;
         colorSource.SetCurrentColor(color);
@@ -136,15 +136,15 @@ public sealed partial class ColorNavigatorControl
     /// <summary>
     /// Gives the action bar the colours chosen in the palette selector.
     /// </summary>
-    private ColorPalette OnActionChanged()
+    private ColorPalette GetSelectedColors()
     {
         return paletteSelector.GetColorList();
     }
 
     private void ShowColor(ColorItem color)
     {
-        colorPreview.SetColor((Color)color);
+        colorPreview.SetColor(color);
         label2.Text = color.GetName();
-        label3.Text = ColorConverter.ToHexString((Color)color, true);
+        label3.Text = ColorConverter.ToHexString(color, true);
     }
 }

@@ -19,9 +19,9 @@ public sealed partial class ColorNavigatorControl : PickerControlBase
 	public ColorNavigatorControl()
 	{
 		BuildLayout();
-		actionBar.AddColorChosenHandler(new EventHandler(OnActionPerformed));
-		actionBar.SetSelectionProvider(new ColorActionBar.ActionHandler(OnActionChanged));
-		paletteSelector.AddChangeListener(new EventHandler(BuildLayout));
+		actionBar.AddColorChosenHandler(new EventHandler(OnActionBarColor));
+		actionBar.SetSelectionProvider(new ColorActionBar.ActionHandler(GetSelectedColors));
+		paletteSelector.AddChangeListener(new EventHandler(OnPaletteSelectorChanged));
 	}
 
 	protected override void Dispose(bool disposing)
