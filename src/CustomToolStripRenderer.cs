@@ -17,7 +17,7 @@ public sealed class CustomToolStripRenderer : ToolStripProfessionalRenderer
     protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
     {
         base.OnRenderToolStripBackground(e);
-        Point[] array;
+        Point[] outline;
         GraphicsPath path;
         // Every item on the strip must be a ToolbarToggleButton, because this loop casts each one
         // and throws InvalidCastException on any other type.
@@ -25,9 +25,9 @@ public sealed class CustomToolStripRenderer : ToolStripProfessionalRenderer
         {
             if (item.Checked && item.Visible)
             {
-                array = GetTabOutline(e.ToolStrip, item);
+                outline = GetTabOutline(e.ToolStrip, item);
                 path = new GraphicsPath();
-                path.AddLines(array);
+                path.AddLines(outline);
                 using (SolidBrush brush = new SolidBrush(CheckedBackColor))
                 {
                     e.Graphics.FillPath(brush, path);
@@ -40,36 +40,36 @@ public sealed class CustomToolStripRenderer : ToolStripProfessionalRenderer
     protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
     {
         base.OnRenderToolStripBorder(e);
-        Pen penh = new Pen(BorderColor);
-        Point[] array = null;
+        Pen borderPen = new Pen(BorderColor);
+        Point[] outline = null;
         // Only the last checked item's outline is kept, so only one tab gets an outline and a gap
         // in the bottom border.
         foreach (ToolbarToggleButton item in e.ToolStrip.Items)
         {
             if (item.Checked)
             {
-                array = GetTabOutline(e.ToolStrip, item);
+                outline = GetTabOutline(e.ToolStrip, item);
             }
         }
-        if (array != null)
+        if (outline != null)
         {
-            Pen pen = new Pen(TabOutlineColor);
-            e.Graphics.DrawLine(penh, array[0].X, array[0].Y, 0, array[0].Y);
-            e.Graphics.DrawLines(pen, array);
+            Pen outlinePen = new Pen(TabOutlineColor);
+            e.Graphics.DrawLine(borderPen, outline[0].X, outline[0].Y, 0, outline[0].Y);
+            e.Graphics.DrawLines(outlinePen, outline);
             // Repaints the base between the tab's two legs in the fill color, so the selected tab
             // opens into the area below it.
             using (Pen fillPen = new Pen(CheckedBackColor))
             {
-                e.Graphics.DrawLine(fillPen, array[0].X + 1, array[0].Y, array[array.Length - 1].X - 1, array[array.Length - 1].Y);
+                e.Graphics.DrawLine(fillPen, outline[0].X + 1, outline[0].Y, outline[outline.Length - 1].X - 1, outline[outline.Length - 1].Y);
             }
-            e.Graphics.DrawLine(penh, array[array.Length - 1].X, array[array.Length - 1].Y, e.ToolStrip.ClientSize.Width, array[array.Length - 1].Y);
-            pen.Dispose();
+            e.Graphics.DrawLine(borderPen, outline[outline.Length - 1].X, outline[outline.Length - 1].Y, e.ToolStrip.ClientSize.Width, outline[outline.Length - 1].Y);
+            outlinePen.Dispose();
         }
         else
         {
-            e.Graphics.DrawLine(penh, 0, e.ToolStrip.Bottom - 1, e.ToolStrip.ClientSize.Width, e.ToolStrip.Bottom - 1);
+            e.Graphics.DrawLine(borderPen, 0, e.ToolStrip.Bottom - 1, e.ToolStrip.ClientSize.Width, e.ToolStrip.Bottom - 1);
         }
-        penh.Dispose();
+        borderPen.Dispose();
     }
 
     /// <summary>
@@ -81,54 +81,53 @@ public sealed class CustomToolStripRenderer : ToolStripProfessionalRenderer
 
     protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
     {
-        int num = 1;
+        int offsetY = 1;
         if (!e.Item.IsOnOverflow && e.Item is ToolbarToggleButton && !(e.Item as ToolbarToggleButton).Checked)
         {
-            num = 2;
+            offsetY = 2;
         }
         Rectangle rectangle = e.TextRectangle;
-        rectangle.Offset(0, num);
+        rectangle.Offset(0, offsetY);
         e = new ToolStripItemTextRenderEventArgs(e.Graphics, e.Item, e.Text, rectangle, e.TextColor, e.TextFont, e.TextFormat);
         base.OnRenderItemText(e);
     }
 
     protected override void OnRenderItemImage(ToolStripItemImageRenderEventArgs e)
     {
-        int num = 1;
-        int num2 = 0;
+        int offsetY = 1;
+        int offsetX = 0;
         if (!e.Item.IsOnOverflow && e.Item is ToolbarToggleButton && !(e.Item as ToolbarToggleButton).Checked)
         {
-            num = 2;
+            offsetY = 2;
         }
         if (e.Item.DisplayStyle == ToolStripItemDisplayStyle.Image)
         {
-            num2 = 1;
+            offsetX = 1;
         }
-        // After this, num is 0 for checked or overflow items and 1 for unchecked ones, so images
+        // After this, offsetY is 0 for checked or overflow items and 1 for unchecked ones, so images
         // drop one pixel less than text.
-        num--;
+        offsetY--;
         Rectangle rectangle = e.ImageRectangle;
-        rectangle.Offset(num2, num);
+        rectangle.Offset(offsetX, offsetY);
         e = new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, rectangle);
         base.OnRenderItemImage(e);
     }
 
-    Rectangle GetTabBounds(ToolStrip toolStripMenuPanel, ToolbarToggleButton toolStripDropDown)
+    Rectangle GetTabBounds(ToolStrip toolStrip, ToolbarToggleButton button)
     {
-        toolStripMenuPanel.PointToClient(Cursor.Position);
-        if (toolStripDropDown.Checked)
+        toolStrip.PointToClient(Cursor.Position);
+        if (button.Checked)
         {
-            Rectangle bounds = toolStripDropDown.Bounds;
             // With Height 25 and tabTopMargin 2, the tab spans Y 2 to 24, so its bottom lands on
             // the strip's last pixel row.
-            return new Rectangle(bounds.Left, tabTopMargin, toolStripDropDown.Bounds.Width, toolStripMenuPanel.Height - tabTopMargin - 1);
+            return new Rectangle(button.Bounds.Left, tabTopMargin, button.Bounds.Width, toolStrip.Height - tabTopMargin - 1);
         }
-        return new Rectangle(toolStripDropDown.Bounds.Left, toolStripMenuPanel.Top + tabTopMargin + 1, toolStripMenuPanel.Width, toolStripMenuPanel.Height - tabTopMargin - 1);
+        return new Rectangle(button.Bounds.Left, toolStrip.Top + tabTopMargin + 1, toolStrip.Width, toolStrip.Height - tabTopMargin - 1);
     }
 
-    Point[] GetTabOutline(ToolStrip toolStripMenuPanel, ToolbarToggleButton toolStripDropDown)
+    Point[] GetTabOutline(ToolStrip toolStrip, ToolbarToggleButton button)
     {
-        Rectangle rectangle = GetTabBounds(toolStripMenuPanel, toolStripDropDown);
+        Rectangle rectangle = GetTabBounds(toolStrip, button);
         // Runs bottom-left, up, across and down to bottom-right. The top corners are cut by one
         // pixel, and the first and last points anchor the border lines.
         return new Point[6]
