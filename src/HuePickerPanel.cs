@@ -8,9 +8,9 @@ using System.Windows.Forms;
 /// </summary>
 public sealed class HuePickerPanel : NamedColorBase
 {
-    private ColorPanel m_BarControl;
+    private ColorPanel colorPanel;
 
-    private GradientSlider m_ArrowsPanel;
+    private GradientSlider hueSlider;
 
     public HuePickerPanel()
     {
@@ -19,41 +19,41 @@ public sealed class HuePickerPanel : NamedColorBase
 
         InitializeComponent();
 
-        m_BarControl.AddColorChanged(new EventHandler(this.OnDrag));
-        m_ArrowsPanel.AddValueChanged(new EventHandler(this.OnArrowsMouseClick));
+        colorPanel.AddColorChanged(new EventHandler(this.OnColorPanelColorChanged));
+        hueSlider.AddValueChanged(new EventHandler(this.OnHueSliderValueChanged));
     }
 
     private void InitializeComponent()
     {
-        this.m_ArrowsPanel = new GradientSlider();
-        this.m_BarControl = new ColorPanel();
+        this.hueSlider = new GradientSlider();
+        this.colorPanel = new ColorPanel();
         this.SuspendLayout();
         // 
-        // m_ArrowsPanel
+        // hueSlider
         // 
-        this.m_ArrowsPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
-        this.m_ArrowsPanel.Location = new Point(251, 0);
-        this.m_ArrowsPanel.Name = "arrowsPanel1";
-        this.m_ArrowsPanel.Size = new Size(16, 185);
-        this.m_ArrowsPanel.TabIndex = 0;
-        this.m_ArrowsPanel.Text = "hueInputPanel";
-        this.m_ArrowsPanel.SetPosition(0.0);
-        this.m_ArrowsPanel.SetVertical(true);
+        this.hueSlider.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
+        this.hueSlider.Location = new Point(251, 0);
+        this.hueSlider.Name = "arrowsPanel1";
+        this.hueSlider.Size = new Size(16, 185);
+        this.hueSlider.TabIndex = 0;
+        this.hueSlider.Text = "hueInputPanel";
+        this.hueSlider.SetPosition(0.0);
+        this.hueSlider.SetVertical(true);
         // 
-        // m_BarControl
+        // colorPanel
         // 
-        this.m_BarControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-        this.m_BarControl.SetBorderStyle(Border3DStyle.SunkenOuter);
-        this.m_BarControl.Location = new Point(0, 0);
-        this.m_BarControl.Name = "m_BarControl";
-        this.m_BarControl.Size = new Size(246, 185);
-        this.m_BarControl.TabIndex = 1;
-        this.m_BarControl.Text = "barRendition1";
+        this.colorPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+        this.colorPanel.SetBorderStyle(Border3DStyle.SunkenOuter);
+        this.colorPanel.Location = new Point(0, 0);
+        this.colorPanel.Name = "m_BarControl";
+        this.colorPanel.Size = new Size(246, 185);
+        this.colorPanel.TabIndex = 1;
+        this.colorPanel.Text = "barRendition1";
         // 
         // HuePickerPanel
         // 
-        this.Controls.Add(this.m_BarControl);
-        this.Controls.Add(this.m_ArrowsPanel);
+        this.Controls.Add(this.colorPanel);
+        this.Controls.Add(this.hueSlider);
         this.Name = "HuePredictorBox";
         this.Size = new Size(267, 185);
         this.ResumeLayout(false);
@@ -62,27 +62,27 @@ public sealed class HuePickerPanel : NamedColorBase
     protected override void OnBaseColorChanged(ColorItem item)
     {
         base.OnBaseColorChanged(item);
-        m_BarControl.SetAlpha(item.GetAlpha());
+        colorPanel.SetAlpha(item.GetAlpha());
         // The panel is updated before the slider so that the slider reads the hue the panel now
         // holds.
-        SetPanelColor(HsvColor.FromColor((Color)item));
-        UpdateHueSlider(m_BarControl.GetColor().Hue);
+        SetPanelColor(HsvColor.FromColor(item));
+        UpdateHueSlider(colorPanel.GetColor().Hue);
     }
 
-    private void OnDrag(object sender, EventArgs e)
+    private void OnColorPanelColorChanged(object sender, EventArgs e)
     {
-        UpdateHueSlider(m_BarControl.GetColor().Hue);
-        baseColor = (ColorItem)m_BarControl.GetColor().ToColor();
+        UpdateHueSlider(colorPanel.GetColor().Hue);
+        baseColor = colorPanel.GetColor().ToColor();
         NotifyColorChanged();
     }
 
-    private void OnArrowsMouseClick(object sender, EventArgs e)
+    private void OnHueSliderValueChanged(object sender, EventArgs e)
     {
         // The slider position is clamped to 0 through 360 and cut to a whole-degree hue.
-        int hue = (int)Math.Min(360.0, Math.Max(0.0, m_ArrowsPanel.GetPosition()));
-        HsvColor colorValue = m_BarControl.GetColor();
+        int hue = (int)Math.Min(360.0, Math.Max(0.0, hueSlider.GetPosition()));
+        HsvColor colorValue = colorPanel.GetColor();
         colorValue.Hue = hue;
-        baseColor = (ColorItem)colorValue.ToColor();
+        baseColor = colorValue.ToColor();
         NotifyColorChanged();
         SetPanelColor(colorValue);
     }
@@ -93,23 +93,23 @@ public sealed class HuePickerPanel : NamedColorBase
     /// </summary>
     private void UpdateHueSlider(int hue)
     {
-        if (m_ArrowsPanel.GetStops().Count < 1)
+        if (hueSlider.GetStops().Count < 1)
         {
             GradientStopList stops = new GradientStopList();
             for (int stopHue = 0; stopHue <= 360; stopHue += 60)
             {
-                stops.Add(new GradientStopList.GradientStop(new HsvColor(stopHue, 100, 100).ToColor(), (double)stopHue));
+                stops.Add(new GradientStopList.GradientStop(new HsvColor(stopHue, 100, 100).ToColor(), stopHue));
             }
-            m_ArrowsPanel.SetStops(stops);
+            hueSlider.SetStops(stops);
         }
-        if (hue != (int)m_ArrowsPanel.GetPosition())
+        if (hue != (int)hueSlider.GetPosition())
         {
-            m_ArrowsPanel.SetPosition((double)hue);
+            hueSlider.SetPosition(hue);
         }
     }
 
     private void SetPanelColor(HsvColor color)
     {
-        m_BarControl.SetColor(color);
+        colorPanel.SetColor(color);
     }
 }
