@@ -14,7 +14,7 @@ public sealed class ColorPickerPanel : NamedColorBase {
         isReadOnly = false;
 
         // 基本部品作成
-        JobCreateItem();
+        InitializeComponent();
 
         // 色相更新
         HueSelector.AddColorChangedHandler(new EventHandler(HueSelector_ValueChanged));
@@ -29,20 +29,20 @@ public sealed class ColorPickerPanel : NamedColorBase {
         base.OnBaseColorChanged(color);
         // Setting the square's colour resets its marker, which is then recomputed from hue and
         // saturation on the next paint.
-        HueSelector.SetSelectedColor((Color)baseColor);
+        HueSelector.SetSelectedColor(baseColor);
         // The slider gradient and position are rebuilt to match the new base colour.
-        LightnessSelector_ValueChanged();
+        UpdateLightnessSlider();
     }
 
     /// <summary>色相変更！</summary>
     /// <param name="sender">オブジェクト</param>
     /// <param name="e">イベント</param>
     private void HueSelector_ValueChanged(object sender, EventArgs e) {
-        baseColor = (ColorItem)HueSelector.GetSelectedColor();
+        baseColor = HueSelector.GetSelectedColor();
         NotifyColorChanged();
         // The slider is rebuilt after a hue change so its gradient shows the new hue from full to
         // zero brightness.
-        LightnessSelector_ValueChanged();
+        UpdateLightnessSlider();
     }
 
     /// <summary>明度変更！</summary>
@@ -54,31 +54,31 @@ public sealed class ColorPickerPanel : NamedColorBase {
         // Position 0 is the top and maps to brightness 100; position 1 maps to 0, e.g. 0.25 gives
         // 75. Values outside 0..1 are clamped.
         hsb.Value = (int)Math.Min(100.0, Math.Max(0.0, 100.0 - 100.0 * position));
-        baseColor = (ColorItem)hsb.ToColor();
+        baseColor = hsb.ToColor();
         NotifyColorChanged();
     }
 
     /// <summary>明度設定</summary>
-    private void LightnessSelector_ValueChanged() {
+    private void UpdateLightnessSlider() {
         // The current brightness is saved before hsb.Value is overwritten for the gradient stops.
-        HsvColor hsb = HsvColor.FromColor((Color)baseColor);
+        HsvColor hsb = HsvColor.FromColor(baseColor);
         int lightness = hsb.Value;
 
-        GradientStopList brush = new GradientStopList();
+        GradientStopList stops = new GradientStopList();
         hsb.Value = 100;
         // Both stops keep the base colour's alpha so the slider preview matches the picked
         // colour's transparency.
-        brush.Add(new GradientStopList.GradientStop(Color.FromArgb(baseColor.GetAlpha(), hsb.ToColor()), 0.0));
+        stops.Add(new GradientStopList.GradientStop(Color.FromArgb(baseColor.GetAlpha(), hsb.ToColor()), 0.0));
         hsb.Value = 0;
-        brush.Add(new GradientStopList.GradientStop(Color.FromArgb(baseColor.GetAlpha(), hsb.ToColor()), 1.0));
+        stops.Add(new GradientStopList.GradientStop(Color.FromArgb(baseColor.GetAlpha(), hsb.ToColor()), 1.0));
 
-        LightnessSelector.SetStops(brush);
+        LightnessSelector.SetStops(stops);
         // This is the inverse of the mapping above: brightness 75 puts the handle at 0.25.
         LightnessSelector.SetPosition((100 - lightness) / 100.0);
     }
 
     /// <summary>基本部品生成</summary>
-    private void JobCreateItem() {
+    private void InitializeComponent() {
         LightnessSelector = new GradientSlider();
         HueSelector = new SaturationPicker();
         SuspendLayout();
