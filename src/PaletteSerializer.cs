@@ -81,7 +81,7 @@ public sealed class PaletteSerializer {
   /// Writes every palette with its own header, so each one can be read back as a separate node;
   /// stops at the first exception and returns false, leaving partial output in the builder.
   /// </summary>
-  public bool ReadPaletteList(List<ColorPalette> palettes, StringBuilder builder) {
+  public bool WritePaletteList(List<ColorPalette> palettes, StringBuilder builder) {
     try {
       foreach (ColorPalette palette in palettes) {
         if (!WritePalette(palette, builder, true)) return false;
