@@ -13,42 +13,42 @@ public sealed class ColorNameSearcher
     /// <returns>True if successful.</returns>
     public bool ReadPalette(string name, ColorPalette colors, bool isNameKept)
     {
-        ColorPalette tempPalettes = new ColorPalette();
+        ColorPalette filePalette = new ColorPalette();
         try
         {
             string[] lines = File.ReadAllLines(name);
             Color color = Color.Empty;
-            foreach (var temp in lines)
+            foreach (var line in lines)
             {
                 // Lines without '=' are ignored, and so are lines that start with it, since the
                 // name must not be empty.
-                int index = temp.IndexOf('=');
+                int index = line.IndexOf('=');
                 if (index >= 1)
                 {
-                    string left = temp.Substring(0, index);
+                    string left = line.Substring(0, index);
                     // The value is everything after the first '=', so the value may contain '='
                     // but the name cannot.
-                    string right = temp.Substring(index + 1);
+                    string right = line.Substring(index + 1);
                     // A line is taken as the palette name only when its value does not parse as a
                     // color. The key match ignores case.
                     if (ColorConverter.TryParseColor(right, out color))
                     {
-                        tempPalettes.AddNamed(left, color);
+                        filePalette.AddNamed(left, color);
                     }
                     else if (string.Compare(left, StringTable.Get(356903887), true) == 0)
                     {
-                        tempPalettes.SetPaletteName(right);
+                        filePalette.SetPaletteName(right);
                     }
                 }
             }
             // A file with a name but no colors returns false and changes nothing.
-            if (tempPalettes.Count > 0)
+            if (filePalette.Count > 0)
             {
-                colors.AddRange(tempPalettes);
+                colors.AddRange(filePalette);
                 // An empty name in the file never overwrites the existing one.
-                if (isNameKept && !string.IsNullOrEmpty(tempPalettes.GetPaletteName()))
+                if (isNameKept && !string.IsNullOrEmpty(filePalette.GetPaletteName()))
                 {
-                    colors.SetPaletteName(tempPalettes.GetPaletteName());
+                    colors.SetPaletteName(filePalette.GetPaletteName());
                 }
                 return true;
             }
