@@ -71,7 +71,7 @@ public sealed partial class HexColorInputControl
     /// Text change: text that parses as a colour becomes the page's colour; other text, and an empty
     /// field, change nothing.
     /// </summary>
-    private void ControlInvalidate(object sender, EventArgs e)
+    private void OnTextBoxTextChanged(object sender, EventArgs e)
     {
         if (isUpdating)
         {
@@ -80,7 +80,7 @@ public sealed partial class HexColorInputControl
         Color color;
         if (ColorConverter.TryParseColor(textBox1.Text, out color) && !color.IsEmpty)
         {
-            baseColor = (ColorItem)color;
+            baseColor = color;
             NotifyColorChanged();
         }
     }
@@ -92,7 +92,7 @@ public sealed partial class HexColorInputControl
     {
         base.OnBaseColorChanged(color);
         isUpdating = true;
-        textBox1.Text = ColorConverter.ToHexString((Color)color, true);
+        textBox1.Text = ColorConverter.ToHexString(color, true);
         isUpdating = false;
     }
 

@@ -18,6 +18,6 @@ public sealed partial class HexColorInputControl : NamedColorBase
         InitializeComponent();
         label1.Text = StringTable.GetString(356906030);
         label2.Text = StringTable.GetString(356906755);
-        textBox1.TextChanged += new EventHandler(ControlInvalidate);
+        textBox1.TextChanged += new EventHandler(OnTextBoxTextChanged);
     }
 }
