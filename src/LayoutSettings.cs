@@ -54,9 +54,9 @@ public sealed class LayoutSettings
 			return false;
 		}
 		// Each field falls back on its own, so one bad element does not reset the others.
-		index = ValueConverter.ParseInt((string)section.GetValue("DaH41Vw0fQZJbkLBRJ"), 0);
-		origin = ValueConverter.ParsePoint((string)section.GetValue("FdGXIfQ1AtQ45MLuvA"), Point.Empty);
-		extent = ValueConverter.ParseSize((string)section.GetValue("FfLamDCk4HQ71VUDao4"), Size.Empty);
+		index = ValueConverter.ParseInt(section.GetValue("DaH41Vw0fQZJbkLBRJ"), 0);
+		origin = ValueConverter.ParsePoint(section.GetValue("FdGXIfQ1AtQ45MLuvA"), Point.Empty);
+		extent = ValueConverter.ParseSize(section.GetValue("FfLamDCk4HQ71VUDao4"), Size.Empty);
 		return true;
 	}
 
