@@ -43,8 +43,8 @@ public sealed class PositionSettings
 		}
 		// Missing or unreadable elements fall back to 0 and Point.Empty, so a section with nothing
 		// in it still loads.
-		index = ValueConverter.ParseInt((string)section.GetValue("DaH41Vw0fQZJbkLBRJ"), 0);
-		origin = ValueConverter.ParsePoint((string)section.GetValue("FdGXIfQ1AtQ45MLuvA"), Point.Empty);
+		index = ValueConverter.ParseInt(section.GetValue("DaH41Vw0fQZJbkLBRJ"), 0);
+		origin = ValueConverter.ParsePoint(section.GetValue("FdGXIfQ1AtQ45MLuvA"), Point.Empty);
 		return true;
 	}
 
