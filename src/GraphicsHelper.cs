@@ -9,9 +9,9 @@ public sealed class GraphicsHelper
     {
     }
 
-    public static void FillCheckerboardRectangle(Graphics graphics, Rectangle cellSize)
+    public static void FillCheckerboardRectangle(Graphics graphics, Rectangle bounds)
     {
-        FillCheckerboard(graphics, cellSize.X, cellSize.Y, cellSize.Width, cellSize.Height);
+        FillCheckerboard(graphics, bounds.X, bounds.Y, bounds.Width, bounds.Height);
     }
 
     public static void FillCheckerboard(Graphics graphics, int x, int y, int width, int height)
