@@ -30,14 +30,14 @@ public partial class ColorListBase
     /// <summary>
     /// Selection change: the selected entry becomes the page's colour.
     /// </summary>
-    private void RefreshItems(object sender, EventArgs e)
+    private void OnColorListSelectedIndexChanged(object sender, EventArgs e)
     {
         ColorListBox.ColorItem item = colorList.GetSelectedItem();
         if (item == null)
         {
             return;
         }
-        baseColor = (ColorItem)item.Color;
+        baseColor = item.Color;
         NotifyColorChanged();
     }
 
@@ -45,7 +45,7 @@ public partial class ColorListBase
     /// Selects the entry whose colour matches the page's colour (alpha aside), keeping the current
     /// entry when it already matches; with no match nothing is selected.
     /// </summary>
-    private void RefreshItems()
+    private void SelectMatchingItem()
     {
         int rgb = baseColor.ToArgb() & 0xFFFFFF;
         ColorListBox.ColorItem selected = colorList.GetSelectedItem();
@@ -68,6 +68,6 @@ public partial class ColorListBase
     protected override void OnBaseColorChanged(ColorItem color)
     {
         base.OnBaseColorChanged(color);
-        RefreshItems();
+        SelectMatchingItem();
     }
 }

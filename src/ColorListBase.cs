@@ -12,7 +12,7 @@ public partial class ColorListBase : NamedColorBase
     public ColorListBase()
     {
         InitializeComponent();
-        RefreshItems();
-        colorList.SelectedIndexChanged += new EventHandler(RefreshItems);
+        SelectMatchingItem();
+        colorList.SelectedIndexChanged += new EventHandler(OnColorListSelectedIndexChanged);
     }
 }
