@@ -7,7 +7,7 @@ public class NamedColorBase : UserControl
     private EventHandler ColorChanged;
     protected bool isReadOnly;
     protected string displayName = string.Empty;
-    protected ColorItem baseColor = (ColorItem)System.Drawing.Color.Black;
+    protected ColorItem baseColor = System.Drawing.Color.Black;
 
     /// <summary>
     /// Base for the named colour views; displayName is set by each subclass before its controls are
