@@ -56,8 +56,7 @@ public sealed class SwatchPaletteControl : SwatchGridControl
 		List<SwatchItem> newItems = new List<SwatchItem>();
 		foreach (ColorPointList set in colorSets)
 		{
-			ColorPalette palette = set.CreatePalette(value);
-			newItems.Add(new SwatchItem(palette));
+			newItems.Add(new SwatchItem(set.CreatePalette(value)));
 		}
 		base.SetItems(newItems, true, true);
 	}
