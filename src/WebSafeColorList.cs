@@ -16,7 +16,7 @@ public sealed class WebSafeColorList : ColorListBase
 		colorList.Items.Clear();
 		foreach (ColorItem entry in palette)
 		{
-			colorList.Items.Add(new ColorListBox.ColorItem(entry.GetName(), (Color)entry));
+			colorList.Items.Add(new ColorListBox.ColorItem(entry.GetName(), entry));
 		}
 		colorList.EndUpdate();
 	}
