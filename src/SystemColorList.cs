@@ -17,7 +17,7 @@ public sealed class SystemColorList : ColorListBase
 		colorList.Items.Clear();
 		foreach (ColorItem entry in palette)
 		{
-			colorList.Items.Add(new ColorListBox.ColorItem(entry.GetName(), (Color)entry));
+			colorList.Items.Add(new ColorListBox.ColorItem(entry.GetName(), entry));
 		}
 		colorList.EndUpdate();
 	}
