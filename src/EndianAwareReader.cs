@@ -8,7 +8,7 @@ using System.IO;
 /// </summary>
 public sealed class EndianAwareReader : BinaryReader
 {
-    private bool swapOnOneAndTwo = false;
+    private bool bigEndian = false;
     private byte[] buffer = new byte[2];
 
     public EndianAwareReader(Stream s)
@@ -18,17 +18,17 @@ public sealed class EndianAwareReader : BinaryReader
 
     public bool GetBigEndian()
     {
-        return swapOnOneAndTwo;
+        return bigEndian;
     }
 
     public void SetBigEndian(bool value)
     {
-        swapOnOneAndTwo = value;
+        bigEndian = value;
     }
 
     public override Int16 ReadInt16()
     {
-        if (!swapOnOneAndTwo)
+        if (!bigEndian)
             return base.ReadInt16();
 
         // A short read throws rather than returning a value built from a stale buffer.
@@ -43,15 +43,15 @@ public sealed class EndianAwareReader : BinaryReader
 
     public override byte[] ReadBytes(int count)
     {
-        byte[] blah = base.ReadBytes(count);
-        if (!swapOnOneAndTwo)
-            return blah;
+        byte[] bytes = base.ReadBytes(count);
+        if (!bigEndian)
+            return bytes;
 
         // Every pair of bytes is swapped. With an odd count the last byte stays as it is; for
         // example, 5 bytes give two swaps and one unchanged byte.
-        for (int i = 0; i + 1 < blah.Length; i += 2)
-            Array.Reverse(blah, i, 2);
+        for (int i = 0; i + 1 < bytes.Length; i += 2)
+            Array.Reverse(bytes, i, 2);
 
-        return blah;
+        return bytes;
     }
 }
