@@ -43,10 +43,8 @@ public sealed class BorderPanel : Panel
     {
         base.OnPaintBackground(e);
 
-        Rectangle rect = this.ClientRectangle;
-
         // The border is drawn over the background on the full client rectangle, inside the Padding
         // area.
-        ControlPaint.DrawBorder3D(e.Graphics, rect, this.GetBorderStyle());
+        ControlPaint.DrawBorder3D(e.Graphics, this.ClientRectangle, this.GetBorderStyle());
     }
 }
