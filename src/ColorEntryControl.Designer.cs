@@ -175,16 +175,16 @@ public sealed partial class ColorEntryControl
 
 	/// <summary>
 	/// After an image loads, the X and Y fields reach to its last column and row (0 without an
-	/// image); isEnabled keeps a value cut by the new maximum from moving the point. The pixel at the
+	/// image); isUpdating keeps a value cut by the new maximum from moving the point. The pixel at the
 	/// point, kept inside the new image, is then picked.
 	/// </summary>
 	private void OnImageLoaded(object sender, EventArgs e)
 	{
 		Bitmap image = imageViewer.GetImage();
-		isEnabled = true;
+		isUpdating = true;
 		numericUpDown1.Maximum = image == null ? 0 : image.Width - 1;
 		numericUpDown2.Maximum = image == null ? 0 : image.Height - 1;
-		isEnabled = false;
+		isUpdating = false;
 		imageViewer.SetSelectedPoint(imageViewer.GetSelectedPoint());
 	}
 
@@ -261,15 +261,15 @@ public sealed partial class ColorEntryControl
 	/// </summary>
 	private void OnPickPointChanged(object sender, EventArgs e)
 	{
-		isEnabled = true;
+		isUpdating = true;
 		numericUpDown1.Value = imageViewer.GetSelectedPoint().X;
 		numericUpDown2.Value = imageViewer.GetSelectedPoint().Y;
-		isEnabled = false;
+		isUpdating = false;
 	}
 
 	private void OnNumericValueChanged(object sender, EventArgs e)
 	{
-		if (isEnabled || imageViewer.GetImage() == null)
+		if (isUpdating || imageViewer.GetImage() == null)
 		{
 			return;
 		}

@@ -563,13 +563,13 @@ public sealed partial class ColorMixerControl
 
 	/// <summary>
 	/// Makes a colour the current one and shows it everywhere but in the control it came from
-	/// (source), so a slider or picker is not moved under the mouse. isEnabled stops the value
+	/// (source), so a slider or picker is not moved under the mouse. isUpdating stops the value
 	/// changes made here from coming back.
 	/// </summary>
 	private void ApplyColor(Color color, object source)
 	{
-		if (isEnabled) return;
-		isEnabled = true;
+		if (isUpdating) return;
+		isUpdating = true;
 
 		colorSource.SetCurrentColor(color);
 		colorPreview.SetColor(color);
@@ -598,6 +598,6 @@ public sealed partial class ColorMixerControl
 		if (source != colorBar) colorBar.SelectColor(color);
 		if (source != saturationPad) saturationPad.SetSelectedColor(color);
 
-		isEnabled = false;
+		isUpdating = false;
 	}
 }

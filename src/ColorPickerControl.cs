@@ -529,12 +529,12 @@ public sealed class ColorPickerControl : PickerControlBase {
   }
 
   /// <summary>
-  /// isEnabled works as a reentrancy guard: setting slider values raises ValueChanged, which would
+  /// isUpdating works as a reentrancy guard: setting slider values raises ValueChanged, which would
   /// call back here and loop without it.
   /// </summary>
   private void ApplyColor(Color color, bool updateSwatch, bool updatePalette, bool updateAlpha, bool updateRgb, bool updateHsl, bool updateHex) {
-    if (isEnabled) return;
-    isEnabled = true;
+    if (isUpdating) return;
+    isUpdating = true;
 
     colorSource.SetCurrentColor(color);
 
@@ -558,6 +558,6 @@ public sealed class ColorPickerControl : PickerControlBase {
     }
     if (updateHex) hexInput.SetValueText(ColorConverter.ToHexString(color, true));
 
-    isEnabled = false;
+    isUpdating = false;
   }
 }

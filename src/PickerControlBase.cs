@@ -7,7 +7,7 @@ using System.Windows.Forms;
 public class PickerControlBase : UserControl
 {
 	protected ColorContext colorSource;
-	protected bool isEnabled;
+	protected bool isUpdating;
 
 	public PickerControlBase()
 	{
