@@ -54,7 +54,7 @@ public sealed class ColorSchemeSettings : XmlHelper.XmlSection {
     XmlHelper.XmlSection section = FindChild(StringTable.GetString(356905224), null, true, false);
     if (section != null) {
       // A missing or unparsable index falls back to 0.
-      selectedIndex = ValueConverter.ParseInt((string)section.GetValue(StringTable.GetString(356898609)), 0);
+      selectedIndex = ValueConverter.ParseInt(section.GetValue(StringTable.GetString(356898609)), 0);
       GetWheelSettings().LoadFields(section.Children.Find(StringTable.GetString(356898592)));
       GetAlphaSettings().LoadFields(section.Children.Find(StringTable.GetString(356898646)));
     }
