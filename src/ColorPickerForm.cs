@@ -281,10 +281,10 @@ public sealed class ColorPickerForm : Form
 		// write the colour back to it.
 		this.updating = true;
 		// An empty saved location means none was stored, so Windows picks the position instead.
-		if (!this.context.Store.GetWheelSettings().GetOrigin().IsEmpty)
+		if (!this.context.Store.GetPickerSettings().GetOrigin().IsEmpty)
 		{
 			base.StartPosition = FormStartPosition.Manual;
-			base.Location = this.context.Store.GetWheelSettings().GetOrigin();
+			base.Location = this.context.Store.GetPickerSettings().GetOrigin();
 		}
 		else
 		{
@@ -296,7 +296,7 @@ public sealed class ColorPickerForm : Form
 		// Cleared before the saved page is restored, so that page receives the loaded colour
 		// through its own SetColor.
 		this.updating = false;
-		int pageIndex = this.context.Store.GetWheelSettings().GetIndex();
+		int pageIndex = this.context.Store.GetPickerSettings().GetIndex();
 		// A stored index outside the current page list is ignored and the first page stays shown.
 		if (pageIndex >= 0 && pageIndex < this.pageMenu.DropDownItems.Count)
 		{
@@ -316,8 +316,8 @@ public sealed class ColorPickerForm : Form
 		{
 			// Saves the page and position before telling the context, so the settings are current
 			// when it handles the close.
-			this.context.Store.GetWheelSettings().SetIndex(this.pageMenu.GetSelectedIndex());
-			this.context.Store.GetWheelSettings().SetOrigin(base.Location);
+			this.context.Store.GetPickerSettings().SetIndex(this.pageMenu.GetSelectedIndex());
+			this.context.Store.GetPickerSettings().SetOrigin(base.Location);
 			this.context.CloseContext();
 		}
 	}

@@ -6,8 +6,8 @@ public sealed class ColorSchemeSettings : XmlHelper.XmlSection {
 
   private OptionStore options = new OptionStore();
   private ColorPalette palette = new ColorPalette();
-  private PositionSettings wheelSettings = new PositionSettings();
-  private LayoutSettings alphaSettings = new LayoutSettings();
+  private PositionSettings pickerSettings = new PositionSettings();
+  private LayoutSettings mainFormSettings = new LayoutSettings();
   public XmlHelper.XmlSection ExtraNode = new XmlHelper.XmlSection(StringTable.GetString(356898027));
 
   public ColorSchemeSettings() {
@@ -29,12 +29,12 @@ public sealed class ColorSchemeSettings : XmlHelper.XmlSection {
     selectedIndex = index;
   }
 
-  public PositionSettings GetWheelSettings() {
-    return wheelSettings;
+  public PositionSettings GetPickerSettings() {
+    return pickerSettings;
   }
 
-  public LayoutSettings GetAlphaSettings() {
-    return alphaSettings;
+  public LayoutSettings GetMainFormSettings() {
+    return mainFormSettings;
   }
 
   /// <summary>
@@ -55,8 +55,8 @@ public sealed class ColorSchemeSettings : XmlHelper.XmlSection {
     if (section != null) {
       // A missing or unparsable index falls back to 0.
       selectedIndex = ValueConverter.ParseInt(section.GetValue(StringTable.GetString(356898609)), 0);
-      GetWheelSettings().LoadFields(section.Children.Find(StringTable.GetString(356898592)));
-      GetAlphaSettings().LoadFields(section.Children.Find(StringTable.GetString(356898646)));
+      GetPickerSettings().LoadFields(section.Children.Find(StringTable.GetString(356898592)));
+      GetMainFormSettings().LoadFields(section.Children.Find(StringTable.GetString(356898646)));
     }
 
     // The extra node is copied through, so content unknown to this class survives a read and write
@@ -84,11 +84,11 @@ public sealed class ColorSchemeSettings : XmlHelper.XmlSection {
     builder.AppendLine(XmlHelper.WrapElement(StringTable.GetString(356898609), selectedIndex));
     builder.AppendLine(StringTable.GetString(356898763));
 
-    GetWheelSettings().WriteTo(builder);
+    GetPickerSettings().WriteTo(builder);
 
     builder.AppendLine(StringTable.GetString(356898815));
     builder.AppendLine(StringTable.GetString(356898784));
-    GetAlphaSettings().WriteTo(builder);
+    GetMainFormSettings().WriteTo(builder);
 
     builder.AppendLine(StringTable.GetString(356898327));
     builder.AppendLine(StringTable.GetString(356898363));

@@ -109,12 +109,12 @@ public sealed class MainForm : Form
             return;
 
         // make sure the view selection is realized
-        if (manager.Store.GetAlphaSettings().GetIndex() >= 0 &&
-            manager.Store.GetAlphaSettings().GetIndex() < menuItemSelectedView.DropDownItems.Count)
+        if (manager.Store.GetMainFormSettings().GetIndex() >= 0 &&
+            manager.Store.GetMainFormSettings().GetIndex() < menuItemSelectedView.DropDownItems.Count)
         {
             // The stored view index indexes the View menu's drop-down items, so the separator and favourites
             // entries are also reachable by this index.
-            tsiSelectedView = menuItemSelectedView.DropDownItems[manager.Store.GetAlphaSettings().GetIndex()];
+            tsiSelectedView = menuItemSelectedView.DropDownItems[manager.Store.GetMainFormSettings().GetIndex()];
         }
 
         // if we didn't find the view, just reset it to LH view
@@ -124,14 +124,14 @@ public sealed class MainForm : Form
         // An empty saved location means none was stored, so Windows picks the position; Manual is
         // needed or Location is ignored at first show.
         StartPosition = FormStartPosition.WindowsDefaultLocation;
-        if (!manager.Store.GetAlphaSettings().GetOrigin().IsEmpty)
+        if (!manager.Store.GetMainFormSettings().GetOrigin().IsEmpty)
         {
             StartPosition = FormStartPosition.Manual;
-            Location = manager.Store.GetAlphaSettings().GetOrigin();
+            Location = manager.Store.GetMainFormSettings().GetOrigin();
         }
 
-        if (!manager.Store.GetAlphaSettings().GetExtent().IsEmpty)
-            Size = manager.Store.GetAlphaSettings().GetExtent();
+        if (!manager.Store.GetMainFormSettings().GetExtent().IsEmpty)
+            Size = manager.Store.GetMainFormSettings().GetExtent();
 
         // remove the views since we only need to select the correct one
         panelConentArea.Controls.Clear();
@@ -160,19 +160,19 @@ public sealed class MainForm : Form
             // The index is taken from the toolbar when the selected item is a button, otherwise
             // from the View menu. Both lists start with the same five views in the same order, so
             // either index restores the same view on load.
-            manager.Store.GetAlphaSettings().SetIndex(toolStripColorMaker.Items.IndexOf(tsiSelectedView));
+            manager.Store.GetMainFormSettings().SetIndex(toolStripColorMaker.Items.IndexOf(tsiSelectedView));
         }
         else if (menuItemSelectedView.DropDownItems.Contains(tsiSelectedView))
         {
-            manager.Store.GetAlphaSettings().SetIndex(menuItemSelectedView.DropDownItems.IndexOf(tsiSelectedView));
+            manager.Store.GetMainFormSettings().SetIndex(menuItemSelectedView.DropDownItems.IndexOf(tsiSelectedView));
         }
 
         // Bounds are saved only in the normal state, so a maximised or minimised close keeps the
         // last normal position and size.
         if (WindowState == FormWindowState.Normal)
         {
-            manager.Store.GetAlphaSettings().SetOrigin(Location);
-            manager.Store.GetAlphaSettings().SetExtent(Size);
+            manager.Store.GetMainFormSettings().SetOrigin(Location);
+            manager.Store.GetMainFormSettings().SetExtent(Size);
         }
 
         manager.CloseContext();

@@ -250,8 +250,8 @@ public class ColorDialogTests
         form.Close();
         form.Dispose();
 
-        Assert.Equal(4, context.Store.GetWheelSettings().GetIndex());
-        Assert.Equal(location, context.Store.GetWheelSettings().GetOrigin());
+        Assert.Equal(4, context.Store.GetPickerSettings().GetIndex());
+        Assert.Equal(location, context.Store.GetPickerSettings().GetOrigin());
         Assert.True(File.Exists(context.GetSettingsPath()));
         Assert.Equal(1, saved);
     }
@@ -262,8 +262,8 @@ public class ColorDialogTests
         ColorContext context = new ColorContext();
         context.InitializeFolder(TestFolder.Create());
         context.SetCurrentColor(Color.FromArgb(128, 10, 20, 30));
-        context.Store.GetWheelSettings().SetIndex(4);
-        context.Store.GetWheelSettings().SetOrigin(new Point(150, 70));
+        context.Store.GetPickerSettings().SetIndex(4);
+        context.Store.GetPickerSettings().SetOrigin(new Point(150, 70));
         ColorPickerForm form = Show(context);
         try
         {
@@ -279,7 +279,7 @@ public class ColorDialogTests
 
         ColorContext other = new ColorContext();
         other.InitializeFolder(TestFolder.Create());
-        other.Store.GetWheelSettings().SetIndex(6);
+        other.Store.GetPickerSettings().SetIndex(6);
         form = Show(other);
         try
         {

@@ -50,8 +50,8 @@ public class ContextTests
         Assert.Equal("Leaf & <Stem>", context.GetPalette()[1].GetName());
         Assert.Equal(Color.ForestGreen.ToArgb(), context.GetPalette()[1].GetColor().ToArgb());
         Assert.Equal(1, context.Store.GetSelectedIndex());
-        Assert.Equal(2, context.Store.GetWheelSettings().GetIndex());
-        Assert.Equal(new Point(40, 50), context.Store.GetWheelSettings().GetOrigin());
+        Assert.Equal(2, context.Store.GetPickerSettings().GetIndex());
+        Assert.Equal(new Point(40, 50), context.Store.GetPickerSettings().GetOrigin());
         // The name goes back into an attribute escaped.
         Assert.True(context.Store.Save(context.GetSettingsPath()));
         Assert.Contains("Leaf &amp; &lt;Stem&gt;", File.ReadAllText(context.GetSettingsPath()));

@@ -78,7 +78,7 @@ public class MainWindowTests
 
             form.Close();
 
-            LayoutSettings layout = context.Store.GetAlphaSettings();
+            LayoutSettings layout = context.Store.GetMainFormSettings();
             Assert.Equal(2, layout.GetIndex());
             Assert.Equal(new Point(30, 40), layout.GetOrigin());
             Assert.Equal(new Size(600, 450), layout.GetExtent());
@@ -97,9 +97,9 @@ public class MainWindowTests
         string folder = TestFolder.Create();
         ColorContext context = new ColorContext();
         context.InitializeFolder(folder);
-        context.Store.GetAlphaSettings().SetIndex(1);
-        context.Store.GetAlphaSettings().SetOrigin(new Point(25, 35));
-        context.Store.GetAlphaSettings().SetExtent(new Size(620, 460));
+        context.Store.GetMainFormSettings().SetIndex(1);
+        context.Store.GetMainFormSettings().SetOrigin(new Point(25, 35));
+        context.Store.GetMainFormSettings().SetExtent(new Size(620, 460));
         try
         {
             context.ShowViewerView();
