@@ -223,18 +223,18 @@ public class ColorPalette : List<ColorItem>
 	/// Reads the binary colour swatch file at the given path into this palette through
 	/// ColorNameMatcher.
 	/// </summary>
-	public bool ContainsName(string name)
+	public bool LoadSwatchFile(string path)
 	{
-		return new ColorNameMatcher().LoadPalette(name, this);
+		return new ColorNameMatcher().LoadPalette(path, this);
 	}
 
 	/// <summary>
 	/// Reads the text palette file at the given path into this palette through ColorNameSearcher;
 	/// true takes over the palette name from the file.
 	/// </summary>
-	public bool ContainsNameWhole(string name)
+	public bool LoadTextFile(string path)
 	{
-		return new ColorNameSearcher().ReadPalette(name, this, true);
+		return new ColorNameSearcher().ReadPalette(path, this, true);
 	}
 
 	private sealed class ColorOrderComparer : IComparer<ColorItem>

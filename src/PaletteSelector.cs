@@ -529,11 +529,11 @@ public sealed class PaletteSelector : NamedColorBase
             entry.Palette = new ColorPalette();
             if (entry.FilePath.EndsWith(StringTable.amm(356898234), StringComparison.InvariantCultureIgnoreCase))
             {
-                entry.Palette.ContainsName(entry.FilePath);
+                entry.Palette.LoadSwatchFile(entry.FilePath);
             }
             else if (entry.FilePath.EndsWith(StringTable.amm(356898225), StringComparison.InvariantCultureIgnoreCase))
             {
-                entry.Palette.ContainsNameWhole(entry.FilePath);
+                entry.Palette.LoadTextFile(entry.FilePath);
             }
         }
         // An empty set empties the grid, so the previous set's colours are not left showing.

@@ -357,7 +357,7 @@ public class EditorTests
 
             Assert.True(stayedOpen);
             Assert.Equal(140, context.GetPalette().Count);
-            Assert.False(context.GetPalette().ContainsName("Bad"));
+            Assert.DoesNotContain(context.GetPalette(), item => item.GetName() == "Bad");
         }
     }
 

@@ -14,7 +14,7 @@ public class PaletteFileTests
         File.WriteAllLines(path, new[] { "s356903887=Mine", "Red=#FF0000", "not a colour line", "Blue=0,0,255" });
         ColorPalette palette = new ColorPalette();
 
-        Assert.True(palette.ContainsNameWhole(path));
+        Assert.True(palette.LoadTextFile(path));
 
         Assert.Equal(new[] { "Red", "Blue" }, palette.Select(item => item.GetName()));
         Assert.Equal(new[] { Color.Red.ToArgb(), Color.Blue.ToArgb() }, palette.Select(item => item.GetColor().ToArgb()));
@@ -33,7 +33,7 @@ public class PaletteFileTests
                 File.WriteAllBytes(path, Swatches(version, bigEndian, Color.FromArgb(255, 0, 0), "Red", Color.FromArgb(0, 0, 255), "Blue"));
                 ColorPalette palette = new ColorPalette();
 
-                Assert.True(palette.ContainsName(path));
+                Assert.True(palette.LoadSwatchFile(path));
 
                 Assert.Equal(new[] { Color.Red.ToArgb(), Color.Blue.ToArgb() }, palette.Select(item => item.GetColor().ToArgb()));
                 if (version == 2)
@@ -91,8 +91,8 @@ public class PaletteFileTests
             settings.GetPalette().AddNamed("Kept", Color.Olive);
             settings.GetOptions().SetCurrentColor(new ColorItem(Color.Olive));
 
-            Assert.False(palette.ContainsNameWhole(path), path);
-            Assert.False(palette.ContainsName(path), path);
+            Assert.False(palette.LoadTextFile(path), path);
+            Assert.False(palette.LoadSwatchFile(path), path);
             Assert.False(new PresetFile().LoadSections(path, sections), path);
             Assert.False(settings.Load(path), path);
 
