@@ -394,7 +394,7 @@ public sealed class EditorForm : PickerControlBase
         base.OnBackColorChanged(e);
         toolStrip.BackColor = this.BackColor;
         toolStrip.Renderer = new BackgroundToolStripRenderer(toolStrip.BackColor);
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     /// <summary>
@@ -405,7 +405,7 @@ public sealed class EditorForm : PickerControlBase
     {
         base.SetContext(context);
         this.listViewColors.SetPalette(colorSource.GetPalette());
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     /// <summary>
@@ -483,7 +483,7 @@ public sealed class EditorForm : PickerControlBase
             }
         }
         colorSource.GetPalette().Clear();
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     void toolStripButton_File_Load_Click(object sender, EventArgs e)
@@ -510,7 +510,7 @@ public sealed class EditorForm : PickerControlBase
         }
         new ColorNameSearcher().ReadPalette(openFileDialog.FileName, colorSource.GetPalette(), false);
         openFileDialog.Dispose();
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     void ActionSave(object sender, EventArgs e)
@@ -544,7 +544,7 @@ public sealed class EditorForm : PickerControlBase
         // New colors go to the top of the palette, index 0, not the end.
         colorSource.GetPalette().Insert(0, formColor.GetColor());
         formColor.Dispose();
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     void ActionDelete(object sender, EventArgs e)
@@ -571,7 +571,7 @@ public sealed class EditorForm : PickerControlBase
         {
             colorSource.GetPalette().Remove(color);
         }
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     void ActionEdit(object sender, EventArgs e)
@@ -593,7 +593,7 @@ public sealed class EditorForm : PickerControlBase
         // selected[0], so the index and the item must refer to the same row.
         colorSource.GetPalette()[this.listViewColors.GetSelectedIndices()[0]] = formColor.GetColor();
         formColor.Dispose();
-        this.listViewColors.BeginAdd();
+        this.listViewColors.RebuildItems();
     }
 
     void ActionMoveUp(object sender, EventArgs e)
@@ -627,7 +627,7 @@ public sealed class EditorForm : PickerControlBase
 
                 selectedIndexes[i] = selectedIndexes[i] - 1;
             }
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             this.listViewColors.SetSelectedIndices(selectedIndexes);
             // Scroll to the first index because that item moved toward the top edge.
             this.listViewColors.ScrollToItem(selectedIndexes[0]);
@@ -662,7 +662,7 @@ public sealed class EditorForm : PickerControlBase
 
                 selectedIndexes[i] = selectedIndexes[i] + 1;
             }
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             this.listViewColors.SetSelectedIndices(selectedIndexes);
             // Scroll to the last index because that item moved toward the bottom edge.
             this.listViewColors.ScrollToItem(selectedIndexes[selectedIndexes.Count - 1]);
@@ -693,7 +693,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetScrollOffset(0);
             // The silly list layout is computed right away instead of waiting for the next resize.
             this.RefreshListView();
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             return;
         }
         else if (e.ClickedItem == this.toolStripMenuItem_View_List)
@@ -704,7 +704,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetViewStyle("");
             this.listViewColors.SetImageSize(1);
             this.listViewColors.SetScrollOffset(0);
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             return;
         }
         else if (e.ClickedItem == this.toolStripMenuItem_View_TileSmall)
@@ -715,7 +715,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetViewStyle("");
             this.listViewColors.SetImageSize(2);
             this.listViewColors.SetScrollOffset(0);
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             return;
         }
         else if (e.ClickedItem == this.toolStripMenuItem_View_TileLarge)
@@ -726,7 +726,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetViewStyle("large");
             this.listViewColors.SetImageSize(2);
             this.listViewColors.SetScrollOffset(0);
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             return;
         }
         else if (e.ClickedItem == this.toolStripMenuItem_View_GrayedLarge)
@@ -737,7 +737,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetViewStyle("grayed");
             this.listViewColors.SetImageSize(2);
             this.listViewColors.SetScrollOffset(0);
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             return;
         }
         else if (e.ClickedItem == this.toolStripMenuItem_View_SpaceGrayLarge)
@@ -748,7 +748,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetViewStyle("spacegray");
             this.listViewColors.SetImageSize(2);
             this.listViewColors.SetScrollOffset(0);
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
             return;
         }
         else if (e.ClickedItem == this.toolStripMenuItem_View_ContentLarge)
@@ -759,7 +759,7 @@ public sealed class EditorForm : PickerControlBase
             this.listViewColors.SetViewStyle("content");
             this.listViewColors.SetImageSize(2);
             this.listViewColors.SetScrollOffset(0);
-            this.listViewColors.BeginAdd();
+            this.listViewColors.RebuildItems();
         }
     }
 

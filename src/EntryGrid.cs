@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// Grid of the colours of one ColorPalette. The palette is kept by reference and BeginAdd rebuilds
+/// Grid of the colours of one ColorPalette. The palette is kept by reference and RebuildItems rebuilds
 /// the items from it. The view style decides what an item shows: "" the swatch alone, "large" a wide
 /// swatch over the name, "grayed" the swatch beside the name in grey text, "spacegray" the swatch
 /// over the name on a dark tile, "content" the swatch beside the name and colour code, "silly" a row
@@ -37,7 +37,7 @@ public class EntryGrid : SwatchBase
     /// Rebuilds the items from the palette after it or the view settings changed; the selection is
     /// dropped.
     /// </summary>
-    public void BeginAdd()
+    public void RebuildItems()
     {
         List<SwatchItem> newItems = new List<SwatchItem>();
         if (palette != null)
@@ -57,7 +57,7 @@ public class EntryGrid : SwatchBase
     }
 
     /// <summary>
-    /// 1 for small swatches (16 pixels), 2 for large ones (24 pixels); applied by BeginAdd.
+    /// 1 for small swatches (16 pixels), 2 for large ones (24 pixels); applied by RebuildItems.
     /// </summary>
     public void SetImageSize(int size)
     {

@@ -330,7 +330,7 @@ public sealed class PaletteSelector : NamedColorBase
             this.entryGrid.SetImageSize(1);
             this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
         }
         else if (e.ClickedItem == this.size24MenuItem)
         {
@@ -340,7 +340,7 @@ public sealed class PaletteSelector : NamedColorBase
             this.entryGrid.SetImageSize(2);
             this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
         }
         else if (e.ClickedItem == this.size80MenuItem)
         {
@@ -350,7 +350,7 @@ public sealed class PaletteSelector : NamedColorBase
             this.entryGrid.SetImageSize(2);
             this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
         }
         else if (e.ClickedItem == this.size140MenuItem)
         {
@@ -360,7 +360,7 @@ public sealed class PaletteSelector : NamedColorBase
             this.entryGrid.SetImageSize(2);
             this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
         }
         else if (e.ClickedItem == this.size90MenuItem)
         {
@@ -370,7 +370,7 @@ public sealed class PaletteSelector : NamedColorBase
             this.entryGrid.SetImageSize(2);
             this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
         }
         else if (e.ClickedItem == this.size160MenuItem)
         {
@@ -380,7 +380,7 @@ public sealed class PaletteSelector : NamedColorBase
             this.entryGrid.SetImageSize(2);
             this.entryGrid.SetScrollOffset(0);
 
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
         }
     }
 
@@ -540,7 +540,7 @@ public sealed class PaletteSelector : NamedColorBase
         if (entry.Palette == null || entry.Palette.Count < 1)
         {
             this.entryGrid.SetPalette(new ColorPalette());
-            this.entryGrid.BeginAdd();
+            this.entryGrid.RebuildItems();
             return;
         }
 
@@ -578,7 +578,7 @@ public sealed class PaletteSelector : NamedColorBase
 
         // 描画
         this.entryGrid.SetPalette(shown);
-        this.entryGrid.BeginAdd();
+        this.entryGrid.RebuildItems();
     }
 
     /// <summary>
