@@ -142,7 +142,7 @@ public sealed class ColorWheel : ColorControlBase
         case Keys.Space:
           // Return and Space add a node under the mouse, or at a random hue when the mouse is off
           // the disk.
-          this.SelectFromCursor(true);
+          this.AddNodeAtCursor(true);
           return true;
       }//switch
     }//if
@@ -196,7 +196,7 @@ public sealed class ColorWheel : ColorControlBase
 
 
   /// <summary>Adds a node at cursor position, or at a random hue if cursor is outside disk.</summary>
-  public bool SelectFromCursor(bool useRandom)
+  public bool AddNodeAtCursor(bool useRandom)
   {
     double hue = 0.0;
     double val = 1.0;
@@ -216,7 +216,7 @@ public sealed class ColorWheel : ColorControlBase
     }//else
     this.AddNode(hue, val);
     return true;
-  }   // SelectFromCursor
+  }   // AddNodeAtCursor
 
 
   /// <summary>Removes selected node, the base node always stays.</summary>

@@ -405,7 +405,7 @@ public sealed class PaletteToolbar
 
     private void  OnSelectClick(object sender, EventArgs e)
     {
-        colorWheel.SelectFromCursor(true);
+        colorWheel.AddNodeAtCursor(true);
     }
 
     private void  OnRemoveClick(object sender, EventArgs e)
