@@ -411,7 +411,7 @@ public sealed partial class ColorMixerControl
 	{
 		double x = colorWheel.GetXValue();
 		double y = colorWheel.GetYValue();
-		double value = colorWheel.GetBrightness();
+		double value = colorWheel.GetFixedValue();
 		int across = (int)Math.Round(255d * x);
 		int down = 255 - (int)Math.Round(255d * y);
 		int flat = (int)(255d * value);

@@ -86,7 +86,7 @@ public sealed class SaturationBrightnessPicker : ColorControlBase
 		return _yValue;
 	}
 
-	public double GetBrightness()
+	public double GetFixedValue()
 	{
 		return _fixedValue;
 	}

@@ -202,7 +202,7 @@ public class MainWindowTests
             foreach (Control picker in new Control[] { gradient, bar, pad })
             {
                 ClickModeItem(modeMenu, TestUi.Field<ToolStripItem>(mixer, picker == gradient ? "menuItem4" : picker == bar ? "menuItem9" : "menuItem8"));
-                double hueBefore = gradient.GetBrightness();
+                double hueBefore = gradient.GetFixedValue();
                 Color before = preview.GetColor();
                 // The bar is picked on its colour ring, left of the middle; the others left of their middle.
                 Point point = new Point(picker.ClientSize.Width / 5, picker.ClientSize.Height / 2);
@@ -220,7 +220,7 @@ public class MainWindowTests
                 if (picker == gradient)
                 {
                     // The picked colour is not fed back into the gradient: its fixed hue stays.
-                    Assert.Equal(hueBefore, gradient.GetBrightness());
+                    Assert.Equal(hueBefore, gradient.GetFixedValue());
                 }
             }
         }
