@@ -138,7 +138,7 @@ public sealed partial class ColorNavigatorControl
     /// </summary>
     private ColorPalette GetSelectedColors()
     {
-        return paletteSelector.GetColorList();
+        return paletteSelector.GetSelectedColors();
     }
 
     private void ShowColor(ColorItem color)

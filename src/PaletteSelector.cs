@@ -217,7 +217,7 @@ public sealed class PaletteSelector : NamedColorBase
     /// <summary>
     /// 選択中の色リスト取得
     /// </summary>
-    public ColorPalette GetColorList()
+    public ColorPalette GetSelectedColors()
     {
         return this.entryGrid.GetSelectedColors();
     }
