@@ -337,7 +337,7 @@ public sealed class ColorContext
     {
         if (myScreenColor != null)
         {
-            myScreenColor.Placeholder();
+            myScreenColor.Reset();
             myScreenColor.Hide();
         }
 

@@ -305,7 +305,7 @@ public sealed class ColorPickerForm : Form
 		}
 	}
 
-	public void Placeholder()
+	public void Reset()
 	{
 	}
 
