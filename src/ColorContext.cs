@@ -10,7 +10,7 @@ public sealed class ColorContext
     /// <summary>This method adds a handler that is called when the current color is set.</summary>
     /// <param name="handler">The handler to add.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddLoadedHandler(EventHandler handler)
+    public void AddColorChangedHandler(EventHandler handler)
     {
          // Synchronized locks this instance, so concurrent subscriptions cannot lose a handler.
          myColorChanged += handler;
@@ -19,13 +19,13 @@ public sealed class ColorContext
     /// <summary>This method removes a handler that is called when the current color is set.</summary>
     /// <param name="handler">The handler to remove.</param>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveLoadedHandler(EventHandler handler)
+    public void RemoveColorChangedHandler(EventHandler handler)
     {
          myColorChanged -= handler;
     }
 
     /// <summary>This method calls the handlers for the current color.</summary>
-    public void RaiseLoaded()
+    public void RaiseColorChanged()
     {
         if (myColorChanged != null)
         {
@@ -100,7 +100,7 @@ public sealed class ColorContext
         Store.GetOptions().SetCurrentColor(pair);
         // The color is stored before raising the event, so handlers that call GetCurrentColor see
         // the new value.
-        RaiseLoaded();
+        RaiseColorChanged();
     }
     #endregion
 

@@ -58,12 +58,12 @@ public class ContextTests
     }
 
     [Fact]
-    public void SetCurrentColorRaisesLoadedWithTheNewColorReadable()
+    public void SetCurrentColorRaisesColorChangedWithTheNewColorReadable()
     {
         ColorContext context = new ColorContext();
         context.InitializeFolder(TestFolder.Create());
         int seen = 0;
-        context.AddLoadedHandler((sender, e) => seen = context.GetCurrentColor().GetColor().ToArgb());
+        context.AddColorChangedHandler((sender, e) => seen = context.GetCurrentColor().GetColor().ToArgb());
 
         context.SetCurrentColor(new ColorItem(Color.Teal));
 
