@@ -31,7 +31,7 @@ public sealed partial class ColorEntryControl : PickerControlBase
 		imageViewer.AddColorPickedHandler(new EventHandler(OnPickPointChanged));
 		numericUpDown1.ValueChanged += new EventHandler(OnNumericValueChanged);
 		numericUpDown2.ValueChanged += new EventHandler(OnNumericValueChanged);
-		// Called once after the handlers are attached so the history state is shown from the
+		// Called once after the handlers are attached so the picked colour is shown from the
 		// start.
 		ShowPickedColor();
 	}
